@@ -1,0 +1,1 @@
+<%@ Page Language="C#" ContentType="application/json" %><%= WebSoftwareUpdaterClient.SoftwareUpdaterWebClient.CheckForUpdate(Request["name"], Request["version"]) %>
