@@ -42,6 +42,14 @@ namespace RaltaLia.Windows.Forms
 			return aID == null ? "" : aID;
 		}
 
+		/// <summary>
+		/// Components that carry an ID; LVForm.OnTranslate rewrites their texts.
+		/// </summary>
+		public ICollection TranslatedComponents
+		{
+			get { return mTranslationIDs.Keys; }
+		}
+
 		public void SetTranslationID(object component, string id)
 		{
 			if (id == null || id == "")
