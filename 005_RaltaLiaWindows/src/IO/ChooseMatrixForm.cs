@@ -27,12 +27,12 @@ namespace RaltaLia.Windows.IO
 
 		public ChooseMatrixForm()
 		{
-			LVLanguage.LanguagePropertyProviderHashtable.Add(this, this.languageProvider);
-			
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Registered once InitializeComponent has created the provider.
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, this.languageProvider);
 			// Runs after InitializeComponent so the translation IDs assigned there already exist
 			// when the UI culture's strings are applied.
 			this.SetLanguage(System.Threading.Thread.CurrentThread.CurrentUICulture.Name);

@@ -27,12 +27,12 @@ namespace RaltaLia.Windows.IO
 
 		public SaveMatrixForm()
 		{
-			LVLanguage.LanguagePropertyProviderHashtable.Add(this, this.languageProvider);
-			
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Registered once InitializeComponent has created the provider.
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, this.languageProvider);
 			this.SetLanguage(System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
 		}
 
