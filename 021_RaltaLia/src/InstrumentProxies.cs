@@ -14,6 +14,25 @@ namespace RaltaLia
 	}
 
 	/// <summary>
+	/// An instrument that switches the RF output of the acquisition box and tells its starting
+	/// program when its own setting changes it.
+	/// </summary>
+	public interface IRFPower
+	{
+		event InstrumentSettingRFPowerHandler SettingRFPower;
+		void SetRFPower(bool rfPower);
+	}
+
+	/// <summary>
+	/// An instrument whose units (linear, logarithmic) change; it tells its starting program.
+	/// </summary>
+	public interface IChangeUnits
+	{
+		event InstrumentModifyingHandler ChangeUnitsEvent;
+		void ChangeUnits();
+	}
+
+	/// <summary>
 	/// The window of an instrument, driven from the program that started it.
 	/// </summary>
 	public interface IWindowsFormProxy
