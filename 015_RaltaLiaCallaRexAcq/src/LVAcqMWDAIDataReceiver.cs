@@ -132,7 +132,7 @@ namespace RaltaLia.CallaRex.Acq
 		/// <summary>
 		/// Ajoute une commande dans la liste.
 		/// </summary>
-		public bool AddCommand (byte[] command, int length)
+		public bool AddCommand (byte[] command, int length = 0)
 		{
 			// Checked and appended under one lock because the Process thread also appends (scan
 			// polling) and removes commands concurrently.
