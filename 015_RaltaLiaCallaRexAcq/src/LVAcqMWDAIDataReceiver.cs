@@ -109,6 +109,7 @@ namespace RaltaLia.CallaRex.Acq
 			acqOn = true;
 			if (threadProcess.ThreadState == ThreadState.Unstarted)
 			{
+				threadProcess.IsBackground = true;
 				threadProcess.Start ();
 			}
 		}

@@ -45,7 +45,7 @@ namespace RaltaLia.Acq
 		/// <summary>Starts the thread.</summary>
 		public void ResumeThread()
 		{
-			if (mThread.ThreadState == ThreadState.Unstarted)
+			if ((mThread.ThreadState & ThreadState.Unstarted) != 0)
 				mThread.Start();
 		}
 
