@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Collections;
 using System.Windows.Forms;
+using RaltaLia.Localization;
 
 namespace RaltaLia.Windows.Forms
 { 

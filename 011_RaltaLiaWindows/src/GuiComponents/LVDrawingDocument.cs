@@ -14,11 +14,18 @@ namespace RaltaLia.Windows.GuiComponents
     public class LVDrawingDocument : LVDocument
 	{
 		protected LVInteractiveDisplayPanel	    mSchemasDisplayPanel;
-		protected string						            mXmlPath;
-		protected string					            	mXmlRessource;
+		protected string						            mXmlPath = "";
+		protected string					            	mXmlRessource = "";
 		protected XmlDocument				            mXml;
 		protected bool						              mbGotPreviousViews = false;
         protected string                        mRessourcesFile; 
+
+		public LVDrawingDocument()
+		{
+			InitializeComponent();
+			mSchemasDisplayPanel = new LVInteractiveDisplayPanel();
+		}
+
         private object                          mTag;
 
         public object Tag

@@ -6,7 +6,6 @@ using System.Reflection;
 
 using RaltaLia.Windows.Forms;
 using RaltaLia.Localization;
-using LVModule;
 using RaltaLia.Drawing;
 
 namespace RaltaLia.Windows.GuiComponents
@@ -186,7 +185,7 @@ namespace RaltaLia.Windows.GuiComponents
     /// Reading this property also writes the connection mode into the stored module info, based on
     /// the check box.
     /// </summary>
-    public ModuleInfo SelectedFunctionality
+    public LVModule.ModuleInfo SelectedFunctionality
     {
       get
       {
