@@ -105,6 +105,17 @@ namespace RaltaLia.Localization
 		}
 
 		/// <summary>
+		/// Text of paramKey from the table paramResourcesFile (manifest base name) of paramAssembly;
+		/// from the assembly's Strings table when paramResourcesFile is empty.
+		/// </summary>
+		public static string GetText(string paramKey, Assembly paramAssembly, string paramResourcesFile)
+		{
+			if (paramResourcesFile == null || paramResourcesFile == "")
+				return GetText(paramKey, paramAssembly);
+			return new ResourceManager(paramResourcesFile, paramAssembly).GetString(paramKey);
+		}
+
+		/// <summary>
 		/// Text of paramKey from the table of the assembly that holds paramType.
 		/// </summary>
 		public static string GetText(string paramKey, Type paramType)
