@@ -27,6 +27,18 @@ namespace RaltaLia
 			{
 				mModuleType = paramModuleType;
 				mName = paramModuleType.Name;
+				// The module's assembly may hold its name (Strings key: the class's full name) and
+				// its icon (Properties.Resources entry: the class's name).
+				System.Reflection.Assembly aAssembly = paramModuleType.Assembly;
+				string aName = RaltaLia.Localization.LVLanguage.GetText(paramModuleType.FullName, aAssembly);
+				if (aName != null && aName != paramModuleType.FullName)
+					mName = aName;
+				foreach (string aResources in aAssembly.GetManifestResourceNames())
+					if (aResources.EndsWith(".Properties.Resources.resources"))
+					{
+						object aIcon = new System.Resources.ResourceManager(aResources.Substring(0, aResources.Length - ".resources".Length), aAssembly).GetObject(paramModuleType.Name);
+						mIcon = aIcon is Icon ? ((Icon)aIcon).ToBitmap() : aIcon as Image;
+					}
 			}
 
 			/// <summary>
