@@ -180,7 +180,7 @@ namespace RaltaLia.Windows.GuiComponents
 				}
 				catch
 				{
-					return false;
+					continue;
 				}
 			}
 			return false;
