@@ -28,6 +28,16 @@ namespace RaltaLia.Windows.Forms
 		}
 
 		/// <summary>
+		/// Replaces the data by one row: paramRow becomes Data[0].
+		/// </summary>
+		public new void StoreData(ArrayList paramRow)
+		{
+			ArrayList aData = new ArrayList();
+			aData.Add(paramRow);
+			base.StoreData(aData);
+		}
+
+		/// <summary>
 		/// Fits the number of columns to the width of the parent, then lays the table out again.
 		/// </summary>
 		public void ResizeTable()
