@@ -11,6 +11,7 @@ namespace RaltaLia.Tests
 	/// <summary>
 	/// 011 (RaltaLia.Windows): settings password dialog and the documents of file modules.
 	/// </summary>
+	[Collection("WinForms")]
 	public class GuiTests
 	{
 		[Serializable]
@@ -30,7 +31,7 @@ namespace RaltaLia.Tests
 			aCloser.Interval = 50;
 			aCloser.Tick += delegate
 			{
-				foreach (Form aBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+				foreach (Form aBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Owner == paramDialog).ToArray())
 				{
 					aMessages++;
 					aBox.Close();
