@@ -21,6 +21,34 @@ namespace RaltaLia.Tests
 		}
 
 		/// <summary>
+		/// Two settings of one section that share a name, as a module's settings hold them.
+		/// </summary>
+		private class MeterSettings : LVCommonSettings
+		{
+			public MeterSettings()
+			{
+				LVSettingCategory[] aSection = { new LVSettingCategory("Meter") };
+				mSettings.Add(new LVSetting(1f, 0, "Gain", "Meter", "", typeof(float), aSection));
+				mSettings.Add(new LVSetting(2f, 1, "Gain", "Meter", "", typeof(float), aSection));
+			}
+		}
+
+		private class MeterPanel : LVSettingsPanel
+		{
+			protected override PropertyBag InitializePropertyGrid()
+			{
+				PropertyBag aBag = new PropertyBag();
+				ActivateSection(new MeterSettings(), aBag, new LVSettingCategory("Meter"));
+				return aBag;
+			}
+
+			public PropertyBag Bag
+			{
+				get { return (PropertyBag)propertyGrid.SelectedObject; }
+			}
+		}
+
+		/// <summary>
 		/// Types each text into the dialog and clicks OK, closing the message boxes it shows;
 		/// returns how many it showed.
 		/// </summary>
@@ -66,6 +94,16 @@ namespace RaltaLia.Tests
 			Assert.Equal(1, Enter(aDialog, "wrong", "secret"));
 			Assert.True(aDialog.PasswordValid);
 			Assert.Equal(DialogResult.OK, aDialog.DialogResult);
+		}
+
+		[Fact]
+		public void SettingsPanelShowsEverySettingOfItsSectionUnderItsOwnName()
+		{
+			using (MeterPanel aPanel = new MeterPanel())
+			{
+				Assert.Equal(2, aPanel.Bag.Properties.Count);
+				Assert.NotEqual(aPanel.Bag.Properties[0].Name, aPanel.Bag.Properties[1].Name);
+			}
 		}
 
 		[Fact]
