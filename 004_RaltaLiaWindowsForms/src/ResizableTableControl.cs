@@ -27,6 +27,17 @@ namespace RaltaLia.Windows.Forms
 			set { mDisplayBaseMode = value; }
 		}
 
+		private int mFirstIndex;
+
+		/// <summary>
+		/// Index shown for the first value (a memory start address, for example); 0 by default.
+		/// </summary>
+		public int FirstIndex
+		{
+			get { return mFirstIndex; }
+			set { mFirstIndex = value; }
+		}
+
 		/// <summary>
 		/// Fits the number of columns to the width of the parent, then lays the table out again.
 		/// </summary>
@@ -53,7 +64,7 @@ namespace RaltaLia.Windows.Forms
 
 		protected override string GetRowHeader(int paramRow)
 		{
-			return ToDisplayBase(paramRow * (int)mColumns);
+			return ToDisplayBase(mFirstIndex + paramRow * (int)mColumns);
 		}
 
 		protected override string GetColumnHeader(int paramColumn)

@@ -53,7 +53,7 @@ namespace RaltaLia.LV91017Editor
             // keeps its earlier value, which may be null.
             foreach (Control c in CurrentModule.Controls)
             {
-                if (c is GuiComponents.LVModuleForm)
+                if (c is RaltaLia.Windows.GuiComponents.LVModuleForm)
                 {
                     mMainForm = (Form)c;
                     // On a restart the existing context gets the new form and shows it; on the
@@ -164,6 +164,8 @@ namespace RaltaLia.LV91017Editor
             {
                 LV91017Editor app = new LV91017Editor();
                 LVLanguage.InitializeResourceManager();
+                if (LVApp.getLanguageFromFile("LV91017Editor") != null)
+                    LVLanguage.SetLanguage(LVApp.getLanguageFromFile("LV91017Editor"));
                 Form f = app.StartApp();
                 if (f != null)
                 {

@@ -62,8 +62,8 @@ namespace RaltaLia.LV91017Editor
             // enum type as its Tag.
             mSettings.Add(new LVSetting("en", (int)Setting.Language, null, null, null, typeof(string), new LVSettingCategory[] { new LVSettingCategory("App") },null, new IValidater[] { new LVTypeValidater(typeof(string)) }) { Tag = typeof(Setting) });
             mSettings.Add(new LVSetting("04000", (int)Setting.StartAddress, typeof(string)));
-            mSettings.Add(new LVSetting("COM1", (int)Setting.ComNumber, typeof(string[])));
-            mSettings.Add(new LVSetting(new string[1] { "COM1" }, (int)Setting.ComNameList, typeof(string)));
+            mSettings.Add(new LVSetting("COM1", (int)Setting.ComNumber, typeof(string)));
+            mSettings.Add(new LVSetting(new string[1] { "COM1" }, (int)Setting.ComNameList, typeof(string[])));
             mSettings.Add(new LVSetting(BaudRate.Baud19200, (int)Setting.BaudRate, typeof(BaudRate)));
             mSettings.Add(new LVSetting(1.1f, (int)Setting.Version, typeof(Single)));
             mSettings.Add(new LVSetting(-1, (int)Setting.FromYear, typeof(int)));
@@ -93,7 +93,7 @@ namespace RaltaLia.LV91017Editor
             {
                 case Setting.Language:
                     Localization.LVLanguage.SetLanguage((string)((LVSetting)sender).Value);
-                    LVApp.setLanguageToFile("LVDcts", (string)((LVSetting)sender).Value);
+                    LVApp.setLanguageToFile("LV91017Editor", (string)((LVSetting)sender).Value);
                     break;
             }
 
