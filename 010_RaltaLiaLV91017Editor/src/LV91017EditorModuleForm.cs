@@ -163,7 +163,7 @@ namespace RaltaLia.LV91017Editor
 			// The options form only hides when closed, so one instance is shown again.
 			if (mOptionsForm == null)
 				mOptionsForm = new LV91017OptionsForm();
-			mOptionsForm.ShowDialog(this);
+			mOptionsForm.Show(this);
 		}
 
 		private void OnHelpTopicsClick(object sender, EventArgs e)
