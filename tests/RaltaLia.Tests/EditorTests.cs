@@ -36,6 +36,15 @@ namespace RaltaLia.Tests
 		}
 
 		/// <summary>
+		/// SIGTERM, so that the stand-in removes its port link.
+		/// </summary>
+		private static void StopDevice(Process device)
+		{
+			Process.Start("kill", device.Id.ToString()).WaitForExit();
+			device.WaitForExit(5000);
+		}
+
+		/// <summary>
 		/// Starts (or restarts) the editor, choosing the stand-in's port and the baud rate in the
 		/// port chooser as a user would.
 		/// </summary>
@@ -88,7 +97,7 @@ namespace RaltaLia.Tests
 				finally
 				{
 					aApp.Dispose();
-					aDevice.Kill();
+					StopDevice(aDevice);
 				}
 			}
 		}
@@ -122,7 +131,7 @@ namespace RaltaLia.Tests
 				finally
 				{
 					aApp.Dispose();
-					aDevice.Kill();
+					StopDevice(aDevice);
 				}
 			}
 		}
