@@ -27,6 +27,17 @@ namespace RaltaLia.Windows.Forms
 			set { mDisplayBaseMode = value; }
 		}
 
+		private int mFirstIndex;
+
+		/// <summary>
+		/// Index shown for the first value (a memory start address, for example); 0 by default.
+		/// </summary>
+		public int FirstIndex
+		{
+			get { return mFirstIndex; }
+			set { mFirstIndex = value; }
+		}
+
 		/// <summary>
 		/// Replaces the data by one row: paramRow becomes Data[0].
 		/// </summary>
@@ -63,7 +74,7 @@ namespace RaltaLia.Windows.Forms
 
 		protected override string GetRowHeader(int paramRow)
 		{
-			return ToDisplayBase(paramRow * (int)mColumns);
+			return ToDisplayBase(mFirstIndex + paramRow * (int)mColumns);
 		}
 
 		protected override string GetColumnHeader(int paramColumn)
