@@ -62,6 +62,25 @@ namespace RaltaLia.Instruments.LVSmithChart
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// Makes the window owned by the host window passed in hParent; the settings panel and the
+		/// chart are docked on Load.
+		/// </summary>
+		public LVSmithChartModuleForm(IntPtr hParent) : this()
+		{
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
+			mainMenu.EnableItemEvents();
+			base.Initialize();
+			Win32.SetWindowLong(Handle, Win32.GWW_HWNDPARENT, hParent);
+			aboutForm = new LVAboutForm();
+			smithChartGraphic = new LVSmithChartGraphic();
+
+			printDocument = new PrintDocument();
+			printDocument.PrintPage += new PrintPageEventHandler(OnPrintPage);
+			printDocument.BeginPrint += new PrintEventHandler(OnBeginPrint);
+			Closing += new CancelEventHandler(OnClosing);
+		}
+
 		public void ResetSettings()
 		{
 		}
@@ -85,10 +104,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 			setting.Add(record);
 			record = new LVRecordSetting(instrument, Strings.LKEY_207, "", "");
 			setting.Add(record);
-			record = new LVRecordSetting(instrument, Strings.LKEY_203, Strings.LKEY_224, ""); 
-			setting.Add(record);
-
-			record = new LVRecordSetting(instrument, Strings.LKEY_223, Strings.LKEY_224, "");
+			record = new LVRecordSetting(instrument, Strings.LKEY_203, "", ""); 
 			setting.Add(record);
 		}
 
@@ -103,15 +119,13 @@ namespace RaltaLia.Instruments.LVSmithChart
 			LVRecordData record = new LVRecordData();
 
 			data.Clear();
-			record = new LVRecordData(instrument, Strings.LKEY_205, (float) module.Settings[LVSmithChartAppSettings.Setting.ZlReal].Value);
+			record = new LVRecordData(instrument, Strings.LKEY_205, (float) module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealZ].Value);
 			data.Add(record);
-			record = new LVRecordData(instrument, Strings.LKEY_206, (float) module.Settings[LVSmithChartAppSettings.Setting.ZlImag].Value);
+			record = new LVRecordData(instrument, Strings.LKEY_206, (float) module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagZ].Value);
 			data.Add(record);
-			record = new LVRecordData(instrument, Strings.LKEY_207, (float) module.Settings[LVSmithChartAppSettings.Setting.ZcReal].Value);
+			record = new LVRecordData(instrument, Strings.LKEY_207, (float) module.Settings[(int)LVSmithChartSettingsPanel.Setting.SWR].Value);
 			data.Add(record);
-			record = new LVRecordData(instrument, Strings.LKEY_203, (float) module.Settings[LVSmithChartAppSettings.Setting.Frequency].Value);
-			data.Add(record);
-			record = new LVRecordData(instrument, Strings.LKEY_223, (float) module.Settings[LVSmithChartAppSettings.Setting.Wavelength].Value);
+			record = new LVRecordData(instrument, Strings.LKEY_203, (float) module.Settings[(int)LVSmithChartSettingsPanel.Setting.GammaMagn].Value);
 			data.Add(record);
 		}
 
@@ -154,7 +168,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 
 		public void InitEventPropertyGrid()
 		{
-			LVSmithChartAppSettings appSettings = LVSmithChart.GetApp().Module.Settings;
+			LVSmithChartAppSettings appSettings = (LVSmithChartAppSettings)LVSmithChart.GetApp().Settings;
 		}
 
 		protected void Home()

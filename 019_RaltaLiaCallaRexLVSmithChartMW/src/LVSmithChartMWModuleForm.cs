@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using RaltaLia.Instruments.LVSmithChart;
-using RaltaLia.Instruments.Common;
 
 
 namespace RaltaLia.CallaRex.LVSmithChartMW
@@ -27,8 +26,8 @@ namespace RaltaLia.CallaRex.LVSmithChartMW
       DateTime buildDateTime = new DateTime(2000, 1, 1).AddDays(fvi.ProductBuildPart);
 
       LVSmithChartAppSettings Settings = (LVSmithChartAppSettings)((LVApp)LVSmithChart.GetApp()).Settings;
-      Settings[LVSmithChartAppSettings.Setting.VERSION].Value = fvi.ProductVersion;
-      Settings[LVSmithChartAppSettings.Setting.YEAR].Value = buildDateTime.Year;
+      Settings[LVSmithChartAppSettings.Setting.Version].Value = fvi.ProductVersion;
+      Settings[LVSmithChartAppSettings.Setting.ToYear].Value = buildDateTime.Year;
     }
   }
 }
