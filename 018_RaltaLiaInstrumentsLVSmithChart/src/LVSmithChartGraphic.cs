@@ -72,6 +72,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 			swrCurve.SWR = (float)module.Settings[(int) LVSmithChartSettingsPanel.Setting.SWR].Value;
 			swrCurve.Reactance = (float)module.Settings[(int) LVSmithChartSettingsPanel.Setting.ImagZ].Value;
 			swrCurve.Resistance = (float)module.Settings[(int) LVSmithChartSettingsPanel.Setting.RealZ].Value;
+			smithChartCursor.Angle = (float)module.Settings[(int) LVSmithChartSettingsPanel.Setting.Angle].Value;
 		}
 
 		/// <summary>
@@ -190,6 +191,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 				return;
 			this.doSettingChanged = false;
 
+			// A value refused by its setting's domain must not leave the chart deaf to the next one
+			try
+			{
 			//Depending on the setting changed, it changes the other values
 			switch (((LVSetting)sender).Id)
 			{	
@@ -285,7 +289,11 @@ namespace RaltaLia.Instruments.LVSmithChart
 			swrCurve.SWR = (float)module.Settings[nSWR].Value;
 			smithChartCursor.Angle = (float)module.Settings[nAngle].Value;
 			this.Refresh();
+			}
+			finally
+			{
 			this.doSettingChanged = true;
+			}
 		}
 
 		/// <summary>
