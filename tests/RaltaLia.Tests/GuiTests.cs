@@ -11,12 +11,41 @@ namespace RaltaLia.Tests
 	/// <summary>
 	/// 011 (RaltaLia.Windows): settings password dialog and the documents of file modules.
 	/// </summary>
+	[Collection("WinForms")]
 	public class GuiTests
 	{
 		[Serializable]
 		private class TableFile : LVFile
 		{
 			public int NbrCol;
+		}
+
+		/// <summary>
+		/// Two settings of one section that share a name, as a module's settings hold them.
+		/// </summary>
+		private class MeterSettings : LVCommonSettings
+		{
+			public MeterSettings()
+			{
+				LVSettingCategory[] aSection = { new LVSettingCategory("Meter") };
+				mSettings.Add(new LVSetting(1f, 0, "Gain", "Meter", "", typeof(float), aSection));
+				mSettings.Add(new LVSetting(2f, 1, "Gain", "Meter", "", typeof(float), aSection));
+			}
+		}
+
+		private class MeterPanel : LVSettingsPanel
+		{
+			protected override PropertyBag InitializePropertyGrid()
+			{
+				PropertyBag aBag = new PropertyBag();
+				ActivateSection(new MeterSettings(), aBag, new LVSettingCategory("Meter"));
+				return aBag;
+			}
+
+			public PropertyBag Bag
+			{
+				get { return (PropertyBag)propertyGrid.SelectedObject; }
+			}
 		}
 
 		/// <summary>
@@ -30,7 +59,7 @@ namespace RaltaLia.Tests
 			aCloser.Interval = 50;
 			aCloser.Tick += delegate
 			{
-				foreach (Form aBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+				foreach (Form aBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Owner == paramDialog).ToArray())
 				{
 					aMessages++;
 					aBox.Close();
@@ -65,6 +94,16 @@ namespace RaltaLia.Tests
 			Assert.Equal(1, Enter(aDialog, "wrong", "secret"));
 			Assert.True(aDialog.PasswordValid);
 			Assert.Equal(DialogResult.OK, aDialog.DialogResult);
+		}
+
+		[Fact]
+		public void SettingsPanelShowsEverySettingOfItsSectionUnderItsOwnName()
+		{
+			using (MeterPanel aPanel = new MeterPanel())
+			{
+				Assert.Equal(2, aPanel.Bag.Properties.Count);
+				Assert.NotEqual(aPanel.Bag.Properties[0].Name, aPanel.Bag.Properties[1].Name);
+			}
 		}
 
 		[Fact]
