@@ -7,8 +7,6 @@ using System.IO;
 using RaltaLia;
 using RaltaLia.Windows.Forms;
 
-using IniParams = RaltaLia.IniParams;
-using LVComponent = RaltaLia.LVComponent;
 
 using System.Collections.Generic;
 using System.Reflection;
@@ -171,7 +169,7 @@ namespace RaltaLia.CallaRex
 						// Entries are boxed uint values, so they must be unboxed as uint.
 						if ((uint)list[i] != proc.Id)
 						{
-							int windowHandle = Win32.FindWindow(null, "LVDAM-WM");
+							int windowHandle = Win32.FindWindow(null, "CALLAREX");
 							Win32.ShowWindow((uint)windowHandle, 5);
 							Win32.SetForegroundWindow((uint)windowHandle);
 							break;

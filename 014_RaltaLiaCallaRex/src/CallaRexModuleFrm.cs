@@ -144,28 +144,28 @@ namespace RaltaLia.CallaRex
 
             // Generator Panel
             settings[CallaRexModuleSettings.Setting.Power].Value = OnOffEnum.On;
-            settings[CallaRexModuleSettings.Setting.Output].Value = OnOffEnum.Off;
-            settings[CallaRexModuleSettings.Setting.AutoFreq].Value = OnOffEnum.Off;
-            settings[CallaRexModuleSettings.Setting.FreqControl].Value = CallaRexModuleSettings.FreqControlEnum.Automatic;
-            settings[CallaRexModuleSettings.Setting.Level].Value = 10F;
-            settings[CallaRexModuleSettings.Setting.Frequency].Value = 1.5F;
+            settings[CallaRexModuleSettings.Setting.Modulation].Value = OnOffEnum.Off;
+            settings[CallaRexModuleSettings.Setting.AmplitudeModulation].Value = OnOffEnum.Off;
+            settings[CallaRexModuleSettings.Setting.FrequencyControl].Value = CallaRexModuleSettings.FreqControlEnum.Automatic;
+            settings[CallaRexModuleSettings.Setting.Frequency].Value = 10F;
+            settings[CallaRexModuleSettings.Setting.ControlVoltage].Value = 1.5F;
 
             // Frontal panel inputs settings
-            settings[CallaRexModuleSettings.Setting.MultifuncInput1].Value = CallaRexModuleSettings.MultifuncInput1Enum.VDiode;
-            settings[CallaRexModuleSettings.Setting.MultifuncInput2].Value = CallaRexModuleSettings.MultifuncInput2Enum.Ammeter;
-            settings[CallaRexModuleSettings.Setting.MultifuncInput3].Value = CallaRexModuleSettings.MultifuncInput3Enum.SlottedLine;
-            settings[CallaRexModuleSettings.Setting.MultifuncInput4].Value = CallaRexModuleSettings.MultifuncInput4Enum.PowerMeter;
+            settings[CallaRexModuleSettings.Setting.MultiFuncInput1].Value = CallaRexModuleSettings.MultifuncInput1Enum.VDiode;
+            settings[CallaRexModuleSettings.Setting.MultiFuncInput2].Value = CallaRexModuleSettings.MultifuncInput2Enum.Ammeter;
+            settings[CallaRexModuleSettings.Setting.MultiFuncInput3].Value = CallaRexModuleSettings.MultifuncInput3Enum.SlottedLine;
+            settings[CallaRexModuleSettings.Setting.MultiFuncInput4].Value = CallaRexModuleSettings.MultifuncInput4Enum.PowerMeter;
 
             // Acquisition ADC filters
-            settings[CallaRexModuleSettings.Setting.ADC1_1Filter].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
-            settings[CallaRexModuleSettings.Setting.ADC1_2Filter].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
-            settings[CallaRexModuleSettings.Setting.ADC2_1Filter].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
-            settings[CallaRexModuleSettings.Setting.ADC2_2Filter].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
+            settings[CallaRexModuleSettings.Setting.FilterInput1].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
+            settings[CallaRexModuleSettings.Setting.FilterInput2].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
+            settings[CallaRexModuleSettings.Setting.FilterInput3].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
+            settings[CallaRexModuleSettings.Setting.FilterInput4].Value = CallaRexModuleSettings.ADCFilterEnum.Lowpass_10kHz;
 
-            settings[CallaRexModuleSettings.Setting.ADC1_1Gain].Value = CallaRexModuleSettings.GainEnum._0_dB;
-            settings[CallaRexModuleSettings.Setting.ADC1_2Gain].Value = CallaRexModuleSettings.GainEnum._0_dB;
-            settings[CallaRexModuleSettings.Setting.ADC2_1Gain].Value = CallaRexModuleSettings.GainEnum._0_dB;
-            settings[CallaRexModuleSettings.Setting.ADC2_2Gain].Value = CallaRexModuleSettings.GainEnum._0_dB;
+            settings[CallaRexModuleSettings.Setting.Gain1].Value = CallaRexModuleSettings.GainEnum._0_dB;
+            settings[CallaRexModuleSettings.Setting.Gain2].Value = CallaRexModuleSettings.GainEnum._0_dB;
+            settings[CallaRexModuleSettings.Setting.Gain3].Value = CallaRexModuleSettings.GainEnum._0_dB;
+            settings[CallaRexModuleSettings.Setting.Gain4].Value = CallaRexModuleSettings.GainEnum._0_dB;
 
             #endregion
         }
@@ -427,7 +427,7 @@ namespace RaltaLia.CallaRex
 							// The language is written back only when the dialog closes with OK.
 							// Cancel leaves the stored default language unchanged.
 							CallaRex app = (CallaRex)LVApp.GetApp();
-							string initialLanguage = (string)app.Settings[LVModuleSettings.Setting.DefaultLanguage].Value;
+							string initialLanguage = (string)app.Settings[(int)CallaRexSettings.Setting.Language].Value;
 							optionsForm.SetLanguageInCombo(initialLanguage);
 							optionsForm.ShowDialog();
                             // The result is read after ShowDialog returns. The form is kept and
@@ -435,7 +435,7 @@ namespace RaltaLia.CallaRex
                             // the stored language each time.
                             if (optionsForm.DialogResult == DialogResult.OK)
                             {
-                                app.Settings[LVModuleSettings.Setting.DefaultLanguage].Value = optionsForm.GetLanguageInCombo();
+                                app.Settings[(int)CallaRexSettings.Setting.Language].Value = optionsForm.GetLanguageInCombo();
                             }
 						break;
                         }

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Xml.XPath;
 using RaltaLia.Localization;
-using LVPowerMeter;
 
 #endregion
 
