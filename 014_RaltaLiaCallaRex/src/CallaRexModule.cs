@@ -136,7 +136,8 @@ namespace RaltaLia.CallaRex
 		private void OnFreqTimer(object sender, EventArgs e)
 		{
 			LVMWDaiController controller = (LVMWDaiController)((IFactory)mAcqFactory).GetInstanceOf(typeof(IMWDaiController));
-			if (controller == null || !controller.Connected)
+			// The frequency is read and tuned while the frequency meter is shown.
+			if (controller == null || !controller.Connected || !mModuleForm.FrequencyForm.Visible)
 			{
 				return;
 			}

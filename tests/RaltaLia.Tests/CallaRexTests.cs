@@ -1,0 +1,86 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using RaltaLia.CallaRex;
+using RaltaLia.CallaRex.Acq;
+using RaltaLia.Localization;
+using RaltaLia.LVMWDaiComm;
+using RaltaLia.Windows.Forms;
+using Xunit;
+
+namespace RaltaLia.Tests
+{
+	/// <summary>CallaRex as it starts: module, main form and settings against the box stand-in.</summary>
+	[Collection("DAI box")]
+	public class CallaRexTests
+	{
+		private static bool WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 300 && !condition(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			return condition();
+		}
+
+		private static bool Sent(params byte[] frame)
+		{
+			return WaitFor(() => AcqWrapped.CreateInstance().SentFrames.ToArray().Any(f => ((byte[])f).SequenceEqual(frame)));
+		}
+
+		[Fact]
+		public void SettingsReachTheBoxAndTheLanguageIsKept()
+		{
+			string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+			string box = Path.Combine(home, "box.txt");
+			Directory.CreateDirectory(home);
+			File.WriteAllText(box, "vco = 10.25");
+			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, box);
+			// The factory hands out one controller per process; another test may have made it.
+			((Hashtable)typeof(LVMWDaiAcqFactory).GetField("remoteObjects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+
+			LVModularApp app = (LVModularApp)Activator.CreateInstance(typeof(CallaRexModule).Assembly.GetType("RaltaLia.CallaRex.CallaRex"), true);
+			LVLanguage.InitializeResourceManager();
+			Assert.NotNull(app.StartApp());
+			LVMessagePopper.Close();
+			CallaRexModule module = (CallaRexModule)app.CurrentModule;
+			CallaRexModuleSettings settings = (CallaRexModuleSettings)module.Settings;
+			CallaRexModuleFrm form = (CallaRexModuleFrm)app.MainForm;
+			Assert.True((bool)app.Settings[(int)CallaRexSettings.Setting.Connected].Value);
+
+			// Input 1 at 20 dB: gain 0x02 + V diode 0x00 + 10 kHz filter 0x00 to ADC 1.
+			settings[CallaRexModuleSettings.Setting.Gain1].Value = CallaRexModuleSettings.GainEnum._20_dB;
+			Assert.True(Sent(0xAA, 0x05, 0x04, 0x02, 0xAB));
+			// RF power off sets bit 0 of the control register.
+			settings[CallaRexModuleSettings.Setting.Power].Value = Acq.OnOffEnum.Off;
+			Assert.True(Sent(0xAA, 0x02, 0x04, 0x01, 0xAB));
+
+			AcqWrapped.CreateInstance().SentFrames.Clear();
+			form.ResetSystem();
+			Assert.Equal(CallaRexModuleSettings.GainEnum._0_dB, settings[CallaRexModuleSettings.Setting.Gain1].Value);
+			Assert.True(Sent(0xAA, 0x05, 0x04, 0x01, 0xAB));
+			Assert.True(Sent(0xAA, 0x02, 0x04, 0x00, 0xAB));
+
+			// The meter asks the box for the VCO frequency while it is shown.
+			form.FrequencyForm.Show();
+			Assert.True(WaitFor(() => Math.Abs(module.CurrentVCOFreq - 10.25f) < 0.001f));
+			form.FrequencyForm.Hide();
+
+			app.Settings[(int)CallaRexSettings.Setting.Language].Value = "fr";
+			Assert.Equal("fr", Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
+			app.Dispose();
+
+			CallaRexSettings restarted = new CallaRexSettings();
+			restarted.Load(new LVXmlSettingsPersistor());
+			Assert.Equal("fr", restarted[CallaRexSettings.Setting.Language].Value);
+			Assert.Equal("fr", LVApp.getLanguageFromFile("CALLAREX"));
+			LVLanguage.SetLanguage("en");
+		}
+	}
+}
