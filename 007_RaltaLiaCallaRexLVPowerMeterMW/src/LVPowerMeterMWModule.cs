@@ -222,7 +222,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 					}
 					break;
 				case 4:
-					powerMeter.SendRFPower ((bool) Settings [4].Value);
+					LVPowerMeter.GetApp ().SendRFPower ((bool) Settings [4].Value);
 					break;
 			}
 		}
@@ -570,7 +570,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 					value = 0.0f;
 				}
 
-				if (units == LVPowerMeterSettings.Mode.dB)
+				if (units == LVPowerMeterSettings.Mode.Log)
 				{
 					// Values below 1e-5, including 0, show −90 dB; 0.002 gives about −27 dB.
 					if (value < 0.00001)

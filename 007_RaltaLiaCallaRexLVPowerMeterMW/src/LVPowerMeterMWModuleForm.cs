@@ -124,8 +124,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 			dt = dt.AddDays(fileVersionInfo.ProductBuildPart);
 
 			LVPowerMeterAppSettings appSettings = (LVPowerMeterAppSettings)((LVApp)LVPowerMeter.GetApp()).Settings;
-			appSettings[LVPowerMeterAppSettings.SETTING_VERSION].Value = fileVersionInfo.ProductVersion;
-			appSettings[LVPowerMeterAppSettings.SETTING_VERSION_YEAR].Value = dt.Year;
+			appSettings[LVPowerMeterAppSettings.Setting.Version].Value = fileVersionInfo.ProductVersion;
+			appSettings[LVPowerMeterAppSettings.Setting.ToYear].Value = dt.Year;
         }
 
         /// <summary>

@@ -62,13 +62,34 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		private System.Windows.Forms.MenuItem zeroAdjustMenuItem;
 		private System.Windows.Forms.MenuItem powerFactorMenuItem;
 		private int gainZeroAdjust;
+
+		/// <summary>
+		/// Builds the window owned by the host window hParent, with its display form, about box
+		/// and the timer that asks the box for a reading on each tick.
+		/// </summary>
+		public LVPowerMeterModuleForm(IntPtr hParent)
+		{
+			InitializeComponent();
+
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
+			mainMenu.EnableItemEvents();
+			base.Initialize();
+			Win32.SetWindowLong(Handle, Win32.GWW_HWNDPARENT, hParent);
+
+			powerMeterDisplayForm = new LVPowerMeterDisplayForm();
+			aboutForm = new LVAboutForm();
+			timer = new Timer(components);
+			timer.Interval = 100;
+			timer.Tick += new EventHandler(OnTick);
+			Load += new EventHandler(OnLoad);
+		}
 		
 		// ------------------------------
 		// E V E N T   H A N D L E R S
 		// ------------------------------
 		public void ResetSettings()
 		{
-			powerMeter.Module.Settings[(int)LVPowerMeterSettings.Num.FonctionMode].Value = LVPowerMeterSettings.Mode.Lin;
+			powerMeter.Module.Settings[(int)LVPowerMeterSettings.Setting.Mode].Value = LVPowerMeterSettings.Mode.Lin;
 		}
 
 		public void GetTableSetting(ref string instrument, ref string instrumentName, ref ArrayList setting)
@@ -76,7 +97,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			LVCommonSettings appSettings = powerMeter.Module.Settings;
 			instrument = powerMeter.GetType().Name;
 			LVRecordSetting setup;
-			if ((LVPowerMeterSettings.Mode)appSettings[(int)LVPowerMeterSettings.Num.FonctionMode].Value == LVPowerMeterSettings.Mode.Lin)
+			if ((LVPowerMeterSettings.Mode)appSettings[(int)LVPowerMeterSettings.Setting.Mode].Value == LVPowerMeterSettings.Mode.Lin)
 			{
 				setup = new LVRecordSetting(instrument, Strings.LKEY_52, Strings.LKEY_53, "");
 			}
@@ -229,7 +250,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			LVModule powerMeterModule = this.powerMeter.Module;
 			if (powerMeterModule != null)
 			{
-				if ((LVPowerMeterSettings.Mode)powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.FonctionMode].Value == LVPowerMeterSettings.Mode.Log)
+				if ((LVPowerMeterSettings.Mode)powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Mode].Value == LVPowerMeterSettings.Mode.Log)
 					this.statusBarPanel.Text = LVLanguage.GetText("LKEY_38", Assembly.GetExecutingAssembly());
 				else
 					this.statusBarPanel.Text = "";
@@ -266,14 +287,14 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		{
 			LVCommonSettings appSettings = powerMeter.Module.Settings;
 
-			appSettings[(int)LVPowerMeterSettings.Num.FonctionMode].SettingChanged += new EventHandler(OnSettingsChanged);
-			appSettings[(int)LVPowerMeterSettings.Num.FonctionMode].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Mode].SettingChanged += new EventHandler(OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Mode].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
 
-			appSettings[(int)LVPowerMeterSettings.Num.SelectRange].SettingChanged += new EventHandler(OnSettingsChanged);
-			appSettings[(int)LVPowerMeterSettings.Num.SelectRange].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Range].SettingChanged += new EventHandler(OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Range].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
 
-			appSettings[(int)LVPowerMeterSettings.Num.SelectGain].SettingChanged += new EventHandler(OnSettingsChanged);
-			appSettings[(int)LVPowerMeterSettings.Num.SelectGain].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Gain].SettingChanged += new EventHandler(OnSettingsChanged);
+			appSettings[(int)LVPowerMeterSettings.Setting.Gain].SettingChanged += new EventHandler(this.powerMeterDisplayForm.OnSettingsChanged);
 		}
 
 		public void SetRFPower(bool rfPowerState)
@@ -291,23 +312,23 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			// Select the range depending on the gain
 			switch (gain)
 			{
-				case (int)LVPowerMeterSettings.Gain._10dB:
+				case (int)LVPowerMeterSettings.Gain._0dB:
 					if (GetMode() == LVPowerMeterSettings.Mode.Lin)
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range._10_mW;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range._10_mW;
 					else
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range._10_dBm;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range._10_dBm;
 					break;
 				case (int)LVPowerMeterSettings.Gain._20dB:
 					if (GetMode() == LVPowerMeterSettings.Mode.Lin)
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range._1_mW;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range._1_mW;
 					else
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range._0_dBm;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range._0_dBm;
 					break;
-				case (int)LVPowerMeterSettings.Gain._30dB:
+				case (int)LVPowerMeterSettings.Gain._40dB:
 					if (GetMode() == LVPowerMeterSettings.Mode.Lin)
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range._100_uW;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range._100_uW;
 					else
-						powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value = LVPowerMeterSettings.Range.__10_dBm;
+						powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value = LVPowerMeterSettings.Range.__10_dBm;
 					break;
 			}
 		}
@@ -324,7 +345,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		{
 			// The current gain is OR-ed into the accumulated mask and never cleared here, so once
 			// a gain has been recorded it stays recorded for the life of the form.
-			gainZeroAdjust |= (int)this.powerMeter.Module.Settings[(int)LVPowerMeterSettings.Num.SelectGain].Value;
+			gainZeroAdjust |= (int)this.powerMeter.Module.Settings[(int)LVPowerMeterSettings.Setting.Gain].Value;
 		}
 
 		public virtual void SetMWGain(int port, int gain)
@@ -363,7 +384,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		protected override void OnMenuPopUp(Object sender, EventArgs e)
 		{	
 			string id = ((LVModuleMenuEventArgs) e).Id;
-			LVPowerMeterSettings.Mode mode = (LVPowerMeterSettings.Mode)this.powerMeter.Module.Settings[(int)LVPowerMeterSettings.Num.FonctionMode].Value;
+			LVPowerMeterSettings.Mode mode = (LVPowerMeterSettings.Mode)this.powerMeter.Module.Settings[(int)LVPowerMeterSettings.Setting.Mode].Value;
 			if( id == "View" )
 			{
 				if(mode == LVPowerMeterSettings.Mode.Lin)
@@ -411,11 +432,11 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			switch (((LVSetting) sender).Id)
 			{
 				// Linear/Log
-				case (int)LVPowerMeterSettings.Num.FonctionMode:
+				case (int)LVPowerMeterSettings.Setting.Mode:
 					SetStatusBarText();
 					// The range is recomputed from the current gain because the same gain maps to
 					// different ranges in linear and logarithmic modes.
-					SetRange((int)settingsList[(int)LVPowerMeterSettings.Num.SelectGain].Value);
+					SetRange((int)settingsList[(int)LVPowerMeterSettings.Setting.Gain].Value);
 					if ((LVPowerMeterSettings.Mode)((LVSetting)sender).Value == LVPowerMeterSettings.Mode.Lin)
 					{
 						tsBtnLog.Checked = false;
@@ -433,8 +454,8 @@ namespace RaltaLia.Instruments.LVPowerMeter
 					LVPowerMeter.GetApp().ChangeUnits();
 					break;
 				// Select gain
-				case (int)LVPowerMeterSettings.Num.SelectGain:
-					SetRange((int)settingsList[(int)LVPowerMeterSettings.Num.SelectGain].Value);
+				case (int)LVPowerMeterSettings.Setting.Gain:
+					SetRange((int)settingsList[(int)LVPowerMeterSettings.Setting.Gain].Value);
 					break; 
 			}	
 		}
@@ -450,7 +471,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			// Without a module, the mode falls back to linear, the range to -1 and the gain to 0
 			// dB.
 			if( powerMeterModule != null )
-				return (LVPowerMeterSettings.Mode)powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.FonctionMode].Value;
+				return (LVPowerMeterSettings.Mode)powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Mode].Value;
 			else
 				return LVPowerMeterSettings.Mode.Lin;
 		}
@@ -459,7 +480,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		{
 			LVModule powerMeterModule = this.powerMeter.Module;
 			if( powerMeterModule != null )
-				return (int)powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectRange].Value;
+				return (int)powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Range].Value;
 			else
 				return -1;
 		}
@@ -468,7 +489,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		{
 			LVModule powerMeterModule = this.powerMeter.Module;
 			if( powerMeterModule != null )
-				return (LVPowerMeterSettings.Gain)powerMeterModule.Settings[(int)LVPowerMeterSettings.Num.SelectGain].Value;
+				return (LVPowerMeterSettings.Gain)powerMeterModule.Settings[(int)LVPowerMeterSettings.Setting.Gain].Value;
 			else
 				return LVPowerMeterSettings.Gain._0dB;
 		}
@@ -557,19 +578,19 @@ namespace RaltaLia.Instruments.LVPowerMeter
 					}
 					break;
 				case "View.Linear":
-					settingsList[(int)LVPowerMeterSettings.Num.FonctionMode].Value = LVPowerMeterSettings.Mode.Lin;
+					settingsList[(int)LVPowerMeterSettings.Setting.Mode].Value = LVPowerMeterSettings.Mode.Lin;
 					break;
 				case "View.Logarithmic":
-					settingsList[(int)LVPowerMeterSettings.Num.FonctionMode].Value = LVPowerMeterSettings.Mode.Log;
+					settingsList[(int)LVPowerMeterSettings.Setting.Mode].Value = LVPowerMeterSettings.Mode.Log;
 					break;
 				case "View.StartZeroAdjust":
 					// Control to the zero adjust correct gain
-					if ((int)settingsList[(int)LVPowerMeterSettings.Num.SelectGain].Value == (int)LVPowerMeterSettings.Gain._30dB)
+					if ((int)settingsList[(int)LVPowerMeterSettings.Setting.Gain].Value == (int)LVPowerMeterSettings.Gain._40dB)
 					{
 						// At the 30 dB gain, a zero adjust is allowed only after both the 10 dB
 						// and 20 dB gains have been zero adjusted; gainZeroAdjust is treated as a
 						// bit set of gain values, so each gain value must occupy its own bit.
-						if (((gainZeroAdjust & (int)LVPowerMeterSettings.Gain._10dB) == 0) || ((gainZeroAdjust & (int)LVPowerMeterSettings.Gain._20dB) == 0))
+						if (((gainZeroAdjust & (int)LVPowerMeterSettings.Gain._0dB) == 0) || ((gainZeroAdjust & (int)LVPowerMeterSettings.Gain._20dB) == 0))
 						{
 							MessageBox.Show(LVLanguage.GetText("LKEY_50", Assembly.GetExecutingAssembly()), LVLanguage.GetText("LKEY_24", Assembly.GetExecutingAssembly()));
 							// The toolbar button and the menu item are both unchecked because the
@@ -591,7 +612,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 					zeroAdjusted = false;
 					zeroAdjustMenuItem.Checked = true;
 					tsBtnZeroAdjust.Checked = true;
-					settingsList[(int)LVPowerMeterSettings.Num.ZeroAdjust].Value = 1;
+					settingsList[(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 1;
 					break;
 				case "View.EndZeroAdjust":
 					LVMessagePopper.Close();
@@ -602,7 +623,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 					}
 					// Ending the adjust writes the sum of the three gain values to the ZeroAdjust
 					// setting; with one bit per gain this equals their combined mask.
-					settingsList[(int)LVPowerMeterSettings.Num.ZeroAdjust].Value = (int)LVPowerMeterSettings.Gain._10dB + (int)LVPowerMeterSettings.Gain._20dB + (int)LVPowerMeterSettings.Gain._30dB;
+					settingsList[(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = (int)LVPowerMeterSettings.Gain._0dB + (int)LVPowerMeterSettings.Gain._20dB + (int)LVPowerMeterSettings.Gain._40dB;
 					break;
 				case "Options.PowerFactor":
 					LVPowerMeterPowerFactorForm powerMeterPowerFactorForm = new LVPowerMeterPowerFactorForm();

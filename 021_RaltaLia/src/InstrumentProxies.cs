@@ -14,6 +14,24 @@ namespace RaltaLia
 	}
 
 	/// <summary>
+	/// An instrument that switches the RF output and tells its starting program when it does.
+	/// </summary>
+	public interface IRFPower
+	{
+		event InstrumentSettingRFPowerHandler SettingRFPower;
+		void SetRFPower(bool rfPower);
+	}
+
+	/// <summary>
+	/// An instrument that tells its starting program when the units it shows change.
+	/// </summary>
+	public interface IChangeUnits
+	{
+		event InstrumentModifyingHandler ChangeUnitsEvent;
+		void ChangeUnits();
+	}
+
+	/// <summary>
 	/// The window of an instrument, driven from the program that started it.
 	/// </summary>
 	public interface IWindowsFormProxy
