@@ -14,7 +14,8 @@ namespace RaltaLia
 	}
 
 	/// <summary>
-	/// An instrument that switches the RF output and tells its starting program when it does.
+	/// An instrument that switches the RF output of the acquisition box and tells its starting
+	/// program when its own setting changes it.
 	/// </summary>
 	public interface IRFPower
 	{
@@ -23,7 +24,7 @@ namespace RaltaLia
 	}
 
 	/// <summary>
-	/// An instrument that tells its starting program when the units it shows change.
+	/// An instrument whose units (linear, logarithmic) change; it tells its starting program.
 	/// </summary>
 	public interface IChangeUnits
 	{
