@@ -8,6 +8,8 @@
 //   swr1, swr2     SWR filter outputs in ADC counts
 //   scope1, scope2 scope samples (0-255, 128 = 0 V on a bipolar input), repeated over the capture
 //   model, revision  firmware model and revision
+//   power4         RF power (mW) at the power meter's sensor while RF is on; when set, input 4
+//                  reads the sensor's bridge (see PowerMeterCount) instead of adc4
 // Deleting the file makes the box stop answering.
 using System;
 using System.Collections;
@@ -29,6 +31,10 @@ namespace RaltaLia.LVMWDaiComm
 		private ArrayList mSentFrames = ArrayList.Synchronized(new ArrayList());
 		private byte mRequest;
 		private bool mTrigHardware;
+		private int mCtrlReg = 0x01;
+		private int mDac4;
+		private int mACSource;
+		private int mADC4;
 
 		/// <summary>Returns the driver.</summary>
 		public static AcqWrapped CreateInstance()
@@ -69,6 +75,14 @@ namespace RaltaLia.LVMWDaiComm
 			mSentFrames.Add(copy);
 			if (frame[1] == 0x0A)
 				mTrigHardware = (frame[4] & 0x02) != 0;
+			if (frame[1] == 0x02)
+				mCtrlReg = frame[3];
+			if (frame[1] == 0x01)
+				mACSource = frame[3] + 256 * frame[4];
+			if (frame[1] == 0x09)
+				mADC4 = frame[3];
+			if (frame[1] == 0x0B && (frame[4] & 0x1F) == 0)
+				mDac4 = (frame[5] << 16) + (frame[6] << 8) + frame[7];
 			mRequest = (frame[1] >= 0x20) ? frame[1] : (byte)0;
 			return 1;
 		}
@@ -116,6 +130,8 @@ namespace RaltaLia.LVMWDaiComm
 				case 0x22:
 				case 0x23:
 				case 0x24:
+					if (request == 0x24 && box.ContainsKey("power4"))
+						return Frame(request, PowerMeterCount(box));
 					return Frame(request, Count(box, "adc" + (request - 0x20), 1));
 				case 0x25:
 					return Frame(request, Count(box, "swr1", 1), Count(box, "swr2", 1));
@@ -135,6 +151,23 @@ namespace RaltaLia.LVMWDaiComm
 					return new byte[] { 0xAA, request, 0x01, 0xAB };
 			}
 			return null;
+		}
+
+		// The power meter's sensor is held at 10 mW of heat by the program's loop: the RF input
+		// (power4 while the control register's bit 0 is clear), the DC of DAC 4 (2.697 V full
+		// scale into 400 ohm) and the AC source (0.1 mW at full scale). Input 4 reads 2048 plus
+		// the heat missing, 2 counts per uW (20 with the ADC 4 gain bits 2 or 4), and 2048
+		// while grounded (control register bit 0x20 clear).
+		private int PowerMeterCount(Hashtable box)
+		{
+			if ((mCtrlReg & 0x20) == 0)
+				return 2048;
+			double rf = ((mCtrlReg & 0x01) == 0) ? ((double[])box["power4"])[0] : 0;
+			double dac = mDac4 / (double)0xFFFFFF;
+			double ac = mACSource / 1023.0;
+			double heat = rf + 2.697 * 2.697 / 400 * 1000 * dac * dac + 0.1 * ac * ac;
+			double perMicroWatt = ((mADC4 & 0x06) != 0) ? 20 : 2;
+			return (int)Math.Max(0, Math.Min(4095, 2048 + perMicroWatt * 1000 * (10 - heat)));
 		}
 
 		private static byte[] Frame(byte request, params int[] counts)

@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using RaltaLia.Acq;
+using RaltaLia.CallaRex.Acq;
+using RaltaLia.CallaRex.LVPowerMeterMW;
+using RaltaLia.Instruments.LVPowerMeter;
+using RaltaLia.LVMWDaiComm;
+using Xunit;
+
+namespace RaltaLia.Tests
+{
+	/// <summary>
+	/// Power meter (007, 017) against the acquisition server and the box stand-in.
+	/// </summary>
+	[Collection("DAI box")]
+	public class PowerMeterTests
+	{
+		// Pumps the message loop until paramDone holds or paramMs have passed.
+		private static bool Wait(Func<bool> paramDone, int paramMs)
+		{
+			DateTime aEnd = DateTime.Now.AddMilliseconds(paramMs);
+			while (!paramDone() && DateTime.Now < aEnd)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			return paramDone();
+		}
+
+		private static ToolStripButton Button(Control paramForm, string paramTag)
+		{
+			foreach (Control aControl in paramForm.Controls)
+				if (aControl is ToolStrip)
+					foreach (ToolStripItem aItem in ((ToolStrip)aControl).Items)
+						if ((string)aItem.Tag == paramTag)
+							return (ToolStripButton)aItem;
+			return null;
+		}
+
+		private static float Shown(LVPowerMeterModuleForm paramForm)
+		{
+			return Convert.ToSingle(paramForm.DisplayForm.DisplayValue);
+		}
+
+		[Fact]
+		public void ReadingFollowsTheBoxAfterZeroAdjustInTheGainOrder()
+		{
+			string aBox = Path.GetTempFileName();
+			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, aBox);
+			File.WriteAllText(aBox, "power4 = 5");
+			new LVMWDaiAcqFactory();
+			LVMWDaiController aCtl = new LVMWDaiController();
+			aCtl.Connect();
+			aCtl.StartAcquisition();
+			aCtl.SetADC4Gain(1);
+			try
+			{
+				// The program as its Main builds it; the test plays the host, which switches the box's
+				// RF output when the instrument asks.
+				LVPowerMeterMWModule aModule = new LVPowerMeterMWModule(IntPtr.Zero);
+				aModule.Initialize();
+				LVPowerMeter aApp = new LVPowerMeter(aModule, "tcp://localhost:9145/CallaRexAcq.rem", "");
+				aApp.SettingRFPower += delegate(LVInstrumentEventArgs e, bool rf) { aCtl.SetRFPower(rf); aCtl.SendCtrlReg(); };
+				aModule.StartThreads();
+				LVPowerMeterModuleForm aForm = (LVPowerMeterModuleForm)aModule.ModuleForm;
+				aForm.Show();
+				Assert.True(Wait(() => (bool)aModule.Settings[4].Value, 5000));
+
+				// 30 dB (gain 4) before 10 dB and 20 dB: refused with a message.
+				aModule.Settings[1].Value = 4;
+				string aRefusal = null;
+				System.Windows.Forms.Timer aCloser = new System.Windows.Forms.Timer();
+				aCloser.Interval = 200;
+				aCloser.Tick += delegate
+				{
+					Form aMessage = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+					if (aMessage != null)
+					{
+						aRefusal = aMessage.Text;
+						aMessage.Close();
+					}
+				};
+				aCloser.Start();
+				Button(aForm, "View.ZeroAdjust").PerformClick();
+				aCloser.Stop();
+				Assert.NotNull(aRefusal);
+				Assert.Equal(0, (int)aModule.Settings[3].Value);
+
+				// At 10 dB the stages run to their end and the reading follows the box.
+				aModule.Settings[1].Value = 1;
+				Button(aForm, "View.ZeroAdjust").PerformClick();
+				Assert.True(Wait(() => aForm.ZeroAdjusted && (int)aModule.Settings[3].Value == 0, 60000));
+				Assert.True(Wait(() => Math.Abs(Shown(aForm) - 5f) < 0.1f, 10000), aForm.DisplayForm.DisplayValue);
+				File.WriteAllText(aBox, "power4 = 2");
+				Assert.True(Wait(() => Math.Abs(Shown(aForm) - 2f) < 0.1f, 10000), aForm.DisplayForm.DisplayValue);
+				Button(aForm, "View.Log").PerformClick();
+				Assert.True(Wait(() => Math.Abs(Shown(aForm) - 3.01f) < 0.1f, 10000), aForm.DisplayForm.DisplayValue);
+				// No power gives the floor of -90 dBm.
+				aModule.SetRFPower(false);
+				Assert.True(Wait(() => Shown(aForm) == -90f, 10000), aForm.DisplayForm.DisplayValue);
+				aForm.Close();
+			}
+			finally
+			{
+				aCtl.Disconnect();
+				File.Delete(aBox);
+			}
+		}
+
+		[Fact]
+		public void PowerFactorStaysWithinHalfToOne()
+		{
+			LVPowerMeterSettings aSettings = new LVPowerMeterSettings();
+			aSettings[LVPowerMeterSettings.Setting.PowerFactor].Value = 0.5f;
+			Assert.ThrowsAny<Exception>(() => aSettings[LVPowerMeterSettings.Setting.PowerFactor].Value = 1.1f);
+			Assert.ThrowsAny<Exception>(() => aSettings[LVPowerMeterSettings.Setting.PowerFactor].Value = 0.4f);
+			Assert.Equal(0.5f, aSettings[LVPowerMeterSettings.Setting.PowerFactor].Value);
+		}
+	}
+}
