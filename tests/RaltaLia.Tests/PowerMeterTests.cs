@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -48,11 +50,16 @@ namespace RaltaLia.Tests
 		[Fact]
 		public void ReadingFollowsTheBoxAfterZeroAdjustInTheGainOrder()
 		{
+			// The server reads the record class by its program's name; this test host's domain
+			// does not look for .exe files, so hand it the loaded one.
+			AppDomain.CurrentDomain.AssemblyResolve += delegate(object s, ResolveEventArgs e) { return AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == e.Name); };
 			string aBox = Path.GetTempFileName();
 			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, aBox);
 			File.WriteAllText(aBox, "power4 = 5");
-			new LVMWDaiAcqFactory();
-			LVMWDaiController aCtl = new LVMWDaiController();
+			// The server hands out the one controller it keeps; forget any other test's.
+			Hashtable aServed = (Hashtable)typeof(LVMWDaiAcqFactory).GetField("remoteObjects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			aServed.Clear();
+			LVMWDaiController aCtl = (LVMWDaiController)new LVMWDaiAcqFactory().CreateInstance(typeof(IMWDaiController), null);
 			aCtl.Connect();
 			aCtl.StartAcquisition();
 			aCtl.SetADC4Gain(1);
@@ -106,6 +113,7 @@ namespace RaltaLia.Tests
 			finally
 			{
 				aCtl.Disconnect();
+				aServed.Clear();
 				File.Delete(aBox);
 			}
 		}
