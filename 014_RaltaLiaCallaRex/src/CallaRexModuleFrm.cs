@@ -822,7 +822,6 @@ namespace RaltaLia.CallaRex
 			// 
 			this.idProvider.SetId(this.HelpMenuHomePage, "Help.HomePage");
 			this.HelpMenuHomePage.Index = 2;
-			this.HelpMenuHomePage.MdiList = true;
 			this.HelpMenuHomePage.Tag = "Help.HomePage";
 			this.HelpMenuHomePage.Text = "Visit our Website";
 			this.languageProvider.SetTranslationID(this.HelpMenuHomePage, "LKEY_178");
