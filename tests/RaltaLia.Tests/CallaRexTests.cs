@@ -74,7 +74,10 @@ namespace RaltaLia.Tests
 
 			app.Settings[(int)CallaRexSettings.Setting.Language].Value = "fr";
 			Assert.Equal("fr", Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
-			app.Dispose();
+			// File > Exit: closing the main form disposes it and the app, which saves the settings.
+			form.Show();
+			form.Close();
+			Assert.True(form.IsDisposed);
 
 			CallaRexSettings restarted = new CallaRexSettings();
 			restarted.Load(new LVXmlSettingsPersistor());
