@@ -603,16 +603,16 @@ namespace RaltaLia.App
             this.probeButton.Enabled = this.probeBarMenus;
             this.probeButton.Visible = this.probeBarMenus;
 
-            // The Instruments menu and toolbar appear when any of the probe bar, oscilloscope,
+            // The Instruments menu and toolbar appear when any of the probe bar, function generator, oscilloscope,
             // spectrum, TRMS, logic analyzer, BER or multimeter flags is set. The same expression
             // is repeated four times, so all four copies must be changed together.
-            this.instrumentsMenuItem.Enabled = (this.probeBarMenus || this.oscilloscopeMenus || this.spectrumMenus || 
+            this.instrumentsMenuItem.Enabled = (this.probeBarMenus || this.functionGenMenus || this.oscilloscopeMenus || this.spectrumMenus || 
                 this.trmsMenus || this.logicAnalyzerMenus || this.berMenus || this.multimeterMenus);
-            this.instrumentsMenuItem.Visible = (this.probeBarMenus || this.oscilloscopeMenus || this.spectrumMenus || 
+            this.instrumentsMenuItem.Visible = (this.probeBarMenus || this.functionGenMenus || this.oscilloscopeMenus || this.spectrumMenus || 
                 this.trmsMenus || this.logicAnalyzerMenus || this.berMenus || this.multimeterMenus);
-            this.instrumentsToolStrip.Enabled = (this.probeBarMenus || this.oscilloscopeMenus || this.spectrumMenus || 
+            this.instrumentsToolStrip.Enabled = (this.probeBarMenus || this.functionGenMenus || this.oscilloscopeMenus || this.spectrumMenus || 
                 this.trmsMenus || this.logicAnalyzerMenus || this.berMenus || this.multimeterMenus);
-            this.instrumentsToolStrip.Visible = (this.probeBarMenus || this.oscilloscopeMenus || this.spectrumMenus || 
+            this.instrumentsToolStrip.Visible = (this.probeBarMenus || this.functionGenMenus || this.oscilloscopeMenus || this.spectrumMenus || 
                 this.trmsMenus || this.logicAnalyzerMenus || this.berMenus || this.multimeterMenus);
 
             this.aboutMenuItem.Enabled = this.resKeyAbout != "";
@@ -703,14 +703,13 @@ namespace RaltaLia.App
                     case "Help.Contents":
                         break;
                     case "File.RestoreSettings":
-                        // RestoreInstrumentsSettings is called once for each Setting in the
-                        // collection, right after that setting is reset. If the collection is
-                        // empty, neither reset happens.
+                        // Every Setting in the collection is reset, then the instruments are
+                        // asked once to restore theirs.
                         foreach (RaltaLia.Settings.Setting settings in App.Current.Settings)
                         {
                             settings.ResetAllSettings();
-                            App.Current.InstrumentMngr.RestoreInstrumentsSettings();
                         }
+                        App.Current.InstrumentMngr.RestoreInstrumentsSettings();
                         break;
                     case "Help.HomePage":
                         App.OpenBrowser("https://www.instruments.example");

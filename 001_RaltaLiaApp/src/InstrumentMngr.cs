@@ -233,8 +233,8 @@ namespace RaltaLia.App
 
         public void Dispose()
         {
-            // new TimeSpan(1000) is 1000 ticks, i.e. 0.1 ms, for the host to close.
-            this.host.Close(new TimeSpan(1000));
+            // The host gets one second to close.
+            this.host.Close(TimeSpan.FromSeconds(1));
             this.factory.Dispose();
             GC.SuppressFinalize(this);
         }

@@ -29,7 +29,7 @@ namespace RaltaLia.App
             CultureInfo[] all = CultureInfo.GetCultures(CultureTypes.AllCultures);
             for (int i = 0; i < all.Length; i++)
             {
-                if ((Directory.Exists(aStartUpPath + @"\" + all[i].Name) == true)
+                if ((Directory.Exists(Path.Combine(aStartUpPath, all[i].Name)) == true)
                     && (all[i].Name != ""))
                 {
                     CultureInfoItem culture = new CultureInfoItem(all[i]);

@@ -89,7 +89,7 @@ namespace RaltaLia.App
         /// </summary>
         private void RestoreLanguage()
         {
-            this.languageComboBox.SetLanguage(App.CurrentCulture.TwoLetterISOLanguageName);
+            this.languageComboBox.SetLanguage(App.CurrentCulture);
         }
 
         /// <summary>
