@@ -42,6 +42,25 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
 		private System.Windows.Forms.MenuItem zeroAdjustMenuItem;
 		private System.Windows.Forms.Timer timer;
 
+		/// <summary>
+		/// Builds the window owned by the host window hParent, with its display form, about box
+		/// and the timer that asks the box for readings during continuous refresh.
+		/// </summary>
+		public LVAmVoltmeterModuleForm(IntPtr hParent)
+		{
+			InitializeComponent();
+
+			RaltaLia.Localization.LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
+			mainMenu.EnableItemEvents();
+			base.Initialize();
+			Win32.SetWindowLong(Handle, Win32.GWW_HWNDPARENT, hParent);
+
+			amVoltmeterDisplayForm = new LVAmVoltmeterDisplayForm();
+			aboutForm = new LVAmVoltmeterAboutForm();
+			timer = new System.Windows.Forms.Timer(components);
+			timer.Tick += new EventHandler(OnTick);
+		}
+
 		#region Gestion des paramètres de persistance
 
 		/// <summary>
@@ -289,6 +308,8 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
 			// refresh command.
 			this.UpdateDisplayA(0);
 			this.UpdateDisplayV(0);
+			// A refresh mode kept from the last run would make the toggle below stop the refresh.
+			LVAmVoltmeter.GetApp().Module.Settings[(int)LVAmVoltmeterSettings.Setting.Refresh].Value = LVAmVoltmeterSettings.RefreshMode.Stopped;
 			InitEventPropertyGrid();
 			// Continuous refresh is started only if the stored mode is not already continuous.
 			// Otherwise this same command turns it off.

@@ -32,7 +32,8 @@ namespace RaltaLia.CallaRex.LVAmVoltmeterMW
 
 		public override object Clone()
 		{
-			AmVoltmeterData DataCopy = null;
+			AmVoltmeterData DataCopy = new AmVoltmeterData();
+			mData.CopyTo(DataCopy.mData, 0);
 
 			return DataCopy;
 		}

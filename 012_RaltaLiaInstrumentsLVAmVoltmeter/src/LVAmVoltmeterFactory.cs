@@ -1,0 +1,61 @@
+using System;
+
+using RaltaLia;
+using RaltaLia.AcqInterfaces;
+
+namespace RaltaLia.Instruments.LVAmVoltmeter
+{
+	/// <summary>
+	/// Factory the main program reaches over remoting for the instrument and its window.
+	/// </summary>
+	public sealed class LVAmVoltmeterFactory : MarshalByRefObject, IFactory
+	{
+		/// <summary>
+		/// "IInstrument" gives the instrument, "IWindowsFormProxy" a proxy of its window (also an
+		/// IDataInstrumentProxy).
+		/// </summary>
+		/// <exception cref="System.Exception">Thrown if the requested interface is not known.</exception>
+		public object CreateInstance(Type interfaceType, object[] args)
+		{
+			switch (interfaceType.Name)
+			{
+				case "IInstrument":
+					return LVAmVoltmeter.GetApp();
+				case "IWindowsFormProxy":
+					System.Windows.Forms.Form form = LVAmVoltmeter.GetApp().MainForm;
+					return (form != null) ? new LVAmVoltmeterFormProxy(form) : null;
+				default:
+					throw new Exception("The type " + interfaceType.FullName + " is not known to " + GetType().FullName);
+			}
+		}
+
+		/// <exception cref="System.NotSupportedException"/>
+		public object GetInstanceOf(Type type)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <exception cref="System.NotSupportedException"/>
+		public object CreateMultiInstance(Type interfaceType, int index, object[] args)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <exception cref="System.NotSupportedException"/>
+		public object GetMultiInstanceOf(Type type, int index)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <exception cref="System.NotSupportedException"/>
+		public int GetNbInstance(Type type)
+		{
+			throw new NotSupportedException();
+		}
+
+		public override object InitializeLifetimeService()
+		{
+			return null;	// Never destroy the factory
+		}
+	}
+}
