@@ -118,10 +118,11 @@ namespace RaltaLia.Tests
 
 			// Voltmeter (ADC 1) then ammeter (ADC 2): reference source 0x20, then back to the probe,
 			// each with gain 1.
-			byte[][] adcFrames = AcqWrapped.CreateInstance().SentFrames.ToArray().Cast<byte[]>().Where(f => f[1] == 0x05 || f[1] == 0x06).ToArray();
+			Func<byte[][]> adcFrames = () => AcqWrapped.CreateInstance().SentFrames.ToArray().Cast<byte[]>().Where(f => f[1] == 0x05 || f[1] == 0x06).ToArray();
+			WaitFor(() => adcFrames().Length >= 4);
 			Assert.Equal(new byte[][] {
 				new byte[] { 0xAA, 0x05, 0x04, 0x21, 0xAB }, new byte[] { 0xAA, 0x05, 0x04, 0x01, 0xAB },
-				new byte[] { 0xAA, 0x06, 0x04, 0x21, 0xAB }, new byte[] { 0xAA, 0x06, 0x04, 0x01, 0xAB } }, adcFrames);
+				new byte[] { 0xAA, 0x06, 0x04, 0x21, 0xAB }, new byte[] { 0xAA, 0x06, 0x04, 0x01, 0xAB } }, adcFrames());
 
 			// The stand-in reads the same input on both sources, so the offsets are the readings:
 			// 0 mA, and (0 - 0.385) / 0.538 = -0.72 V; a raised input reads above them.
