@@ -48,6 +48,9 @@ namespace RaltaLia.Tests
 
 			public void Dispose()
 			{
+				// The program ends with its window; here the refresh timer is stopped first.
+				if ((int)Module.Settings[(int)LVAmVoltmeterSettings.Setting.Refresh].Value == (int)LVAmVoltmeterSettings.RefreshMode.ContinuousRefresh)
+					Form.Menu.MenuItems[1].MenuItems[1].PerformClick();
 				Form.Close();
 				Controller.StopAcquisition();
 				File.Delete(Box);
