@@ -189,7 +189,7 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 					swrDisplayValue = 0.0f;
 				else
 				{
-					if (units == LVSWRMeterSettings.Mode.NormalizedVSWR)
+					if (units == LVSWRMeterSettings.Mode.Lin)
 						swrDisplayValue	= (float)Math.Sqrt(refLevel / swrValue);
 					else
 					{
@@ -232,8 +232,8 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 
 			LVSWRMeterAppSettings appSettings;
 			appSettings = (LVSWRMeterAppSettings)((LVApp)LVSWRMeter.GetApp()).Settings;
-			appSettings[LVSWRMeterAppSettings.Setting.version].Value = versionInfo.ProductVersion;
-			appSettings[LVSWRMeterAppSettings.Setting.date].Value = date.Year;
+			appSettings[LVSWRMeterAppSettings.Setting.Version].Value = versionInfo.ProductVersion;
+			appSettings[LVSWRMeterAppSettings.Setting.ToYear].Value = date.Year;
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
     public class SWRMeterData : LVAcqData
 	{
 		private const int NB_BYTES = 8;
-		unsafe public SWRMeterData() : base((LVAcqDataType)0xFA, NB_BYTES) {}
+		unsafe public SWRMeterData() : base(LVAcqDataType.SWRFILTEROUT, NB_BYTES) {}
 
 		public override object Clone()
 		{
@@ -307,10 +307,10 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 			float convertedValue = 0;
 			switch (units)
 			{
-				case LVSWRMeterSettings.Mode.NormalizedVSWR:
+				case LVSWRMeterSettings.Mode.Lin:
 					convertedValue = swrMeterValue;
 					break;
-				case LVSWRMeterSettings.Mode.VSWR:
+				case LVSWRMeterSettings.Mode.Log:
 					// Readings below 0.00001 return -90 so the logarithm is never taken of zero.
 					if (swrMeterValue < 0.00001)
 						convertedValue = -90.0f;

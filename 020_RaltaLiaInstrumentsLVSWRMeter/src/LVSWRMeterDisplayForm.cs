@@ -17,6 +17,12 @@ namespace RaltaLia.Instruments.LVSWRMeter
        
         LVSWRMeterModuleForm swrMeterForm;
 
+        public LVSWRMeterDisplayForm()
+        {
+            InitializeComponent();
+            LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
+        }
+
         ////////////////////////// Public methods & properties ///////////////////////////
 
         /// <summary>

@@ -48,6 +48,26 @@ namespace RaltaLia.Instruments.LVSWRMeter
         private System.Windows.Forms.MenuItem optionsMenuSetReference;
         private System.Windows.Forms.MenuItem optionsMenuResetOptions;
         private System.Windows.Forms.Timer timer;
+
+        /// <summary>
+        /// Builds the window owned by the host window hParent, with its display form, about box
+        /// and the timer that asks the box for the SWR filter output on each tick.
+        /// </summary>
+        public LVSWRMeterModuleForm(IntPtr hParent)
+        {
+            InitializeComponent();
+
+            LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
+            mainMenu.EnableItemEvents();
+            base.Initialize();
+            Win32.SetWindowLong(Handle, Win32.GWW_HWNDPARENT, hParent);
+
+            swrMeterDisplayForm = new LVSWRMeterDisplayForm();
+            aboutForm = new LVAboutForm();
+            timer = new System.Windows.Forms.Timer(components);
+            timer.Interval = 100;
+            timer.Tick += new EventHandler(OnTick);
+        }
 //--------------------------------------------------------------------------------------	
 // Public Methods
 //--------------------------------------------------------------------------------------	
@@ -187,8 +207,8 @@ namespace RaltaLia.Instruments.LVSWRMeter
             LVCommonSettings settings = swrMeter.Module.Settings;
             settings[(int)LVSWRMeterSettings.Setting.Mode].SettingChanged += new EventHandler(OnSettingsChanged);
             settings[(int)LVSWRMeterSettings.Setting.Mode].SettingChanged += new EventHandler(swrMeterDisplayForm.OnSettingsChanged);
-            settings[(int)LVSWRMeterSettings.Setting.MWGain].SettingChanged += new EventHandler(OnSettingsChanged);
-            settings[(int)LVSWRMeterSettings.Setting.MWGain].SettingChanged += new EventHandler(swrMeterDisplayForm.OnSettingsChanged);
+            settings[(int)LVSWRMeterSettings.Setting.Gain].SettingChanged += new EventHandler(OnSettingsChanged);
+            settings[(int)LVSWRMeterSettings.Setting.Gain].SettingChanged += new EventHandler(swrMeterDisplayForm.OnSettingsChanged);
         }
         /// <summary>
         /// Only port 3 accepts a gain, and only the values 1, 2 or 4; anything else is ignored
@@ -204,7 +224,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
                     gain == 2 ||
                     gain == 4)
                 {
-                    module.Settings[(int)LVSWRMeterSettings.Setting.MWGain].Value = gain;
+                    module.Settings[(int)LVSWRMeterSettings.Setting.Gain].Value = gain;
                 }
             }
         }
@@ -217,12 +237,12 @@ namespace RaltaLia.Instruments.LVSWRMeter
         protected override void Initialize()
         {
             swrMeter = LVSWRMeter.GetApp();            
-            LVAbstractAcqFactory acqFactory = swrMeter.Module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = swrMeter.Module.AcqFactory;
                        
             // The start dialog is modal, so the display and timer wait until it is closed. It is
             // shown only while FirstStart is true; the reset-options command sets it back to true
             // for the next start.
-            if ((bool)swrMeter.Module.Settings[(int)LVSWRMeterSettings.Setting.FirstStart].Value == true)
+            if ((bool)swrMeter.Module.Settings[(int)LVSWRMeterSettings.Setting.ShowWarning].Value == true)
             {
                 LVSWRMeterStartForm startForm = new LVSWRMeterStartForm();
                 startForm.ShowDialog();
@@ -283,7 +303,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
         protected void OnSettingsChanged(object sender, EventArgs e)
         {
             LVSWRMeterModule module = LVSWRMeter.GetApp().Module;
-            LVAbstractAcqFactory acqFactory = module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = module.AcqFactory;
             LVCommonSettings settings = module.Settings;
             
             int setid = ((LVSetting)sender).Id;
@@ -364,7 +384,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
 //--------------------------------------------------------------------------------------
         private void ProcessCommand(string id)
         {
-            LVAbstractAcqFactory acqFactory = LVSWRMeter.GetApp().Module.AcqFactory;
+            RaltaLia.AcqInterfaces.IFactory acqFactory = LVSWRMeter.GetApp().Module.AcqFactory;
             LVCommonSettings settings = LVSWRMeter.GetApp().Module.Settings;
 
             switch (id)
@@ -396,7 +416,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
                 case "Options.ResetOptions":
                     if (MessageBox.Show(Strings.LKEY_58, Strings.LKEY_24, MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        settings[(int)LVSWRMeterSettings.Setting.FirstStart].Value = true;
+                        settings[(int)LVSWRMeterSettings.Setting.ShowWarning].Value = true;
                     }
                     break;
                 case "Help.Contents":
@@ -459,7 +479,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
         private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Force the focus to the parent window
-            long hWnd = LVSWRMeter.GetApp().GetWndParent().ToInt32();
+            int hWnd = LVSWRMeter.GetApp().GetWndParent().ToInt32();
             Win32.SetActiveWindow(hWnd);
             Win32.SetFocus(hWnd);
         }
