@@ -129,6 +129,12 @@ namespace RaltaLia.Instruments.LVSWRMeter
         /// </summary>
         public void UpdateDisplay(float swrMeterValue, float swrSignalPower)
         {
+            // Readings arrive on the acquisition thread; the controls are drawn on the form's.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<float, float>(UpdateDisplay), swrMeterValue, swrSignalPower);
+                return;
+            }
             string displayFormat = "0.00";
             
             // Turn LED Red if the swr meter value is over 95 %
