@@ -37,7 +37,7 @@ namespace RaltaLia.Tests
 		}
 
 		// The factory hands out one controller per process; forget it so each test makes its own.
-		private static void ForgetController()
+		internal static void ForgetController()
 		{
 			((Hashtable)typeof(LVMWDaiAcqFactory).GetField("remoteObjects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		}

@@ -124,6 +124,7 @@ namespace RaltaLia.Tests
 			finally
 			{
 				aCtl.Disconnect();
+				AcqTests.ForgetController();
 				File.Delete(aBox);
 			}
 		}
