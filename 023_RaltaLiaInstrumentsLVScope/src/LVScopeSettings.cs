@@ -147,14 +147,14 @@ namespace RaltaLia.Instruments.LVScope
 			LVSettingCategory[] both = new LVSettingCategory[] { new LVSettingCategory("Scope"), new LVSettingCategory("ScopeXY") };
 			LVSettingCategory[] yt = new LVSettingCategory[] { new LVSettingCategory("Scope") };
 
-			mSettings.Add(new LVComboBoxSetting(Input.Input1, (int)Setting.Port1_Input, "LKEY_21", "LKEY_16", "", typeof(Input), both));
-			mSettings.Add(new LVComboBoxSetting(Scale._1_V, (int)Setting.Port1_Gain, "LKEY_22", "LKEY_16", "", typeof(Scale), both));
-			mSettings.Add(new LVComboBoxSetting(Coupling.DC, (int)Setting.Port1_Coupling, "LKEY_23", "LKEY_16", "", typeof(Coupling), both));
-			mSettings.Add(Position(Setting.Port1_Position, "LKEY_16", both));
-			mSettings.Add(new LVComboBoxSetting(Input.Input2, (int)Setting.Port2_Input, "LKEY_21", "LKEY_17", "", typeof(Input), both));
-			mSettings.Add(new LVComboBoxSetting(Scale._1_V, (int)Setting.Port2_Gain, "LKEY_22", "LKEY_17", "", typeof(Scale), both));
-			mSettings.Add(new LVComboBoxSetting(Coupling.DC, (int)Setting.Port2_Coupling, "LKEY_23", "LKEY_17", "", typeof(Coupling), both));
-			mSettings.Add(Position(Setting.Port2_Position, "LKEY_17", both));
+			mSettings.Add(new LVComboBoxSetting(Input.Input1, (int)Setting.Port1_Input, "LKEY_21", "LKEY_59", "", typeof(Input), both));
+			mSettings.Add(new LVComboBoxSetting(Scale._1_V, (int)Setting.Port1_Gain, "LKEY_22", "LKEY_59", "", typeof(Scale), both));
+			mSettings.Add(new LVComboBoxSetting(Coupling.DC, (int)Setting.Port1_Coupling, "LKEY_23", "LKEY_59", "", typeof(Coupling), both));
+			mSettings.Add(Position(Setting.Port1_Position, "LKEY_59", both));
+			mSettings.Add(new LVComboBoxSetting(Input.Input2, (int)Setting.Port2_Input, "LKEY_21", "LKEY_60", "", typeof(Input), both));
+			mSettings.Add(new LVComboBoxSetting(Scale._1_V, (int)Setting.Port2_Gain, "LKEY_22", "LKEY_60", "", typeof(Scale), both));
+			mSettings.Add(new LVComboBoxSetting(Coupling.DC, (int)Setting.Port2_Coupling, "LKEY_23", "LKEY_60", "", typeof(Coupling), both));
+			mSettings.Add(Position(Setting.Port2_Position, "LKEY_60", both));
 
 			mSettings.Add(new LVComboBoxSetting(Source.Ch1, (int)Setting.Trigger_Source, "LKEY_58", "LKEY_30", "", typeof(Source), yt));
 			mSettings.Add(new LVComboBoxSetting(TriggerMode.Auto, (int)Setting.Trigger_Mode, "LKEY_25", "LKEY_30", "", typeof(TriggerMode), yt));

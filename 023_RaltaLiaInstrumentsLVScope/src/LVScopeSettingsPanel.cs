@@ -50,7 +50,13 @@ namespace RaltaLia.Instruments.LVScope
 		protected override PropertyBag InitializePropertyGrid()
 		{
 			PropertyBag bag = new PropertyBag();
-			ActivateSection(LVScope.GetApp().Module.Settings, bag, new LVSettingCategory("Scope"));
+			LVCommonSettings settings = LVScope.GetApp().Module.Settings;
+			// Mono's grid leaves out a setting named as its own group (the time base): a space
+			// tells them apart.
+			foreach (LVSetting setting in settings[new LVSettingCategory("Scope")])
+				if (setting.Name == setting.Category)
+					setting.NameAdd = " ";
+			ActivateSection(settings, bag, new LVSettingCategory("Scope"));
 			return bag;
 		}
 	}
