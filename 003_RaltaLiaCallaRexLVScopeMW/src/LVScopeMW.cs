@@ -68,15 +68,14 @@ namespace RaltaLia.CallaRex.LVScopeMW
 			}
 
 			// Smaller than 0.100
-			if (aDouble < 0.100f)
+			if (Math.Abs(aDouble) < 0.100f)
 			{
-				// Negative values also reach this branch, so every negative reading is shown with
-				// four decimals.
+				// Compared by size, so a negative reading gets as many decimals as a positive one.
 				return aDouble.ToString("0.0000");
 			}
 			
 			// Smaller than 1.000
-			if ((aDouble > 0.100f) && (aDouble < 1.0f))
+			if ((Math.Abs(aDouble) > 0.100f) && (Math.Abs(aDouble) < 1.0f))
 			{
 				// A value of exactly 0.100 matches neither range test and falls through to the
 				// two-decimal format.
