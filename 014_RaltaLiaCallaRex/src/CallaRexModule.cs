@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Remoting;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.AcqInterfaces;
@@ -29,6 +31,14 @@ namespace RaltaLia.CallaRex
 		private const int FREQ_POLL_INTERVAL = 250;
 		/// <summary>The regulation stops once the reading is this close to the target (GHz).</summary>
 		private const float FREQ_TOLERANCE = 0.001f;
+		/// <summary>
+		/// Port on localhost where each instrument program serves its factory, "(name)Factory.rem".
+		/// </summary>
+		private static readonly Hashtable mInstrumentPorts = new Hashtable
+		{
+			{ "LVPowerMeter", 9125 }, { "LVSWRMeter", 9135 }, { "LVSmithChart", 9155 },
+			{ "LVAmVoltmeter", 9165 }, { "LVScope", 9175 }, { "LVDataTable", 9185 }
+		};
 
 		private CallaRexFunctionality functionality;
 		private CallaRexModuleFrm mModuleForm;
@@ -179,6 +189,12 @@ namespace RaltaLia.CallaRex
 
 		public override void Dispose()
 		{
+			// The instrument programs read CallaRex's factory: they close with it.
+			CallInstruments(delegate(object objRef)
+			{
+				if (objRef is IWindowsFormProxy)
+					((IWindowsFormProxy)objRef).Close();
+			});
 			if (freqTimer != null)
 			{
 				freqTimer.Stop();
@@ -206,12 +222,138 @@ namespace RaltaLia.CallaRex
 			{
 				return;
 			}
+			lock (mKnownInstruments)
+			{
+				if (mKnownInstruments[instrument.Name] == null)
+				{
+					mKnownInstruments.Add(new KnownInstrumentType(instrument));
+				}
+				// Its fixed port lets one copy run: a running instrument comes to the front.
+				foreach (object objRef in mKnownInstruments[instrument.Name].RemoteObjects)
+				{
+					if (objRef is IWindowsFormProxy)
+					{
+						((IWindowsFormProxy)objRef).Show();
+						return;
+					}
+				}
+			}
 			CallaRex app = CallaRex.GetApp();
-			string program = Path.Combine(Application.StartupPath, instrument.Assembly.GetName().Name + "MW.exe");
+			string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, instrument.Assembly.GetName().Name + "MW.exe");
 			string arguments = "tcp://localhost:9145/CallaRexAcq.rem " + app.MainForm.Handle.ToInt32().ToString()
 				+ (app.programMode == ExecutingMode.LVQCMode ? " -lvqcmode" : "");
 			Process.Start(program, arguments);
+			// CallaRex links itself to the program's factory while the program starts.
+			if (mInstrumentPorts.Contains(instrument.Name))
+			{
+				new RemoteInstrumentObjectGrabber(InitRemotingRelationship).BeginInvoke(
+					new Type[] { typeof(IInstrument), typeof(IWindowsFormProxy) }, instrument.Name,
+					"tcp://localhost:" + mInstrumentPorts[instrument.Name] + "/" + instrument.Name + "Factory.rem", null, null);
+			}
 		}
+
+		#region Instruments
+
+		private delegate void RemoteCall(object objRef);
+
+		/// <summary>
+		/// Makes the call on each remote object of the linked instruments, outside the lock; an
+		/// instrument that does not answer is only traced.
+		/// </summary>
+		private void CallInstruments(RemoteCall call)
+		{
+			ArrayList objects = new ArrayList();
+			lock (mKnownInstruments)
+			{
+				foreach (KnownInstrumentType instrumentType in mKnownInstruments)
+					objects.AddRange(instrumentType.RemoteObjects);
+			}
+			foreach (object objRef in objects)
+			{
+				try
+				{
+					call(objRef);
+				}
+				catch (Exception exc)
+				{
+					Trace.WriteLine("CallaRexModule : " + exc.Message);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gives the gain of a box input (1 to 4) to the instruments.
+		/// </summary>
+		public void SetMWGain(int port, int gain)
+		{
+			CallInstruments(delegate(object objRef)
+			{
+				if (objRef is IDataInstrumentProxy)
+					((IDataInstrumentProxy)objRef).SetMWGain(port, gain);
+			});
+		}
+
+		/// <summary>
+		/// Tells the instruments whether the box's RF output is on.
+		/// </summary>
+		public void SetRFPower(bool rfPower)
+		{
+			CallInstruments(delegate(object objRef)
+			{
+				if (objRef is IDataInstrumentProxy)
+					((IDataInstrumentProxy)objRef).SetRFPower(rfPower);
+			});
+		}
+
+		/// <summary>
+		/// Offers the columns of every instrument (GetTableSetting) to the data table.
+		/// </summary>
+		public void OfferTableSettings()
+		{
+			CallInstruments(delegate(object dataTable)
+			{
+				if (dataTable is IDataTableProxy)
+					CallInstruments(delegate(object objRef)
+					{
+						if (objRef is IDataInstrumentProxy)
+						{
+							string instrument = "";
+							string instrumentName = "";
+							ArrayList setting = new ArrayList();
+							((IDataInstrumentProxy)objRef).GetTableSetting(ref instrument, ref instrumentName, ref setting);
+							((IDataTableProxy)dataTable).AddTableSetting(instrument, instrumentName, setting);
+						}
+					});
+			});
+		}
+
+		/// <summary>
+		/// Writes the current readings of every instrument (GetTableData) into the data table's
+		/// current row, then moves it to the next row.
+		/// </summary>
+		public void RecordTableData()
+		{
+			ArrayList data = new ArrayList();
+			CallInstruments(delegate(object objRef)
+			{
+				if (objRef is IDataInstrumentProxy)
+				{
+					ArrayList instrumentData = new ArrayList();
+					((IDataInstrumentProxy)objRef).GetTableData(ref instrumentData);
+					data.AddRange(instrumentData);
+				}
+			});
+			CallInstruments(delegate(object dataTable)
+			{
+				if (dataTable is IDataTableProxy)
+				{
+					((IDataTableProxy)dataTable).AddTableData(data);
+					((IDataTableProxy)dataTable).DataAdded();
+				}
+			});
+		}
+
+		#endregion
 
 		#region LVModule overrides
 
@@ -219,16 +361,108 @@ namespace RaltaLia.CallaRex
 		{
 		}
 
+		/// <summary>
+		/// Creates the instrument's objects on its factory, retrying while its program starts, and
+		/// follows its events. The instrument gets CallaRex's gains and RF power, and its columns are
+		/// offered to the data table.
+		/// </summary>
 		protected override void InitRemotingRelationship(Type[] types, string knownInstrumentName, string channelUri)
 		{
+			IFactory instrumentFactory = (IFactory)RemotingServices.Connect(typeof(IFactory), channelUri);
+
+			// cnt counts the attempts for the current type; i moves on when an instance is created.
+			int cnt = 0;
+			int i = 0;
+			while (i < types.Length)
+			{
+				cnt++;
+				if (cnt == 30)
+				{
+					Trace.WriteLine(knownInstrumentName + " : no instance of " + types[i].FullName);
+					break;
+				}
+				try
+				{
+					object objRef = instrumentFactory.CreateInstance(types[i], null);
+					if (objRef != null)
+					{
+						if (objRef is IInstrument)
+						{
+							((IInstrument)objRef).Closing += new InstrumentClosingHandler(mInstrumentEventSink.OnInstrumentClosing);
+							((IInstrument)objRef).Loaded += new InstrumentLoadedHandler(mInstrumentEventSink.OnInstrumentLoaded);
+						}
+						if (objRef is IRFPower)
+						{
+							((IRFPower)objRef).SettingRFPower += new InstrumentSettingRFPowerHandler(mInstrumentEventSink.OnInstrumentSettingRFPower);
+						}
+						if (objRef is IDataInstrumentProxy)
+						{
+							CallaRexModuleSettings settings = (CallaRexModuleSettings)mSettings;
+							((IDataInstrumentProxy)objRef).SetMWGain(1, (int)settings[CallaRexModuleSettings.Setting.Gain1].Value);
+							((IDataInstrumentProxy)objRef).SetMWGain(2, (int)settings[CallaRexModuleSettings.Setting.Gain2].Value);
+							((IDataInstrumentProxy)objRef).SetMWGain(3, (int)settings[CallaRexModuleSettings.Setting.Gain3].Value);
+							((IDataInstrumentProxy)objRef).SetMWGain(4, (int)settings[CallaRexModuleSettings.Setting.Gain4].Value);
+							((IDataInstrumentProxy)objRef).SetRFPower((OnOffEnum)settings[CallaRexModuleSettings.Setting.Power].Value == OnOffEnum.On);
+						}
+						lock (mKnownInstruments)
+							mKnownInstruments[knownInstrumentName].RemoteObjects.Add(objRef);
+						i++;
+						cnt = 0;
+						continue;
+					}
+				}
+				catch (Exception exc)
+				{
+					Trace.WriteLine(knownInstrumentName + " : attempt " + cnt + " for " + types[i].FullName + " : " + exc.Message);
+				}
+				// Short waits first, then 2 s (about 24 s in all); a program that does not serve its
+				// factory yet refuses the connection at once.
+				System.Threading.Thread.Sleep(cnt < 18 ? 20 : 2000);
+			}
+			mRemotingInitializationInProgress = false;
+			OfferTableSettings();
 		}
 
+		/// <summary>
+		/// The instrument closed: CallaRex forgets its objects and the data table its columns.
+		/// </summary>
 		protected override void OnInstrumentClosing(LVInstrumentEventArgs e)
 		{
+			string instrumentName = e.InstrumentType.Name;
+			lock (mKnownInstruments)
+				mKnownInstruments[instrumentName].RemoteObjects.Clear();
+			CallInstruments(delegate(object dataTable)
+			{
+				if (dataTable is IDataTableProxy)
+					((IDataTableProxy)dataTable).RemoveTableSettings(instrumentName);
+			});
 		}
 
+		/// <summary>
+		/// The instrument's window is up (it read CallaRex's language at its start): it is told once.
+		/// </summary>
 		protected override void OnInstrumentLoaded(LVInstrumentEventArgs e)
 		{
+			lock (mKnownInstruments)
+			{
+				foreach (object objRef in mKnownInstruments[e.InstrumentType.Name].RemoteObjects)
+				{
+					if (objRef is IInstrument)
+						((IInstrument)objRef).Loaded -= new InstrumentLoadedHandler(mInstrumentEventSink.OnInstrumentLoaded);
+				}
+			}
+		}
+
+		/// <summary>
+		/// An instrument switched the RF power: CallaRex's setting follows, on its window's thread,
+		/// which switches the box and tells the other instruments.
+		/// </summary>
+		protected override void OnInstrumentSettingRFPower(LVInstrumentEventArgs e, bool rfPower)
+		{
+			mModuleForm.BeginInvoke(new MethodInvoker(delegate
+			{
+				mSettings[(int)CallaRexModuleSettings.Setting.Power].Value = rfPower ? OnOffEnum.On : OnOffEnum.Off;
+			}));
 		}
 
 		#endregion

@@ -248,6 +248,7 @@ namespace RaltaLia.CallaRex
                     // resend the shared control register.
                     dai.SendCtrlReg();
                     ((CallaRexModule)lModule).VcoChanged();
+                    ((CallaRexModule)lModule).SetRFPower((OnOffEnum)((LVSetting)sender).Value == OnOffEnum.On);
                     break;
                 case (int)Setting.AmplitudeModulation:
                     dai.SetVcoModulation((OnOffEnum)((LVSetting)sender).Value == OnOffEnum.On);
@@ -313,14 +314,17 @@ namespace RaltaLia.CallaRex
                 case (int)Setting.Gain1:
                     dai.SetADC1Gain((byte)(int)((LVSetting)sender).Value);
                     dai.SendADC1Command();
+                    ((CallaRexModule)lModule).SetMWGain(1, (int)((LVSetting)sender).Value);
                     break;
                 case (int)Setting.Gain2:
                     dai.SetADC2Gain((byte)(int)((LVSetting)sender).Value);
                     dai.SendADC2Command();
+                    ((CallaRexModule)lModule).SetMWGain(2, (int)((LVSetting)sender).Value);
                     break;
                 case (int)Setting.Gain3:
                     dai.SetADC3Gain((byte)(int)((LVSetting)sender).Value);
                     dai.SendADC3Command();
+                    ((CallaRexModule)lModule).SetMWGain(3, (int)((LVSetting)sender).Value);
                     break;
                 case (int)Setting.Gain4:
 // ReSharper disable once PossibleNullReferenceException
@@ -336,6 +340,7 @@ namespace RaltaLia.CallaRex
                     {
                         dai.SetPowerMeterACGain(0.0f);
                     }
+                    ((CallaRexModule)lModule).SetMWGain(4, (int)((LVSetting)sender).Value);
                     break;
                 case (int)Setting.Ampli60dB:
                     // This case sends no command itself. The amplifier state reaches the hardware

@@ -93,6 +93,11 @@ namespace RaltaLia
 				mModule.OnInstrumentLoaded(e);
 			}
 
+			public void OnInstrumentSettingRFPower(LVInstrumentEventArgs e, bool rfPower)
+			{
+				mModule.OnInstrumentSettingRFPower(e, rfPower);
+			}
+
 			public void OnDataTableModifyingSettings(LVInstrumentEventArgs e)
 			{
 				mModule.OnDataTableModifyingSettings(e);
@@ -216,6 +221,13 @@ namespace RaltaLia
 		}
 
 		protected virtual void OnInstrumentLoaded(LVInstrumentEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// An instrument (IRFPower) switched the RF power of the box.
+		/// </summary>
+		protected virtual void OnInstrumentSettingRFPower(LVInstrumentEventArgs e, bool rfPower)
 		{
 		}
 
