@@ -395,6 +395,14 @@ namespace RaltaLia.CallaRex
 						{
 							((IRFPower)objRef).SettingRFPower += new InstrumentSettingRFPowerHandler(mInstrumentEventSink.OnInstrumentSettingRFPower);
 						}
+						if (objRef is IChangeUnits)
+						{
+							((IChangeUnits)objRef).ChangeUnitsEvent += new InstrumentModifyingHandler(mInstrumentEventSink.OnInstrumentChangeUnits);
+						}
+						if (objRef is IDataTable)
+						{
+							((IDataTable)objRef).AskingData += new InstrumentModifyingHandler(mInstrumentEventSink.OnDataTableAskingData);
+						}
 						if (objRef is IDataInstrumentProxy)
 						{
 							CallaRexModuleSettings settings = (CallaRexModuleSettings)mSettings;
@@ -451,6 +459,22 @@ namespace RaltaLia.CallaRex
 						((IInstrument)objRef).Loaded -= new InstrumentLoadedHandler(mInstrumentEventSink.OnInstrumentLoaded);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The instrument's columns now carry other units: they are offered again.
+		/// </summary>
+		protected override void OnInstrumentChangeUnits(LVInstrumentEventArgs e)
+		{
+			OfferTableSettings();
+		}
+
+		/// <summary>
+		/// The data table records a row: it gets the instruments' readings.
+		/// </summary>
+		protected override void OnDataTableAskingData(LVInstrumentEventArgs e)
+		{
+			RecordTableData();
 		}
 
 		/// <summary>

@@ -98,6 +98,11 @@ namespace RaltaLia
 				mModule.OnInstrumentSettingRFPower(e, rfPower);
 			}
 
+			public void OnInstrumentChangeUnits(LVInstrumentEventArgs e)
+			{
+				mModule.OnInstrumentChangeUnits(e);
+			}
+
 			public void OnDataTableModifyingSettings(LVInstrumentEventArgs e)
 			{
 				mModule.OnDataTableModifyingSettings(e);
@@ -106,6 +111,11 @@ namespace RaltaLia
 			public void OnDataTableModifyingData(LVInstrumentEventArgs e)
 			{
 				mModule.OnDataTableModifyingData(e);
+			}
+
+			public void OnDataTableAskingData(LVInstrumentEventArgs e)
+			{
+				mModule.OnDataTableAskingData(e);
 			}
 		}
 		#endregion
@@ -231,11 +241,25 @@ namespace RaltaLia
 		{
 		}
 
+		/// <summary>
+		/// The units of an instrument (IChangeUnits) changed.
+		/// </summary>
+		protected virtual void OnInstrumentChangeUnits(LVInstrumentEventArgs e)
+		{
+		}
+
 		protected virtual void OnDataTableModifyingSettings(LVInstrumentEventArgs e)
 		{
 		}
 
 		protected virtual void OnDataTableModifyingData(LVInstrumentEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// A data table (IDataTable) asks for the readings of the instruments.
+		/// </summary>
+		protected virtual void OnDataTableAskingData(LVInstrumentEventArgs e)
 		{
 		}
 		#endregion

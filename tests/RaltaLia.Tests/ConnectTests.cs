@@ -57,10 +57,11 @@ namespace RaltaLia.Tests
 			// Input 4 at 40 dB: the meter takes gain 4 and its 100 uW range, kept when it closes with CallaRex.
 			module.Settings[(int)CallaRexModuleSettings.Setting.Gain4].Value = CallaRexModuleSettings.GainEnum._40_dB;
 			app.MainForm.Close();
-			string saved = Path.Combine(home, "RaltaLia", "PowerMeter.xml");
-			Assert.True(WaitFor(() => linked.Count == 0 && File.Exists(saved)));
-			Assert.Contains("<Setting Id=\"1\">4</Setting>", File.ReadAllText(saved));
-			Assert.Contains("<Setting Id=\"2\">_100_uW</Setting>", File.ReadAllText(saved));
+			string file = Path.Combine(home, "RaltaLia", "PowerMeter.xml");
+			Func<string> saved = () => File.Exists(file) ? File.ReadAllText(file) : "";
+			Assert.True(WaitFor(() => linked.Count == 0 && saved().Contains("</Settings>")));
+			Assert.Contains("<Setting Id=\"1\">4</Setting>", saved());
+			Assert.Contains("<Setting Id=\"2\">_100_uW</Setting>", saved());
 			// The program has ended and left its port to the other tests.
 			Assert.True(WaitFor(() => { try { new System.Net.Sockets.TcpClient("localhost", 9125).Close(); return false; } catch (System.Net.Sockets.SocketException) { return true; } }));
 		}
