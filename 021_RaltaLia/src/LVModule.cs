@@ -93,6 +93,16 @@ namespace RaltaLia
 				mModule.OnInstrumentLoaded(e);
 			}
 
+			public void OnInstrumentSettingRFPower(LVInstrumentEventArgs e, bool rfPower)
+			{
+				mModule.OnInstrumentSettingRFPower(e, rfPower);
+			}
+
+			public void OnInstrumentChangeUnits(LVInstrumentEventArgs e)
+			{
+				mModule.OnInstrumentChangeUnits(e);
+			}
+
 			public void OnDataTableModifyingSettings(LVInstrumentEventArgs e)
 			{
 				mModule.OnDataTableModifyingSettings(e);
@@ -101,6 +111,11 @@ namespace RaltaLia
 			public void OnDataTableModifyingData(LVInstrumentEventArgs e)
 			{
 				mModule.OnDataTableModifyingData(e);
+			}
+
+			public void OnDataTableAskingData(LVInstrumentEventArgs e)
+			{
+				mModule.OnDataTableAskingData(e);
 			}
 		}
 		#endregion
@@ -219,11 +234,32 @@ namespace RaltaLia
 		{
 		}
 
+		/// <summary>
+		/// An instrument (IRFPower) switched the RF power of the box.
+		/// </summary>
+		protected virtual void OnInstrumentSettingRFPower(LVInstrumentEventArgs e, bool rfPower)
+		{
+		}
+
+		/// <summary>
+		/// The units of an instrument (IChangeUnits) changed.
+		/// </summary>
+		protected virtual void OnInstrumentChangeUnits(LVInstrumentEventArgs e)
+		{
+		}
+
 		protected virtual void OnDataTableModifyingSettings(LVInstrumentEventArgs e)
 		{
 		}
 
 		protected virtual void OnDataTableModifyingData(LVInstrumentEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// A data table (IDataTable) asks for the readings of the instruments.
+		/// </summary>
+		protected virtual void OnDataTableAskingData(LVInstrumentEventArgs e)
 		{
 		}
 		#endregion
