@@ -71,12 +71,16 @@ namespace RaltaLia.App
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            // Mono raises UserClosing also when ShowDialog ends on the hidden dialog: that one is let
+            // through, with a result, as only then does Mono enable the windows ShowDialog disabled.
+            if (e.CloseReason == CloseReason.UserClosing && this.Visible)
             {
                 e.Cancel = true;
             }
 
             this.Hide();
+            if (this.DialogResult == DialogResult.None)
+                this.DialogResult = DialogResult.Cancel;
 
             this.RestoreLanguage();
 
