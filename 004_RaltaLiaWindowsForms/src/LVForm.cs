@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Drawing;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using RaltaLia.Localization;
@@ -114,6 +116,30 @@ namespace RaltaLia.Windows.Forms
 					((StatusBarPanel)aComponent).Text = aText;
 				else if (aComponent is ColumnHeader)
 					((ColumnHeader)aComponent).Text = aText;
+			}
+		}
+
+		/// <summary>
+		/// Mono's Label lays its text out with StringFormatFlags.LineLimit (.NET's only with
+		/// AutoEllipsis), so a line taller than its label, as the instruments' big readings, is not
+		/// drawn at all. The flag is cleared on the form's labels: the text is drawn, clipped, as on
+		/// Windows. (No such field on .NET.)
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			ClearLineLimit(this);
+			base.OnLoad(e);
+		}
+
+		private static readonly FieldInfo sLabelFormat = typeof(Label).GetField("string_format", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		private static void ClearLineLimit(Control paramParent)
+		{
+			foreach (Control aControl in paramParent.Controls)
+			{
+				if (aControl is Label && !((Label)aControl).AutoEllipsis && sLabelFormat != null)
+					((StringFormat)sLabelFormat.GetValue(aControl)).FormatFlags &= ~StringFormatFlags.LineLimit;
+				ClearLineLimit(aControl);
 			}
 		}
 
