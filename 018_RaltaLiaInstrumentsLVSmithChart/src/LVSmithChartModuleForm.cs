@@ -627,6 +627,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 			Font titleFont = new Font("Arial", 12, FontStyle.Bold);
 			SolidBrush titleBrush = new SolidBrush(Color.Black);
 			PrinterBounds printerBounds = new PrinterBounds(e);
+			// Mono's printer graphics has an empty VisibleClipBounds: the page is then its
+			// printable area (Windows gives that area as VisibleClipBounds).
+			SizeF visibleSize = e.Graphics.VisibleClipBounds.IsEmpty ? e.PageBounds.Size : e.Graphics.VisibleClipBounds.Size;
 			
 			// Get printer bounds
 			if(e.Graphics.VisibleClipBounds.Width > e.PageBounds.Width ||
@@ -640,8 +643,8 @@ namespace RaltaLia.Instruments.LVSmithChart
 				bounds = new RectangleF(
 					e.MarginBounds.Left + printerBounds.HardMarginLeft,
 					e.MarginBounds.Top + printerBounds.HardMarginTop,
-					e.Graphics.VisibleClipBounds.Width - 2 * printerBounds.HardMarginLeft,
-					e.Graphics.VisibleClipBounds.Height - printerBounds.HardMarginTop);
+					visibleSize.Width - 2 * printerBounds.HardMarginLeft,
+					visibleSize.Height - printerBounds.HardMarginTop);
 
 			// Draw logo in upper right corner
 			Image logo = RaltaLia.Windows.GuiComponents.Properties.Resources.zalleviaLogo;
