@@ -81,7 +81,6 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			timer = new Timer(components);
 			timer.Interval = 100;
 			timer.Tick += new EventHandler(OnTick);
-			Load += new EventHandler(OnLoad);
 		}
 		
 		// ------------------------------

@@ -47,6 +47,12 @@ namespace RaltaLia.Tests
 			return Convert.ToSingle(paramForm.DisplayForm.DisplayValue);
 		}
 
+		// DAC 4 as the box stand-in last received it.
+		private static int Dac4()
+		{
+			return (int)typeof(AcqWrapped).GetField("mDac4", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AcqWrapped.CreateInstance());
+		}
+
 		[Fact]
 		public void ReadingFollowsTheBoxAfterZeroAdjustInTheGainOrder()
 		{
@@ -71,6 +77,8 @@ namespace RaltaLia.Tests
 				aModule.Initialize();
 				LVPowerMeter aApp = new LVPowerMeter(aModule, "tcp://localhost:9145/CallaRexAcq.rem", "");
 				aApp.SettingRFPower += delegate(LVInstrumentEventArgs e, bool rf) { aCtl.SetRFPower(rf); aCtl.SendCtrlReg(); };
+				// Started with -lvqcmode: the AC and DC test buttons join the toolbar.
+				aModule.ProgramMode = 1;
 				aModule.StartThreads();
 				LVPowerMeterModuleForm aForm = (LVPowerMeterModuleForm)aModule.ModuleForm;
 				aForm.Show();
@@ -108,6 +116,13 @@ namespace RaltaLia.Tests
 				// No power gives the floor of -90 dBm.
 				aModule.SetRFPower(false);
 				Assert.True(Wait(() => Shown(aForm) == -90f, 10000), aForm.DisplayForm.DisplayValue);
+
+				// One of each test button (the window loads once); each drives DAC 4 of the box.
+				Assert.Equal(new[] { "View.Log", "View.ZeroAdjust", "View.AC", "View.DC" }, aForm.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Select(i => (string)i.Tag));
+				Button(aForm, "View.DC").PerformClick();
+				Assert.True(Wait(() => Dac4() == 0xFFFFF0, 2000));
+				Button(aForm, "View.AC").PerformClick();
+				Assert.True(Wait(() => Dac4() == 0, 2000));
 				aForm.Close();
 			}
 			finally
