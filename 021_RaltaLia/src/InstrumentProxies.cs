@@ -33,6 +33,15 @@ namespace RaltaLia
 	}
 
 	/// <summary>
+	/// The data table as its starting program sees it: it asks for the readings of the open
+	/// instruments, which the program hands to its IDataTableProxy (AddTableData, DataAdded).
+	/// </summary>
+	public interface IDataTable
+	{
+		event InstrumentModifyingHandler AskingData;
+	}
+
+	/// <summary>
 	/// The window of an instrument, driven from the program that started it.
 	/// </summary>
 	public interface IWindowsFormProxy
