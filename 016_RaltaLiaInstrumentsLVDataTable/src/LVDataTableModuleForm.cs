@@ -2156,7 +2156,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                 else if (auxClip[i] == '\n')
                                 {
                                     currentRow++;
-                                    if (currentRow >= DEFAULT_NBR_ROW)
+                                    if (currentRow >= dataGridView.Rows.Count - 1)
                                     {
                                         dataGridView.Rows.Add();
                                         dataGridView.Rows[currentRow].HeaderCell.Value = ((currentRow + 1)).ToString();
@@ -2183,7 +2183,9 @@ namespace RaltaLia.Instruments.LVDataTable
                     case "Edit.Insert.Column":
                         int nbrSelectedCells;
                         nbrSelectedCells = dataGridView.SelectedCells.Count;
-                        DataGridViewCell firstCell = dataGridView.Rows[0].Cells[0];
+                        // A new cell as the template: Mono copies the template's value into the new
+                        // column's cells.
+                        DataGridViewCell firstCell = new DataGridViewTextBoxCell();
                         int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
                         int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
                         int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -2260,7 +2262,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
                         for (int i = 0; i < nbrRow; i++)
                         {
-                            dataGridView.Rows.RemoveAt(DEFAULT_NBR_ROW);
+                            dataGridView.Rows.RemoveAt(dataGridView.Rows.Count - 2);
                         }
 
                         NumberRows();
@@ -2293,8 +2295,10 @@ namespace RaltaLia.Instruments.LVDataTable
 
                             for (int i = 0; i < nbrColToDelete; i++)
                             {
-                                dataGridView.Columns.RemoveAt(deleteStartCol);
+                                // The column's info goes first: removing the grid's column
+                                // saves the grid (OnColumnRemoved), one column per info.
                                 columnsInfo.RemoveAt(deleteStartCol);
+                                dataGridView.Columns.RemoveAt(deleteStartCol);
                             }
                             UpdateStatusBar(dataGridView.CurrentCell.RowIndex, dataGridView.CurrentCell.ColumnIndex);
                             MakeFile();
@@ -2566,6 +2570,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                     }
 
                                     ChangeRecordSettings();
+                                    timeColumn = -1;
                                     if (recordSettingsForm.IsTimeDataSelected())
                                     {
                                         AddTimeColumn();
@@ -2578,9 +2583,6 @@ namespace RaltaLia.Instruments.LVDataTable
 
                                     app.ModifySettings();
                                     app.ModifyData();
-                                    // timeColumn is set to 0 here whether or not time was
-                                    // selected.
-                                    timeColumn = 0;
                                 }
                             }
                         }
