@@ -2914,6 +2914,11 @@ namespace RaltaLia.Instruments.LVDataTable
             }
 
             dataGridView.CurrentCell = dataGridView.FirstDisplayedCell;
+            // Mono gives no first displayed cell here, and does not select the current cell again:
+            // the removal below reads the selection.
+            if (dataGridView.CurrentCell == null)
+                dataGridView.CurrentCell = dataGridView.Rows[dataGridView.FirstDisplayedScrollingRowIndex].Cells[0];
+            dataGridView.CurrentCell.Selected = true;
 
             nbrSelectedCells = dataGridView.SelectedCells.Count;
             firstCell = dataGridView.Rows[0].Cells[0];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing.Printing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -288,6 +289,24 @@ namespace RaltaLia.Tests
 			Assert.Equal("1.5" + new string('\t', 24), aLines[3]);
 			Assert.Equal(new string('\t', 24), aLines[4]);
 			Assert.Equal("\t7" + new string('\t', 23), aLines[5]);
+		}
+
+		[Fact]
+		public void PrintPreviewDrawsAPageAndGivesTheTableBackAsItWas()
+		{
+			NewTable();
+			Grid.Rows[0].Cells[0].Value = "1.5";
+			Grid.Rows[1].Cells[2].Value = "2";
+			PrintDocument aDocument = Field<PrintDocument>(sForm, "printDocument");
+			PreviewPrintController aPreview = new PreviewPrintController();
+			aDocument.PrintController = aPreview;
+			aDocument.Print();
+
+			Assert.NotEmpty(aPreview.GetPreviewPageInfo());
+			Assert.Equal(25, Grid.Columns.Count);
+			Assert.Equal("A", Grid.Columns[0].HeaderText);
+			Assert.Equal("1.5", Cell(0, 0));
+			Assert.Equal("2", Cell(1, 2));
 		}
 	}
 }
