@@ -169,6 +169,12 @@ namespace RaltaLia.Instruments.LVDataTable
         public LVDataTableModuleForm(IntPtr hParent)
         {
             InitializeComponent();
+            // Mono raises no CellClick or CellMouseClick on the header cells, only the header events.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                dataGridView.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
+                dataGridView.RowHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
+            }
 
             LogoVisible = false;
 
@@ -1636,6 +1642,12 @@ namespace RaltaLia.Instruments.LVDataTable
 
                 contextMenu.Show((Control)this, location);
             }
+        }
+
+        private void OnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            OnCellClick(sender, new DataGridViewCellEventArgs(e.ColumnIndex, e.RowIndex));
+            OnCellMouseClick(sender, e);
         }
 
         private void OnContextMenuItemClick(object sender, System.EventArgs e)
