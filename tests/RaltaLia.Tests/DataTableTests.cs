@@ -40,9 +40,26 @@ namespace RaltaLia.Tests
 			return (T)paramObject.GetType().GetField(paramName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(paramObject);
 		}
 
+		// A command's error comes in a message box: it is closed, so the test fails instead of waiting.
 		private static object Call(string paramMethod, params object[] paramArgs)
 		{
-			return typeof(LVDataTableModuleForm).GetMethod(paramMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sForm, paramArgs);
+			System.Windows.Forms.Timer aCloser = new System.Windows.Forms.Timer();
+			aCloser.Interval = 200;
+			aCloser.Tick += delegate
+			{
+				foreach (Form aBox in new ArrayList(Application.OpenForms))
+					if (aBox.GetType().Name == "MessageBoxForm")
+						aBox.Close();
+			};
+			aCloser.Start();
+			try
+			{
+				return typeof(LVDataTableModuleForm).GetMethod(paramMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sForm, paramArgs);
+			}
+			finally
+			{
+				aCloser.Dispose();
+			}
 		}
 
 		private static DataGridView Grid
@@ -83,16 +100,6 @@ namespace RaltaLia.Tests
 				sApp = new LVDataTable(aModule, "tcp://localhost:9145/CallaRexAcq.rem", "");
 				sForm = (LVDataTableModuleForm)aModule.ModuleForm;
 				sForm.Show();
-				// A command's error comes in a message box: close it, so the test fails instead of waiting.
-				System.Windows.Forms.Timer aCloser = new System.Windows.Forms.Timer();
-				aCloser.Interval = 200;
-				aCloser.Tick += delegate
-				{
-					foreach (Form aBox in new ArrayList(Application.OpenForms))
-						if (aBox.GetType().Name == "MessageBoxForm")
-							aBox.Close();
-				};
-				aCloser.Start();
 				Assert.True(Wait(() => sForm.RecordForm != null, 5000));
 				sProxy = (LVDataTableFormProxy)new LVDataTableFactory().CreateInstance(typeof(IDataTableProxy), null);
 				LVRecordSetting aPower = new LVRecordSetting("LVPowerMeter", "Power", "dBm", "");
