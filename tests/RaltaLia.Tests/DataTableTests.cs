@@ -315,5 +315,28 @@ namespace RaltaLia.Tests
 			Assert.Equal("1.5", Cell(0, 0));
 			Assert.Equal("2", Cell(1, 2));
 		}
+
+		[Fact]
+		public void CutThenPasteMovesABlockOfCellsThroughTheClipboard()
+		{
+			NewTable();
+			Grid.Rows[0].Cells[0].Value = "1";
+			Grid.Rows[0].Cells[1].Value = "2";
+			Grid.Rows[1].Cells[0].Value = "3";
+			Grid.Rows[1].Cells[1].Value = "4";
+			Select(0, 0);
+			Grid.Rows[0].Cells[1].Selected = true;
+			Grid.Rows[1].Cells[0].Selected = true;
+			Grid.Rows[1].Cells[1].Selected = true;
+			Call("ProcessCommand", "Edit.Cut");
+			Assert.Equal("", Cell(0, 0) + Cell(0, 1) + Cell(1, 0) + Cell(1, 1));
+
+			Select(5, 2);
+			Call("ProcessCommand", "Edit.Paste");
+			Assert.Equal("1", Cell(5, 2));
+			Assert.Equal("2", Cell(5, 3));
+			Assert.Equal("3", Cell(6, 2));
+			Assert.Equal("4", Cell(6, 3));
+		}
 	}
 }
