@@ -435,6 +435,20 @@ namespace RaltaLia.Instruments.LVDataTable
 
                     data.Add(aux);
                 }
+                else
+                {
+                    // GetGraphSetting lists the column (a cell emptied by Cut, an instrument or a
+                    // unit): an empty series keeps the labels in line with the series.
+                    bool listed = ((LVColumnInfo)columnsInfo[i]).Instrument != "" || ((LVColumnInfo)columnsInfo[i]).Unit != "";
+                    for (int j = 0; j < dataGridView.RowCount && !listed; j++)
+                    {
+                        listed = dataGridView.Rows[j].Cells[i].Value != null;
+                    }
+                    if (listed)
+                    {
+                        data.Add(new ArrayList());
+                    }
+                }
             }
         }
 

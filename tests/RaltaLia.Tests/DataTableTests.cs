@@ -338,5 +338,26 @@ namespace RaltaLia.Tests
 			Assert.Equal("3", Cell(6, 2));
 			Assert.Equal("4", Cell(6, 3));
 		}
+
+		[Fact]
+		public void GraphGetsOneSeriesForEachLabelEvenForACutColumn()
+		{
+			NewTable();
+			Grid.Rows[0].Cells[0].Value = "1";
+			Grid.Rows[1].Cells[0].Value = "2";
+			Grid.Rows[0].Cells[2].Value = "5";
+			Select(0, 2);
+			Call("ProcessCommand", "Edit.Cut");
+			Grid.Rows[0].Cells[3].Value = "7";
+
+			ArrayList aLabels = new ArrayList(), aUnits = new ArrayList(), aData = new ArrayList();
+			sForm.GetGraphSetting(ref aLabels, ref aUnits);
+			sForm.GetGraphData(ref aData);
+			Assert.Equal(new ArrayList { "A", "C", "D" }, aLabels);
+			Assert.Equal(3, aData.Count);
+			Assert.Equal(new ArrayList { "1", "2" }, (ArrayList)aData[0]);
+			Assert.Empty((ArrayList)aData[1]);
+			Assert.Equal(new ArrayList { "7" }, (ArrayList)aData[2]);
+		}
 	}
 }
