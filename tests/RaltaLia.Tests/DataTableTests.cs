@@ -17,7 +17,7 @@ namespace RaltaLia.Tests
 	/// table; the test plays CallaRex, which hands the instruments' columns and readings over.
 	/// </summary>
 	[Collection("WinForms")]
-	public class DataTableTests
+	public class DataTableTests : IDisposable
 	{
 		private static LVDataTable sApp;
 		private static LVDataTableModuleForm sForm;
@@ -121,6 +121,13 @@ namespace RaltaLia.Tests
 			Grid.CurrentCell = Grid.Rows[paramRow].Cells[paramCol];
 			Grid.ClearSelection();
 			Grid.CurrentCell.Selected = true;
+		}
+
+		// The table stays unmodified between tests and after them: closing it asks nothing.
+		public void Dispose()
+		{
+			if (sForm != null && !sForm.IsDisposed)
+				Files.CurrentFile.Modified = false;
 		}
 
 		private static string Cell(int paramRow, int paramCol)
