@@ -169,6 +169,12 @@ namespace RaltaLia.Instruments.LVDataTable
         public LVDataTableModuleForm(IntPtr hParent)
         {
             InitializeComponent();
+            // Mono raises no CellClick or CellMouseClick on the header cells, only the header events.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                dataGridView.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
+                dataGridView.RowHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
+            }
 
             LogoVisible = false;
 
@@ -428,6 +434,20 @@ namespace RaltaLia.Instruments.LVDataTable
                     }
 
                     data.Add(aux);
+                }
+                else
+                {
+                    // GetGraphSetting lists the column (a cell emptied by Cut, an instrument or a
+                    // unit): an empty series keeps the labels in line with the series.
+                    bool listed = ((LVColumnInfo)columnsInfo[i]).Instrument != "" || ((LVColumnInfo)columnsInfo[i]).Unit != "";
+                    for (int j = 0; j < dataGridView.RowCount && !listed; j++)
+                    {
+                        listed = dataGridView.Rows[j].Cells[i].Value != null;
+                    }
+                    if (listed)
+                    {
+                        data.Add(new ArrayList());
+                    }
                 }
             }
         }
@@ -1638,6 +1658,12 @@ namespace RaltaLia.Instruments.LVDataTable
             }
         }
 
+        private void OnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            OnCellClick(sender, new DataGridViewCellEventArgs(e.ColumnIndex, e.RowIndex));
+            OnCellMouseClick(sender, e);
+        }
+
         private void OnContextMenuItemClick(object sender, System.EventArgs e)
         {
             ProcessCommand(idProvider.GetId((MenuItem)sender));
@@ -2156,7 +2182,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                 else if (auxClip[i] == '\n')
                                 {
                                     currentRow++;
-                                    if (currentRow >= DEFAULT_NBR_ROW)
+                                    if (currentRow >= dataGridView.Rows.Count - 1)
                                     {
                                         dataGridView.Rows.Add();
                                         dataGridView.Rows[currentRow].HeaderCell.Value = ((currentRow + 1)).ToString();
@@ -2183,7 +2209,9 @@ namespace RaltaLia.Instruments.LVDataTable
                     case "Edit.Insert.Column":
                         int nbrSelectedCells;
                         nbrSelectedCells = dataGridView.SelectedCells.Count;
-                        DataGridViewCell firstCell = dataGridView.Rows[0].Cells[0];
+                        // A new cell as the template: Mono copies the template's value into the new
+                        // column's cells.
+                        DataGridViewCell firstCell = new DataGridViewTextBoxCell();
                         int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
                         int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
                         int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -2260,7 +2288,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
                         for (int i = 0; i < nbrRow; i++)
                         {
-                            dataGridView.Rows.RemoveAt(DEFAULT_NBR_ROW);
+                            dataGridView.Rows.RemoveAt(dataGridView.Rows.Count - 2);
                         }
 
                         NumberRows();
@@ -2293,8 +2321,10 @@ namespace RaltaLia.Instruments.LVDataTable
 
                             for (int i = 0; i < nbrColToDelete; i++)
                             {
-                                dataGridView.Columns.RemoveAt(deleteStartCol);
+                                // The column's info goes first: removing the grid's column
+                                // saves the grid (OnColumnRemoved), one column per info.
                                 columnsInfo.RemoveAt(deleteStartCol);
+                                dataGridView.Columns.RemoveAt(deleteStartCol);
                             }
                             UpdateStatusBar(dataGridView.CurrentCell.RowIndex, dataGridView.CurrentCell.ColumnIndex);
                             MakeFile();
@@ -2566,6 +2596,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                     }
 
                                     ChangeRecordSettings();
+                                    timeColumn = -1;
                                     if (recordSettingsForm.IsTimeDataSelected())
                                     {
                                         AddTimeColumn();
@@ -2578,9 +2609,6 @@ namespace RaltaLia.Instruments.LVDataTable
 
                                     app.ModifySettings();
                                     app.ModifyData();
-                                    // timeColumn is set to 0 here whether or not time was
-                                    // selected.
-                                    timeColumn = 0;
                                 }
                             }
                         }
@@ -2912,6 +2940,11 @@ namespace RaltaLia.Instruments.LVDataTable
             }
 
             dataGridView.CurrentCell = dataGridView.FirstDisplayedCell;
+            // Mono gives no first displayed cell here, and does not select the current cell again:
+            // the removal below reads the selection.
+            if (dataGridView.CurrentCell == null)
+                dataGridView.CurrentCell = dataGridView.Rows[dataGridView.FirstDisplayedScrollingRowIndex].Cells[0];
+            dataGridView.CurrentCell.Selected = true;
 
             nbrSelectedCells = dataGridView.SelectedCells.Count;
             firstCell = dataGridView.Rows[0].Cells[0];
