@@ -14,7 +14,6 @@ namespace RaltaLia.Windows.Forms
 	{
 		#region Fields
 		private DataGridView mGrid;
-		private PrintDocument mDocument;
 		private bool mCenterOnPage;
 		private bool mWithTitle;
 		private string mTitle;
@@ -29,7 +28,6 @@ namespace RaltaLia.Windows.Forms
 		public LVDataGridViewPrint(DataGridView paramGrid, PrintDocument paramDocument, bool paramCenterOnPage, bool paramWithTitle, string paramTitle, Font paramTitleFont, Color paramTitleColor, bool paramWithPaging)
 		{
 			mGrid = paramGrid;
-			mDocument = paramDocument;
 			mCenterOnPage = paramCenterOnPage;
 			mWithTitle = paramWithTitle;
 			mTitle = paramTitle;
@@ -61,10 +59,8 @@ namespace RaltaLia.Windows.Forms
 		/// </summary>
 		public bool DrawDataGridView(Graphics paramGraphics)
 		{
-			PageSettings aPage = mDocument.DefaultPageSettings;
-			Rectangle aBounds = new Rectangle(aPage.Margins.Left, aPage.Margins.Top,
-				aPage.Bounds.Width - aPage.Margins.Left - aPage.Margins.Right,
-				aPage.Bounds.Height - aPage.Margins.Top - aPage.Margins.Bottom);
+			// The grid fills the area its caller clipped the page to.
+			RectangleF aBounds = paramGraphics.ClipBounds;
 			Font aFont = mGrid.Font;
 			float aRowHeight = aFont.GetHeight(paramGraphics) + 6;
 			mPageNumber++;

@@ -2789,8 +2789,8 @@ namespace RaltaLia.Instruments.LVDataTable
 
             // When the visible clip is larger than the page, the margin bounds are used as they
             // are. Otherwise the area is taken from the printable clip and reduced by the hard
-            // margins.
-            if ((e.Graphics.VisibleClipBounds.Width > e.PageBounds.Width) || (e.Graphics.VisibleClipBounds.Height > e.PageBounds.Height))
+            // margins. Mono's printer graphics has an empty visible clip: the margin bounds are used.
+            if (e.Graphics.VisibleClipBounds.IsEmpty || (e.Graphics.VisibleClipBounds.Width > e.PageBounds.Width) || (e.Graphics.VisibleClipBounds.Height > e.PageBounds.Height))
             {
                 textRect = new RectangleF(
                     e.MarginBounds.Left + instructionHolder.HardMarginLeft,

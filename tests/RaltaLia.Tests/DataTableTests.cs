@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Reflection;
@@ -306,17 +307,38 @@ namespace RaltaLia.Tests
 		}
 
 		[Fact]
-		public void PrintPreviewDrawsAPageAndGivesTheTableBackAsItWas()
+		public void PrintingDrawsThePagesAndGivesTheTableBackAsItWas()
 		{
 			NewTable();
 			Grid.Rows[0].Cells[0].Value = "1.5";
 			Grid.Rows[1].Cells[2].Value = "2";
+			// The page is drawn on a bitmap, as a printer would be handed it: a machine without a
+			// printer cannot run a PrintController.
 			PrintDocument aDocument = Field<PrintDocument>(sForm, "printDocument");
-			PreviewPrintController aPreview = new PreviewPrintController();
-			aDocument.PrintController = aPreview;
-			aDocument.Print();
+			Rectangle aBounds = new Rectangle(0, 0, 850, 1100);
+			bool aInked = false;
+			using (Bitmap aPage = new Bitmap(aBounds.Width, aBounds.Height))
+			{
+				using (Graphics aGraphics = Graphics.FromImage(aPage))
+				{
+					aGraphics.Clear(Color.White);
+					Call("OnBeginPrint", aDocument, new PrintEventArgs());
+					PrintPageEventArgs aArgs;
+					int aPages = 0;
+					do
+					{
+						aArgs = new PrintPageEventArgs(aGraphics, aBounds, aBounds, aDocument.DefaultPageSettings);
+						Call("OnPrintPage", aDocument, aArgs);
+					}
+					while (aArgs.HasMorePages && ++aPages < 100);
+					Assert.False(aArgs.HasMorePages);
+				}
+				for (int y = 150; y < aBounds.Height && !aInked; y += 2)
+					for (int x = 0; x < aBounds.Width && !aInked; x += 2)
+						aInked = aPage.GetPixel(x, y).ToArgb() != Color.White.ToArgb();
+			}
 
-			Assert.NotEmpty(aPreview.GetPreviewPageInfo());
+			Assert.True(aInked);
 			Assert.Equal(25, Grid.Columns.Count);
 			Assert.Equal("A", Grid.Columns[0].HeaderText);
 			Assert.Equal("1.5", Cell(0, 0));
