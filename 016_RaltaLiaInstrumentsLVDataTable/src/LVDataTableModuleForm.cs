@@ -2873,7 +2873,7 @@ namespace RaltaLia.Instruments.LVDataTable
             dataGridView.CurrentCell = dataGridView.Rows[0].Cells[0];
 
             int nbrSelectedCells = dataGridView.SelectedCells.Count;
-            DataGridViewCell firstCell = dataGridView.Rows[0].Cells[0];
+            DataGridViewCell firstCell = new DataGridViewTextBoxCell();
             int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
             int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
             int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -3110,7 +3110,7 @@ namespace RaltaLia.Instruments.LVDataTable
             dataGridView.CurrentCell = dataGridView.Rows[0].Cells[0];
 
             int nbrSelectedCells = dataGridView.SelectedCells.Count;
-            DataGridViewCell firstCell = dataGridView.Rows[0].Cells[0];
+            DataGridViewCell firstCell = new DataGridViewTextBoxCell();
             int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
             int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
             int nbrCol = Math.Abs(lastCol - firstCol) + 1;
