@@ -1,9 +1,4 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -29,7 +24,7 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
 			: base((IFactory)Activator.GetObject(typeof(IFactory), uri), ahMainWnd)
 		{
 			// Once per AppDomain, before any remoting use.
-			LVAmVoltmeter.InitRemoteService(typeof(LVAmVoltmeter), typeof(LVAmVoltmeterFactory));
+			InitRemoteService(typeof(LVAmVoltmeter), typeof(LVAmVoltmeterFactory), 9165);
 			mMainForm = amVoltmeterModule.ModuleForm;
 			module = amVoltmeterModule;
 
@@ -89,22 +84,6 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
 		#endregion
 
 		#region Implementation block
-		private static void InitRemoteService(Type instrumentType, Type instrumentFactoryType)
-		{
-			Hashtable sinkSettings = new Hashtable();
-			sinkSettings["name"] = instrumentType.FullName + ".Channel";
-			sinkSettings["port"] = 9165;
-			sinkSettings["rejectRemoteRequests"] = true;	// only accept requests from the local machine
-
-			BinaryServerFormatterSinkProvider binaryProvider = new BinaryServerFormatterSinkProvider();
-			binaryProvider.TypeFilterLevel = TypeFilterLevel.Full;
-
-			TcpChannel tcpChannel = new TcpChannel(sinkSettings, new BinaryClientFormatterSinkProvider(), binaryProvider);
-			ChannelServices.RegisterChannel(tcpChannel, false);
-
-			RemotingConfiguration.RegisterWellKnownServiceType(instrumentFactoryType, instrumentFactoryType.Name + ".rem", WellKnownObjectMode.Singleton);
-		}
-
 		#region Event handling
 		private void OnMainFormLoading(object sender, System.EventArgs e)
 		{

@@ -1,9 +1,4 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -29,7 +24,7 @@ namespace RaltaLia.Instruments.LVDataTable
 		public LVDataTable(LVDataTableModule dataTableModule, string uri, string ahMainWnd)
 			: base((IFactory)Activator.GetObject(typeof(IFactory), uri), ahMainWnd)
 		{
-			LVDataTable.InitRemoteService(typeof(LVDataTable), typeof(LVDataTableFactory));
+			InitRemoteService(typeof(LVDataTable), typeof(LVDataTableFactory), 9185);
 
 			mMainForm = dataTableModule.ModuleForm;
 			module = dataTableModule;
@@ -112,20 +107,6 @@ namespace RaltaLia.Instruments.LVDataTable
 		public void run()
 		{
 			Application.Run(mMainForm);
-		}
-
-		private static void InitRemoteService(Type instrumentType, Type instrumentFactoryType)
-		{
-			Hashtable serverProps = new Hashtable();
-			serverProps["name"] = instrumentType.FullName + ".Channel";
-			serverProps["port"] = 9185;
-			serverProps["rejectRemoteRequests"] = true;
-			BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-			serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
-			TcpChannel channel = new TcpChannel(serverProps, new BinaryClientFormatterSinkProvider(), serverProvider);
-			ChannelServices.RegisterChannel(channel, false);
-
-			RemotingConfiguration.RegisterWellKnownServiceType(instrumentFactoryType, instrumentFactoryType.Name + ".rem", WellKnownObjectMode.Singleton);
 		}
 
 		/// <summary>

@@ -1,9 +1,4 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -28,7 +23,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
             : base((IFactory)Activator.GetObject(typeof(IFactory), uri), ahMainWnd)
         {
             // Must run once per AppDomain, before any remoting object is used.
-            LVSWRMeter.InitRemoteService(typeof(LVSWRMeter), typeof(LVSWRMeterFactory));
+            InitRemoteService(typeof(LVSWRMeter), typeof(LVSWRMeterFactory), 9135);
             mMainForm = swrMeterModule.ModuleForm;
             module = swrMeterModule;
 
@@ -98,22 +93,6 @@ namespace RaltaLia.Instruments.LVSWRMeter
         #endregion
 
         #region Implementation block
-
-        private static void InitRemoteService(Type instrumentType, Type instrumentFactoryType)
-        {
-            Hashtable sinkSettings = new Hashtable();
-            sinkSettings["name"] = instrumentType.FullName + ".Channel";
-            sinkSettings["port"] = 9135;
-            sinkSettings["rejectRemoteRequests"] = true;    // only accept requests from the local machine
-
-            BinaryServerFormatterSinkProvider binaryProvider = new BinaryServerFormatterSinkProvider();
-            binaryProvider.TypeFilterLevel = TypeFilterLevel.Full;
-
-            TcpChannel tcpChannel = new TcpChannel(sinkSettings, new BinaryClientFormatterSinkProvider(), binaryProvider);
-            ChannelServices.RegisterChannel(tcpChannel, false);
-
-            RemotingConfiguration.RegisterWellKnownServiceType(instrumentFactoryType, instrumentFactoryType.Name + ".rem", WellKnownObjectMode.Singleton);
-        }
 
         private void OnMainFormLoading(object sender, System.EventArgs e)
         {

@@ -1,4 +1,9 @@
 using System;
+using System.Collections;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 using RaltaLia.AcqInterfaces;
 
 namespace RaltaLia
@@ -23,6 +28,24 @@ namespace RaltaLia
 			mAcqFactory = paramAcqFactory;
 			if (paramMainWnd != null && paramMainWnd != "")
 				mWndParent = new IntPtr(Convert.ToInt32(paramMainWnd));
+		}
+
+		/// <summary>
+		/// Serves the instrument's factory as "&lt;factory type name&gt;.rem" on paramPort, for
+		/// requests of this machine only. Once per AppDomain, before any remoting use.
+		/// </summary>
+		protected static void InitRemoteService(Type paramInstrumentType, Type paramFactoryType, int paramPort)
+		{
+			Hashtable aSinkSettings = new Hashtable();
+			aSinkSettings["name"] = paramInstrumentType.FullName + ".Channel";
+			aSinkSettings["port"] = paramPort;
+			aSinkSettings["rejectRemoteRequests"] = true;
+
+			BinaryServerFormatterSinkProvider aServerProvider = new BinaryServerFormatterSinkProvider();
+			aServerProvider.TypeFilterLevel = TypeFilterLevel.Full;
+
+			ChannelServices.RegisterChannel(new TcpChannel(aSinkSettings, new BinaryClientFormatterSinkProvider(), aServerProvider), false);
+			RemotingConfiguration.RegisterWellKnownServiceType(paramFactoryType, paramFactoryType.Name + ".rem", WellKnownObjectMode.Singleton);
 		}
 	}
 }

@@ -1,9 +1,5 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -29,7 +25,9 @@ namespace RaltaLia.Instruments.LVScope
 		public LVScope(LVScopeModule scopeModule, string uri, string ahMainWnd)
 			: base((IFactory)Activator.GetObject(typeof(IFactory), uri), ahMainWnd)
 		{
-			InitRemoteService();
+			// Once per process: the channel only answers this machine.
+			if (ChannelServices.GetChannel(typeof(LVScope).FullName + ".Channel") == null)
+				InitRemoteService(typeof(LVScope), typeof(LVScopeFactory), FACTORY_PORT);
 			module = scopeModule;
 			mMainForm = scopeModule.ModuleForm;
 			mSettings = new LVScopeAppSettings();
@@ -82,23 +80,6 @@ namespace RaltaLia.Instruments.LVScope
 			mMainForm.Load -= new EventHandler(OnMainFormLoading);
 			module.Dispose();
 			base.Dispose();
-		}
-
-		private static void InitRemoteService()
-		{
-			// Once per process: the channel only answers this machine.
-			if (ChannelServices.GetChannel(typeof(LVScope).FullName + ".Channel") != null)
-				return;
-			Hashtable sinkSettings = new Hashtable();
-			sinkSettings["name"] = typeof(LVScope).FullName + ".Channel";
-			sinkSettings["port"] = FACTORY_PORT;
-			sinkSettings["rejectRemoteRequests"] = true;
-
-			BinaryServerFormatterSinkProvider binaryProvider = new BinaryServerFormatterSinkProvider();
-			binaryProvider.TypeFilterLevel = TypeFilterLevel.Full;
-
-			ChannelServices.RegisterChannel(new TcpChannel(sinkSettings, new BinaryClientFormatterSinkProvider(), binaryProvider), false);
-			RemotingConfiguration.RegisterWellKnownServiceType(typeof(LVScopeFactory), "LVScopeFactory.rem", WellKnownObjectMode.Singleton);
 		}
 
 		private void OnMainFormLoading(object sender, EventArgs e)

@@ -1,9 +1,4 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -37,7 +32,7 @@ namespace RaltaLia.Instruments.LVGraph
 		public LVGraph(Form graphForm, string uri, string ahMainWnd)
 			: base((IFactory)Activator.GetObject(typeof(IFactory), uri), ahMainWnd)
 		{
-			LVGraph.InitRemoteService(typeof(LVGraph), typeof(LVGraphFactory));
+			InitRemoteService(typeof(LVGraph), typeof(LVGraphFactory), 9195);
 			mMainForm = graphForm;
 			graphType = this.GetType();
 			mMainForm.Closed += new EventHandler(OnMainFormClosing);
@@ -55,19 +50,6 @@ namespace RaltaLia.Instruments.LVGraph
 		public void run()
 		{
 			Application.Run(mMainForm);
-		}
-
-		private static void InitRemoteService(Type instrumentType, Type instrumentFactoryType)
-		{
-			Hashtable serverProps = new Hashtable();
-			serverProps["name"] = instrumentType.FullName + ".Channel";
-			serverProps["port"] = 9195;
-			serverProps["rejectRemoteRequests"] = true;
-			BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-			serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
-			TcpChannel channel = new TcpChannel(serverProps, new BinaryClientFormatterSinkProvider(), serverProvider);
-			ChannelServices.RegisterChannel(channel, false);
-			RemotingConfiguration.RegisterWellKnownServiceType(instrumentFactoryType, instrumentFactoryType.Name + ".rem", WellKnownObjectMode.Singleton);
 		}
 
 		private void OnMainFormLoading(object sender, EventArgs e)
