@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.CallaRex.Acq;
@@ -64,15 +63,7 @@ namespace RaltaLia.Tests
 			mProgram = program;
 		}
 
-		private static bool WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 300 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			return condition();
-		}
+		private static bool WaitFor(Func<bool> condition) => MessageLoop.Wait(condition, 3000);
 
 		private bool Shows(string current, string voltage)
 		{

@@ -18,15 +18,7 @@ namespace RaltaLia.Tests
 	[Collection("DAI box")]
 	public class CallaRexTests
 	{
-		private static bool WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 300 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			return condition();
-		}
+		private static bool WaitFor(Func<bool> condition) => MessageLoop.Wait(condition, 3000);
 
 		private static bool Sent(params byte[] frame)
 		{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Remoting.Channels;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.CallaRex;
 using RaltaLia.CallaRex.Acq;
@@ -19,15 +18,7 @@ namespace RaltaLia.Tests
 	[Collection("DAI box")]
 	public class ConnectTests
 	{
-		private static bool WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 1500 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return condition();
-		}
+		private static bool WaitFor(Func<bool> condition) => MessageLoop.Wait(condition, 30000);
 
 		[Fact]
 		public void TheStartedPowerMeterTakesCallaRexsGainAndClosesWithIt()

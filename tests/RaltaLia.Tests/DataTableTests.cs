@@ -4,12 +4,12 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.CallaRex.LVDataTableMW;
 using RaltaLia.Instruments.LVDataTable;
 using RaltaLia.Windows.GuiComponents;
 using Xunit;
+using static RaltaLia.Tests.MessageLoop;
 
 namespace RaltaLia.Tests
 {
@@ -24,17 +24,6 @@ namespace RaltaLia.Tests
 		private static LVDataTableModuleForm sForm;
 		private static LVDataTableFormProxy sProxy;
 		private static float sReading;
-
-		private static bool Wait(Func<bool> paramDone, int paramMs)
-		{
-			DateTime aEnd = DateTime.Now.AddMilliseconds(paramMs);
-			while (!paramDone() && DateTime.Now < aEnd)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return paramDone();
-		}
 
 		private static T Field<T>(object paramObject, string paramName)
 		{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Reflection;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.CallaRex.Acq;
@@ -11,6 +10,7 @@ using RaltaLia.CallaRex.LVPowerMeterMW;
 using RaltaLia.Instruments.LVPowerMeter;
 using RaltaLia.LVMWDaiComm;
 using Xunit;
+using static RaltaLia.Tests.MessageLoop;
 
 namespace RaltaLia.Tests
 {
@@ -20,18 +20,6 @@ namespace RaltaLia.Tests
 	[Collection("DAI box")]
 	public class PowerMeterTests
 	{
-		// Pumps the message loop until paramDone holds or paramMs have passed.
-		private static bool Wait(Func<bool> paramDone, int paramMs)
-		{
-			DateTime aEnd = DateTime.Now.AddMilliseconds(paramMs);
-			while (!paramDone() && DateTime.Now < aEnd)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return paramDone();
-		}
-
 		private static ToolStripButton Button(Control paramForm, string paramTag)
 		{
 			foreach (Control aControl in paramForm.Controls)

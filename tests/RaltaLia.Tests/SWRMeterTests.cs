@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.AcqInterfaces;
@@ -11,6 +10,7 @@ using RaltaLia.CallaRex.LVSWRMeterMW;
 using RaltaLia.Instruments.LVSWRMeter;
 using RaltaLia.LVMWDaiComm;
 using Xunit;
+using static RaltaLia.Tests.MessageLoop;
 
 namespace RaltaLia.Tests
 {
@@ -20,18 +20,6 @@ namespace RaltaLia.Tests
 	[Collection("DAI box")]
 	public class SWRMeterTests
 	{
-		// Pumps the message loop until paramDone holds or paramMs have passed.
-		private static bool Wait(Func<bool> paramDone, int paramMs)
-		{
-			DateTime aEnd = DateTime.Now.AddMilliseconds(paramMs);
-			while (!paramDone() && DateTime.Now < aEnd)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return paramDone();
-		}
-
 		private static bool Near(LVSWRMeterModuleForm paramForm, float paramValue)
 		{
 			return Math.Abs(Convert.ToSingle(paramForm.DisplayForm.DisplayValue) - paramValue) < 0.02f;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.AcqInterfaces;
@@ -11,6 +10,7 @@ using RaltaLia.CallaRex.LVScopeMW;
 using RaltaLia.Instruments.LVScope;
 using RaltaLia.LVMWDaiComm;
 using Xunit;
+using static RaltaLia.Tests.MessageLoop;
 
 namespace RaltaLia.Tests
 {
@@ -21,18 +21,6 @@ namespace RaltaLia.Tests
 	public class ScopeTests
 	{
 		private const string ACQ_URI = "tcp://localhost:9145/CallaRexAcq.rem";
-
-		// Pumps the message loop until paramDone holds or paramMs have passed.
-		private static bool Wait(Func<bool> paramDone, int paramMs)
-		{
-			DateTime aEnd = DateTime.Now.AddMilliseconds(paramMs);
-			while (!paramDone() && DateTime.Now < aEnd)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return paramDone();
-		}
 
 		private static string Label(Control paramForm, string paramName)
 		{
