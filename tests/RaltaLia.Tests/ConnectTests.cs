@@ -44,6 +44,9 @@ namespace RaltaLia.Tests
 			module.StartInstrument(typeof(LVPowerMeter));
 			ArrayList linked = ((KnownInstrumentTypeCollection)typeof(LVModule).GetField("mKnownInstruments", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module))["LVPowerMeter"].RemoteObjects;
 			Assert.True(WaitFor(() => linked.Count == 2));
+			// The user sees the window first: its Load pumps messages until CallaRex has linked, and
+			// Mono's loop would not end on a close taken in there.
+			MessageLoop.Wait(() => false, 2000);
 
 			// Input 4 at 40 dB: the meter takes gain 4 and its 100 uW range, kept when it closes with CallaRex.
 			module.Settings[(int)CallaRexModuleSettings.Setting.Gain4].Value = CallaRexModuleSettings.GainEnum._40_dB;
