@@ -14,7 +14,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 	/// <summary>
 	/// Summary description for LVSmithChart.
 	/// </summary>
-	public class LVSmithChart : LVInstrument
+	public class LVSmithChart : LVInstrument, IInstrument
 	{
 		protected LVSmithChartModule module;
 		protected static Type smithChartType;

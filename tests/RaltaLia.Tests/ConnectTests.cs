@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Channels;
 using System.Windows.Forms;
 using RaltaLia.CallaRex;
 using RaltaLia.CallaRex.Acq;
 using RaltaLia.Instruments.LVPowerMeter;
+using RaltaLia.Instruments.LVSmithChart;
 using RaltaLia.Localization;
 using RaltaLia.LVMWDaiComm;
 using RaltaLia.Windows.Forms;
@@ -20,17 +22,18 @@ namespace RaltaLia.Tests
 	{
 		private static bool WaitFor(Func<bool> condition) => MessageLoop.Wait(condition, 30000);
 
-		[Fact]
-		public void TheStartedPowerMeterTakesCallaRexsGainAndClosesWithIt()
+		/// <summary>
+		/// Starts CallaRex with its settings in paramHome and the box there; the program of
+		/// paramInstrument serves its port, which an instrument test of this process may hold.
+		/// </summary>
+		private static LVModularApp Start(string paramHome, Type paramInstrument)
 		{
-			string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-			Directory.CreateDirectory(home);
-			File.WriteAllText(Path.Combine(home, "box.txt"), "power4 = 5");
-			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, Path.Combine(home, "box.txt"));
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", paramHome);
+			Directory.CreateDirectory(paramHome);
+			File.WriteAllText(Path.Combine(paramHome, "box.txt"), "power4 = 5");
+			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, Path.Combine(paramHome, "box.txt"));
 			((Hashtable)typeof(LVMWDaiAcqFactory).GetField("remoteObjects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-			// The power meter program serves port 9125; a power meter test of this process may hold it.
-			IChannel served = ChannelServices.GetChannel(typeof(LVPowerMeter).FullName + ".Channel");
+			IChannel served = ChannelServices.GetChannel(paramInstrument.FullName + ".Channel");
 			if (served != null)
 				ChannelServices.UnregisterChannel(served);
 
@@ -38,15 +41,34 @@ namespace RaltaLia.Tests
 			LVLanguage.InitializeResourceManager();
 			app.StartApp();
 			LVMessagePopper.Close();
-			CallaRexModule module = (CallaRexModule)app.CurrentModule;
+			return app;
+		}
 
-			// Instruments > Power Meter: the program starts and CallaRex reaches its form proxy.
-			module.StartInstrument(typeof(LVPowerMeter));
-			ArrayList linked = ((KnownInstrumentTypeCollection)typeof(LVModule).GetField("mKnownInstruments", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module))["LVPowerMeter"].RemoteObjects;
+		/// <summary>
+		/// Instruments menu: the program starts and CallaRex reaches its objects (the instrument and
+		/// its form proxy); returns CallaRex's list of them.
+		/// </summary>
+		private static ArrayList StartInstrument(CallaRexModule paramModule, Type paramInstrument)
+		{
+			paramModule.StartInstrument(paramInstrument);
+			ArrayList linked = ((KnownInstrumentTypeCollection)typeof(LVModule).GetField("mKnownInstruments", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(paramModule))[paramInstrument.Name].RemoteObjects;
 			Assert.True(WaitFor(() => linked.Count == 2));
 			// The user sees the window first: its Load pumps messages until CallaRex has linked, and
 			// Mono's loop would not end on a close taken in there.
 			MessageLoop.Wait(() => false, 2000);
+			return linked;
+		}
+
+		// The program has ended and left its port to the other tests.
+		private static bool Ended(int paramPort) => WaitFor(() => { try { new System.Net.Sockets.TcpClient("localhost", paramPort).Close(); return false; } catch (System.Net.Sockets.SocketException) { return true; } });
+
+		[Fact]
+		public void TheStartedPowerMeterTakesCallaRexsGainAndClosesWithIt()
+		{
+			string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			LVModularApp app = Start(home, typeof(LVPowerMeter));
+			CallaRexModule module = (CallaRexModule)app.CurrentModule;
+			ArrayList linked = StartInstrument(module, typeof(LVPowerMeter));
 
 			// Input 4 at 40 dB: the meter takes gain 4 and its 100 uW range, kept when it closes with CallaRex.
 			module.Settings[(int)CallaRexModuleSettings.Setting.Gain4].Value = CallaRexModuleSettings.GainEnum._40_dB;
@@ -56,8 +78,23 @@ namespace RaltaLia.Tests
 			Assert.True(WaitFor(() => linked.Count == 0 && saved().Contains("</Settings>")));
 			Assert.Contains("<Setting Id=\"1\">4</Setting>", saved());
 			Assert.Contains("<Setting Id=\"2\">_100_uW</Setting>", saved());
-			// The program has ended and left its port to the other tests.
-			Assert.True(WaitFor(() => { try { new System.Net.Sockets.TcpClient("localhost", 9125).Close(); return false; } catch (System.Net.Sockets.SocketException) { return true; } }));
+			Assert.True(Ended(9125));
+		}
+
+		[Fact]
+		public void TheSmithChartClosedStartsAgain()
+		{
+			LVModularApp app = Start(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), typeof(LVSmithChart));
+			CallaRexModule module = (CallaRexModule)app.CurrentModule;
+			ArrayList linked = StartInstrument(module, typeof(LVSmithChart));
+
+			// Its File > Close: CallaRex forgets it, and Tools > Smith Chart starts it again.
+			linked.ToArray().OfType<IWindowsFormProxy>().Single().Close();
+			Assert.True(WaitFor(() => linked.Count == 0) && Ended(9155));
+			StartInstrument(module, typeof(LVSmithChart));
+
+			app.MainForm.Close();
+			Assert.True(WaitFor(() => linked.Count == 0) && Ended(9155));
 		}
 	}
 }
