@@ -25,14 +25,16 @@ namespace RaltaLia.Tests
 			return WaitFor(() => AcqWrapped.CreateInstance().SentFrames.ToArray().Any(f => ((byte[])f).SequenceEqual(frame)));
 		}
 
-		[Fact]
-		public void SettingsReachTheBoxAndTheLanguageIsKept()
+		/// <summary>
+		/// Starts CallaRex with its settings in a new folder and the box reading paramBox.
+		/// </summary>
+		private static LVModularApp Start(string paramBox)
 		{
 			string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
 			string box = Path.Combine(home, "box.txt");
 			Directory.CreateDirectory(home);
-			File.WriteAllText(box, "vco = 10.25");
+			File.WriteAllText(box, paramBox);
 			Environment.SetEnvironmentVariable(AcqWrapped.BOX_VARIABLE, box);
 			// The factory hands out one controller per process; another test may have made it.
 			((Hashtable)typeof(LVMWDaiAcqFactory).GetField("remoteObjects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
@@ -41,6 +43,13 @@ namespace RaltaLia.Tests
 			LVLanguage.InitializeResourceManager();
 			Assert.NotNull(app.StartApp());
 			LVMessagePopper.Close();
+			return app;
+		}
+
+		[Fact]
+		public void SettingsReachTheBoxAndTheLanguageIsKept()
+		{
+			LVModularApp app = Start("vco = 10.25");
 			CallaRexModule module = (CallaRexModule)app.CurrentModule;
 			CallaRexModuleSettings settings = (CallaRexModuleSettings)module.Settings;
 			CallaRexModuleFrm form = (CallaRexModuleFrm)app.MainForm;
@@ -76,6 +85,27 @@ namespace RaltaLia.Tests
 			Assert.Equal("fr", restarted[CallaRexSettings.Setting.Language].Value);
 			Assert.Equal("fr", LVApp.getLanguageFromFile("CALLAREX"));
 			LVLanguage.SetLanguage("en");
+		}
+
+		[Fact]
+		public void ThePanelShowsPinModulationAndItReachesTheBox()
+		{
+			LVModularApp app = Start("");
+			CallaRexModuleFrm form = (CallaRexModuleFrm)app.MainForm;
+			LVSetting modulation = ((CallaRexModule)app.CurrentModule).Settings[(int)CallaRexModuleSettings.Setting.Modulation];
+			form.Show();
+
+			// The grid shows the setting in its group (Mono's grid leaves out one named as its group).
+			PropertyGrid grid = form.SettingsPanel.Controls.OfType<PropertyGrid>().Single();
+			GridItem root = grid.SelectedGridItem;
+			while (root.Parent != null)
+				root = root.Parent;
+			GridItem item = root.GridItems.Cast<GridItem>().Single(c => c.Label == modulation.Category).GridItems.Cast<GridItem>().Single(i => i.Label == modulation.Name);
+			// Choosing On there sets the PIN modulation bit (0x04) of the box's control register.
+			AcqWrapped.CreateInstance().SentFrames.Clear();
+			item.PropertyDescriptor.SetValue(grid.SelectedObject, Acq.OnOffEnum.On);
+			Assert.True(Sent(0xAA, 0x02, 0x04, 0x04, 0xAB));
+			form.Close();
 		}
 	}
 }
