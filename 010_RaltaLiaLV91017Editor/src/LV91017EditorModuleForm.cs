@@ -103,7 +103,7 @@ namespace RaltaLia.LV91017Editor
 			{
 				data = GetData();
 			}
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException)
 			{
 				MessageBox.Show(this, GetText("LKEY_27"), GetText("LKEY_26"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;

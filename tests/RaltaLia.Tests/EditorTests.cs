@@ -103,6 +103,52 @@ namespace RaltaLia.Tests
 		}
 
 		/// <summary>
+		/// In base 10, 300 or an empty cell is answered as a value that is not a byte, and nothing
+		/// is written.
+		/// </summary>
+		[Fact]
+		public void ValueOutOfByteRangeOrEmptyIsAnsweredAndNothingIsWritten()
+		{
+			using (Process aDevice = StartDevice(19200, 4))
+			{
+				LV91017Editor.LV91017Editor aApp = new LV91017Editor.LV91017Editor();
+				System.Windows.Forms.Timer aCloser = new System.Windows.Forms.Timer { Interval = 100 };
+				try
+				{
+					LV91017EditorModuleForm aForm = (LV91017EditorModuleForm)StartEditor(aApp, "19200");
+					aForm.ShowData(new byte[] { 1, 2, 3, 4 });
+					Controls(aForm).OfType<RadioButton>().First(b => b.Text == "10").Checked = true;
+					TextBox aCell = Controls(aForm).OfType<TextBox>().First(c => c.Text == "001");
+					string aShown = null;
+					aCloser.Tick += delegate
+					{
+						foreach (Form aBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+						{
+							// Mono's MessageBox form keeps its text in this field.
+							aShown = (string)aBox.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(aBox);
+							aBox.Close();
+						}
+					};
+					aCloser.Start();
+					foreach (string aValue in new[] { "300", "" })
+					{
+						aShown = null;
+						aCell.Text = aValue;
+						aForm.WriteMemory();
+						Assert.Equal("A value in the table is not a byte.", aShown);
+					}
+					Assert.Equal(new byte[4], ((LV91017EditorModule)aApp.CurrentModule).Download());
+				}
+				finally
+				{
+					aCloser.Dispose();
+					aApp.Dispose();
+					StopDevice(aDevice);
+				}
+			}
+		}
+
+		/// <summary>
 		/// A read waits in steps of 400000/baud ms and ends at the first step in which nothing came:
 		/// at 1200 baud the 64 bytes come in 16-byte bursts 133 ms apart (the last at 400 ms), within
 		/// the 333 ms step, so one read gets them all and ends one to two steps after the last.
