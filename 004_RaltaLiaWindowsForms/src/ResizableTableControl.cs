@@ -55,7 +55,7 @@ namespace RaltaLia.Windows.Forms
 		{
 			if (Parent == null || CellWidth <= 0)
 				return;
-			int aColumns = (Parent.ClientSize.Width - Left) / CellWidth - 1;
+			int aColumns = (Parent.ClientSize.Width - Left - GetFirstColumnWidth()) / CellWidth;
 			mColumns = (uint)Math.Max(1, aColumns);
 			InitTable();
 		}

@@ -194,6 +194,17 @@ namespace RaltaLia.Windows.Forms
 		}
 
 		/// <summary>
+		/// Width of the first column: one cell, or the widest row header's text.
+		/// </summary>
+		protected int GetFirstColumnWidth()
+		{
+			int aWidth = mCellWidth;
+			for (int r = 0; r < mRows; r++)
+				aWidth = Math.Max(aWidth, TextRenderer.MeasureText(GetRowHeader(r), Font).Width);
+			return aWidth;
+		}
+
+		/// <summary>
 		/// Lays out the header, the first column and Rows x Columns data cells.
 		/// </summary>
 		protected void BuildGrid()
@@ -201,18 +212,19 @@ namespace RaltaLia.Windows.Forms
 			SuspendLayout();
 			while (Controls.Count > 0)
 				Controls[0].Dispose();
+			int aLeft = GetFirstColumnWidth();
 
 			int aTop = 0;
 			if (mHeaderDisplay)
 			{
 				for (int c = 0; c < mColumns; c++)
-					AddLabel(GetColumnHeader(c), (c + 1) * mCellWidth, 0, mHeaderAlignment, mHeaderBackColor);
+					AddLabel(GetColumnHeader(c), aLeft + c * mCellWidth, 0, mCellWidth, mHeaderAlignment, mHeaderBackColor);
 				aTop = mCellHeight;
 			}
 			for (int r = 0; r < mRows; r++)
 			{
 				int aY = aTop + r * mCellHeight;
-				AddLabel(GetRowHeader(r), 0, aY, mFirstColumnAlignment, mFirstColumnBackColor);
+				AddLabel(GetRowHeader(r), 0, aY, aLeft, mFirstColumnAlignment, mFirstColumnBackColor);
 				for (int c = 0; c < mColumns; c++)
 				{
 					int aDataRow, aDataColumn;
@@ -222,7 +234,7 @@ namespace RaltaLia.Windows.Forms
 					aCell.TextAlign = mDataAlignment;
 					aCell.BackColor = mDataBackColor;
 					aCell.MaxLength = (int)mDataMaxLength;
-					aCell.SetBounds((c + 1) * mCellWidth, aY, mCellWidth, mCellHeight);
+					aCell.SetBounds(aLeft + c * mCellWidth, aY, mCellWidth, mCellHeight);
 					if (aHasValue)
 					{
 						object aValue = ((ArrayList)mData[aDataRow])[aDataColumn];
@@ -234,18 +246,18 @@ namespace RaltaLia.Windows.Forms
 					Controls.Add(aCell);
 				}
 			}
-			Size = new Size((int)(mColumns + 1) * mCellWidth, aTop + (int)mRows * mCellHeight);
+			Size = new Size(aLeft + (int)mColumns * mCellWidth, aTop + (int)mRows * mCellHeight);
 			ResumeLayout(false);
 		}
 
-		private void AddLabel(string paramText, int paramX, int paramY, ContentAlignment paramAlignment, Color paramBackColor)
+		private void AddLabel(string paramText, int paramX, int paramY, int paramWidth, ContentAlignment paramAlignment, Color paramBackColor)
 		{
 			Label aLabel = new Label();
 			aLabel.Text = paramText;
 			aLabel.TextAlign = paramAlignment;
 			aLabel.BackColor = paramBackColor;
 			aLabel.BorderStyle = mCellBorderStyle;
-			aLabel.SetBounds(paramX, paramY, mCellWidth, mCellHeight);
+			aLabel.SetBounds(paramX, paramY, paramWidth, mCellHeight);
 			Controls.Add(aLabel);
 		}
 

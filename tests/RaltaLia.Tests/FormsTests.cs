@@ -90,6 +90,21 @@ namespace RaltaLia.Tests
 		}
 
 		[Fact]
+		public void ByteTableFormShowsRowAddressesWholeInBase16AndBase10()
+		{
+			using (ByteTableForm aForm = new ByteTableForm())
+			{
+				aForm.Table.FirstIndex = 0x4000;
+				aForm.StoreData(new int[2]);
+				Assert.Contains(aForm.Table.Controls.OfType<Label>(), l => l.Text == "4000" && l.Width >= l.PreferredWidth);
+
+				((RadioButton)aForm.Controls["radioButton10"]).Checked = true;
+
+				Assert.Contains(aForm.Table.Controls.OfType<Label>(), l => l.Text == "16384" && l.Width >= l.PreferredWidth);
+			}
+		}
+
+		[Fact]
 		public void MenuItemClickReachesFormWithItemId()
 		{
 			using (LVForm aForm = new LVForm())
