@@ -66,6 +66,8 @@ namespace RaltaLia.Examples
 					for (int i = 0; i < aData.Length; i++)
 						aData[i] = (i * 37) & 0xFF;
 					aBytes.StoreData(aData);
+					aBytes.DataReadOnly = false;
+					aBytes.OpenFile += delegate { aBytes.StoreData(Array.ConvertAll(aBytes.OpenedData, b => (int)b)); };
 					aBytes.ShowTable();
 					break;
 				case "ChooseMatrixForm":
