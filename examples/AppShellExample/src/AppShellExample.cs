@@ -9,8 +9,8 @@ using RaltaLia.App;
 namespace RaltaLia.Examples
 {
 	/// <summary>
-	/// A host program of RaltaLia.App: splash, then an AppForm with the file, drawing, function
-	/// generator and oscilloscope menus, run with App and its InstrumentMngr. Instruments >
+	/// A host program of RaltaLia.App: splash, then an AppForm with the file, drawing and function
+	/// generator menus, run with App and its InstrumentMngr. Instruments >
 	/// Function generator starts this same program as the instrument (it is given the manager's
 	/// addresses, language, window handle and stand-alone flag); File > New sends it a command.
 	/// </summary>
@@ -48,7 +48,6 @@ namespace RaltaLia.Examples
 			MenuFile = true;
 			MenuDrawing = true;
 			MenuFunctGen = true;
-			MenuScope = true;
 			// With no ResourceObject the About item keeps its own text; its key only shows it.
 			ResKeyAbout = "About";
 		}
