@@ -169,11 +169,11 @@ namespace RaltaLia.Instruments.LVDataTable
         public LVDataTableModuleForm(IntPtr hParent)
         {
             InitializeComponent();
-            // Mono raises no CellClick or CellMouseClick on the header cells, only the header events.
+            // Mono raises no CellClick or CellMouseClick on the header cells, and no RowHeaderMouseClick:
+            // the grid's MouseDown, raised before Mono selects, finds the header clicked.
             if (Type.GetType("Mono.Runtime") != null)
             {
-                dataGridView.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
-                dataGridView.RowHeaderMouseClick += new DataGridViewCellMouseEventHandler(OnHeaderMouseClick);
+                dataGridView.MouseDown += new MouseEventHandler(OnHeaderMouseDown);
             }
 
             LogoVisible = false;
@@ -1658,10 +1658,14 @@ namespace RaltaLia.Instruments.LVDataTable
             }
         }
 
-        private void OnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void OnHeaderMouseDown(object sender, MouseEventArgs e)
         {
-            OnCellClick(sender, new DataGridViewCellEventArgs(e.ColumnIndex, e.RowIndex));
-            OnCellMouseClick(sender, e);
+            DataGridView.HitTestInfo hit = dataGridView.HitTest(e.X, e.Y);
+            if (hit.Type == DataGridViewHitTestType.ColumnHeader || hit.Type == DataGridViewHitTestType.RowHeader)
+            {
+                OnCellClick(sender, new DataGridViewCellEventArgs(hit.ColumnIndex, hit.RowIndex));
+                OnCellMouseClick(sender, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, hit.RowIndex, e.X, e.Y, e));
+            }
         }
 
         private void OnContextMenuItemClick(object sender, System.EventArgs e)

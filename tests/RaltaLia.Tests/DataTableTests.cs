@@ -335,6 +335,24 @@ namespace RaltaLia.Tests
 		}
 
 		[Fact]
+		public void ClickOnARowNumberSelectsTheRowForTheRowCommands()
+		{
+			NewTable();
+			Grid.Rows[1].Cells[0].Value = "5";
+			Grid.Rows[2].Cells[0].Value = "6";
+			// A press on a cell of row 1, then on the number of row 2, as Mono hands them to the grid.
+			MethodInfo aMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+			Rectangle aCell = Grid.GetCellDisplayRectangle(1, 0, false);
+			aMouseDown.Invoke(Grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, aCell.X + 5, aCell.Y + 5, 0) });
+			aMouseDown.Invoke(Grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, aCell.Y + aCell.Height + 5, 0) });
+
+			Assert.True(Field<MenuItem>(sForm, "editMenuInsertRow").Enabled);
+			Assert.True(Field<MenuItem>(sForm, "editMenuDeleteRow").Enabled);
+			Call("ProcessCommand", "Edit.Delete.Row");
+			Assert.Equal("6", Cell(1, 0));
+		}
+
+		[Fact]
 		public void CutThenPasteMovesABlockOfCellsThroughTheClipboard()
 		{
 			NewTable();
