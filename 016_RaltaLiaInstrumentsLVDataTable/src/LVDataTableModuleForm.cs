@@ -2077,7 +2077,11 @@ namespace RaltaLia.Instruments.LVDataTable
                         {
                             printPreview.SetBounds(20, 20, Width, Height);
                         }
+                        // Mono's preview uses the controller the print dialog left on the document and
+                        // leaves its own there: it starts from the printer's standard one and gives it back.
+                        printDocument.PrintController = new StandardPrintController();
                         printPreview.ShowDialog();
+                        printDocument.PrintController = new StandardPrintController();
                         break;
                     case "File.PrintSetup":
                         PageSetupDialog psd = new PageSetupDialog();

@@ -211,7 +211,12 @@ namespace RaltaLia.Instruments.LVSmithChart
 							previewDialog.WindowState = FormWindowState.Maximized;
 						else
 							previewDialog.SetBounds(20, 20, this.Width, this.Height);
+						// Mono's preview uses the controller the print dialog left on the document
+						// and leaves its own there: it starts from the printer's standard one and
+						// gives it back.
+						printDocument.PrintController = new StandardPrintController();
 						previewDialog.ShowDialog();
+						printDocument.PrintController = new StandardPrintController();
 						break;						
 					case "File.PrintSetup":
 						PageSetupDialog pageSetupDialog = new PageSetupDialog();

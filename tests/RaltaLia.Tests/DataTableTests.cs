@@ -335,6 +335,18 @@ namespace RaltaLia.Tests
 		}
 
 		[Fact]
+		public void PreviewAfterPrintDrawsThePreviewAndLeavesThePrinterForPrint()
+		{
+			NewTable();
+			PrintDocument aDocument = Field<PrintDocument>(sForm, "printDocument");
+			// As Mono's print dialog leaves the document after File > Print > OK.
+			aDocument.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
+
+			Assert.True(PreviewDraws(aDocument, delegate { Call("ProcessCommand", "File.PrintPreview"); }));
+			Assert.False(aDocument.PrintController.IsPreview);
+		}
+
+		[Fact]
 		public void ClickOnARowNumberSelectsTheRowForTheRowCommands()
 		{
 			NewTable();

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -19,6 +21,27 @@ namespace RaltaLia.Tests
 				Thread.Sleep(20);
 			}
 			return paramDone();
+		}
+
+		// Runs paramPreview and closes the preview once it draws into a preview (true), or after 5 s,
+		// and the message box Mono's preview shows on a machine without a printer.
+		public static bool PreviewDraws(PrintDocument paramDocument, Action paramPreview)
+		{
+			bool aDrawn = false;
+			DateTime aEnd = DateTime.Now.AddSeconds(5);
+			System.Windows.Forms.Timer aTimer = new System.Windows.Forms.Timer();
+			aTimer.Interval = 50;
+			aTimer.Tick += delegate
+			{
+				aDrawn |= paramDocument.PrintController.IsPreview;
+				foreach (Form aForm in new ArrayList(Application.OpenForms))
+					if ((aForm is PrintPreviewDialog || aForm.GetType().Name == "MessageBoxForm") && (aDrawn || DateTime.Now > aEnd))
+						aForm.Close();
+			};
+			aTimer.Start();
+			paramPreview();
+			aTimer.Dispose();
+			return aDrawn;
 		}
 	}
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Reflection;
 using System.Windows.Forms;
 using RaltaLia.Instruments.LVSmithChart;
+using RaltaLia.Windows.Forms;
 using Xunit;
 using S = RaltaLia.Instruments.LVSmithChart.LVSmithChartSettingsPanel.Setting;
 
@@ -152,6 +154,22 @@ namespace RaltaLia.Tests
 			Assert.Equal(90f, Get(S.Angle), 0);
 			Assert.Equal(0.6f, Get(S.RealZ), 1);
 			Assert.Equal(0.8f, Get(S.ImagZ), 1);
+		}
+
+		[Fact]
+		public void PreviewAfterPrintDrawsThePreviewAndLeavesThePrinterForPrint()
+		{
+			Assert.NotNull(Settings); // the Smith chart app the form belongs to
+			using (LVSmithChartModuleForm aForm = new LVSmithChartModuleForm(IntPtr.Zero))
+			{
+				PrintDocument aDocument = (PrintDocument)typeof(LVSmithChartModuleForm).GetField("printDocument", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aForm);
+				// As Mono's print dialog leaves the document after File > Print > OK.
+				aDocument.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
+				MethodInfo aMenu = typeof(LVSmithChartModuleForm).GetMethod("OnMenuItemClick", BindingFlags.NonPublic | BindingFlags.Instance);
+
+				Assert.True(MessageLoop.PreviewDraws(aDocument, delegate { aMenu.Invoke(aForm, new object[] { aForm, new LVModuleMenuEventArgs("File.PrintPreview") }); }));
+				Assert.False(aDocument.PrintController.IsPreview);
+			}
 		}
 
 		[Fact]
