@@ -228,9 +228,14 @@ namespace RaltaLia.CallaRex
 		}
 		private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e) {
 			// Cancelling the close keeps the form alive; Hide lets the same instance be shown
-			// again later.
-			e.Cancel = true;
+			// again later. Mono raises Closing also when ShowDialog ends on the hidden form: that
+			// one is let through, with a result, as only then does Mono enable the windows
+			// ShowDialog disabled.
+			if (Visible)
+				e.Cancel = true;
 			Hide();
+			if (DialogResult == DialogResult.None)
+				DialogResult = DialogResult.Cancel;
 		}
 
 

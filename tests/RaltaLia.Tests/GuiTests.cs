@@ -82,6 +82,25 @@ namespace RaltaLia.Tests
 			return aMessages;
 		}
 
+		/// <summary>
+		/// Shows paramDialog over a window and clicks its paramButton once it is up; the window
+		/// must be usable again after (Mono left it disabled when the dialog hid itself).
+		/// </summary>
+		private static DialogResult ClickOver(Form paramDialog, string paramButton)
+		{
+			using (Form aMain = new Form())
+			using (Timer aClicker = new Timer())
+			{
+				aClicker.Interval = 200;
+				aClicker.Tick += delegate { if (paramDialog.Visible) ((Button)paramDialog.Controls[paramButton]).PerformClick(); };
+				aMain.Show();
+				aClicker.Start();
+				DialogResult aResult = paramDialog.ShowDialog(aMain);
+				Assert.True(aMain.Enabled);
+				return aResult;
+			}
+		}
+
 		[Fact]
 		public void PasswordDialogRefusesWrongPasswordsAndGivesUpAfterTheThird()
 		{
@@ -94,6 +113,26 @@ namespace RaltaLia.Tests
 			Assert.Equal(1, Enter(aDialog, "wrong", "secret"));
 			Assert.True(aDialog.PasswordValid);
 			Assert.Equal(DialogResult.OK, aDialog.DialogResult);
+		}
+
+		[Fact]
+		public void ModuleSelectorGivesItsChoiceAndTheWindowBack()
+		{
+			LVFunctSelector aSelector = new LVFunctSelector(new[] { LVModule.GetModuleInfo(typeof(MeterPanel)) });
+			Assert.Equal(DialogResult.OK, ClickOver(aSelector, "mOKBtn"));
+			Assert.Equal("MeterPanel", aSelector.SelectedFunctionality.Name);
+		}
+
+		[Fact]
+		public void PrintSelectorGivesItsChoiceAndTheWindowBack()
+		{
+			LVPrintDocSelector aSelector = new LVPrintDocSelector();
+			aSelector.Documents = new string[] { "Schematic", "Settings" };
+			((CheckBox)aSelector.Controls.Find("checkBox1", true)[0]).Checked = false;
+			Assert.Equal(DialogResult.OK, ClickOver(aSelector, "mOkButton"));
+			Assert.True(aSelector["Schematic"]);
+			Assert.False(aSelector["Settings"]);
+			Assert.Equal(DialogResult.Cancel, ClickOver(aSelector, "mCancelButton"));
 		}
 
 		[Fact]

@@ -395,6 +395,7 @@ namespace RaltaLia.Windows.GuiComponents
         mSelection = 0;
       else
         mSelection = mFunctList.SelectedIndices[0];
+      this.DialogResult = DialogResult.OK;
       this.Hide();
     }
 
@@ -438,6 +439,7 @@ namespace RaltaLia.Windows.GuiComponents
         mSelection = 0;
       else
         mSelection = mFunctList.SelectedIndices[0];
+      this.DialogResult = DialogResult.OK;
       this.Hide();
     }
     private void mFunctList_DrawItem(object sender, DrawListViewItemEventArgs e)

@@ -213,14 +213,21 @@ namespace RaltaLia.Windows.GuiComponents
 		private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			CancelChanges();
-			e.Cancel = true;
+			// Mono raises Closing also when ShowDialog ends on the hidden form: that one is let
+			// through, with a result, as only then does Mono enable the windows ShowDialog disabled.
+			if (Visible)
+				e.Cancel = true;
 			Hide();
+			if (DialogResult == DialogResult.None)
+				DialogResult = DialogResult.Cancel;
 		}
 
 		private void mOkButton_Click(object sender, EventArgs e)
 		{
 			AcceptChanges();
 			Hide();
+			// Set once hidden, so that Closing lets it through.
+			DialogResult = DialogResult.OK;
 		}
 
 		private void mCancelButton_Click(object sender, EventArgs e)
