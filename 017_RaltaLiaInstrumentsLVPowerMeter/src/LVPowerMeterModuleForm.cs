@@ -627,6 +627,9 @@ namespace RaltaLia.Instruments.LVPowerMeter
 				case "Options.PowerFactor":
 					LVPowerMeterPowerFactorForm powerMeterPowerFactorForm = new LVPowerMeterPowerFactorForm();
 					powerMeterPowerFactorForm.ShowDialog();
+					// Disposed here, on the window's thread, it lets go of the message boxes it owned; left
+					// to the collector, Mono's finalizers of both would work on its window.
+					powerMeterPowerFactorForm.Dispose();
 					break;
 
 				// Help

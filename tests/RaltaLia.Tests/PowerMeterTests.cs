@@ -72,27 +72,29 @@ namespace RaltaLia.Tests
 				aForm.Show();
 				Assert.True(Wait(() => (bool)aModule.Settings[4].Value, 5000));
 
-				// 30 dB (gain 4) before 10 dB and 20 dB: refused with a message.
+				// 40 dB (gain 4) before 0 dB and 20 dB: refused with a message that says so.
 				aModule.Settings[1].Value = 4;
 				string aRefusal = null;
+				Form aMessage = null;
 				System.Windows.Forms.Timer aCloser = new System.Windows.Forms.Timer();
 				aCloser.Interval = 200;
 				aCloser.Tick += delegate
 				{
-					Form aMessage = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
-					if (aMessage != null)
+					Form aShown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox") && f.Visible);
+					if (aShown != null)
 					{
-						aRefusal = aMessage.Text;
+						aMessage = aShown;
+						aRefusal = (string)aMessage.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aMessage);
 						aMessage.Close();
 					}
 				};
 				aCloser.Start();
 				Button(aForm, "View.ZeroAdjust").PerformClick();
 				aCloser.Stop();
-				Assert.NotNull(aRefusal);
+				Assert.Equal("Zero adjust the 0 dB and 20 dB gains before the 40 dB gain.", aRefusal);
 				Assert.Equal(0, (int)aModule.Settings[3].Value);
 
-				// At 10 dB the stages run to their end and the reading follows the box.
+				// At 0 dB the stages run to their end and the reading follows the box.
 				aModule.Settings[1].Value = 1;
 				Button(aForm, "View.ZeroAdjust").PerformClick();
 				Assert.True(Wait(() => aForm.ZeroAdjusted && (int)aModule.Settings[3].Value == 0, 60000));
@@ -104,6 +106,37 @@ namespace RaltaLia.Tests
 				// No power gives the floor of -90 dBm.
 				aModule.SetRFPower(false);
 				Assert.True(Wait(() => Shown(aForm) == -90f, 10000), aForm.DisplayForm.DisplayValue);
+
+				// Options > Power Factor: 1.5 refused with a message, then 1, OK. Mono finalizes the
+				// dropped dialog and the message box it owned, at exit at the latest, on the finalizer
+				// thread; neither finalizer may work on the dialog's window.
+				LVPowerMeterPowerFactorForm aFactor = null;
+				aMessage = null;
+				System.Windows.Forms.Timer aUser = new System.Windows.Forms.Timer();
+				aUser.Interval = 200;
+				aUser.Tick += delegate
+				{
+					LVPowerMeterPowerFactorForm aShown = Application.OpenForms.OfType<LVPowerMeterPowerFactorForm>().FirstOrDefault(f => f.Visible && f.Enabled);
+					if (aShown != null)
+					{
+						aFactor = aShown;
+						aFactor.Controls["textBoxFactor"].Text = aMessage == null ? "1.5" : "1";
+						((Button)aFactor.Controls["buttonOK"]).PerformClick();
+					}
+				};
+				aUser.Start();
+				aCloser.Start();
+				((MenuItem)typeof(LVPowerMeterModuleForm).GetField("powerFactorMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aForm)).PerformClick();
+				aUser.Stop();
+				aCloser.Stop();
+				Assert.NotNull(aMessage);
+				bool aTouched = false;
+				aFactor.ControlRemoved += delegate { aTouched = true; };
+				MethodInfo aFinalize = typeof(object).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance);
+				aFinalize.Invoke(aMessage, null);
+				if (!aFactor.IsDisposed)
+					aFinalize.Invoke(aFactor, null);
+				Assert.False(aTouched);
 
 				// One of each test button (the window loads once); each drives DAC 4 of the box.
 				Assert.Equal(new[] { "View.Log", "View.ZeroAdjust", "View.AC", "View.DC" }, aForm.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Select(i => (string)i.Tag));

@@ -95,6 +95,8 @@ namespace RaltaLia.Examples
 					aSettings.Text = "Settings";
 					LVPswdDlg aPassword = new LVPswdDlg("CALLAREX", RaltaLia.Util.LVXmlFileSettings.EncryptValue(Guid.NewGuid().ToString()));
 					aPassword.ShowDialog(aSettings);
+					// It owns the message boxes it showed: disposed here, not by Mono's finalizers.
+					aPassword.Dispose();
 					Text = "CD present: " + LVPswdDlg.CheckAppCD("CALLAREX");
 					break;
 				case "LVPrintDocSelector":
