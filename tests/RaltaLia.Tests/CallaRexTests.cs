@@ -25,6 +25,26 @@ namespace RaltaLia.Tests
 			return WaitFor(() => AcqWrapped.CreateInstance().SentFrames.ToArray().Any(f => ((byte[])f).SequenceEqual(frame)));
 		}
 
+		[Fact]
+		public void AboutGivesTheMainWindowBackAndOpensAgain()
+		{
+			using (Form main = new Form())
+			using (LVAboutMWForm about = new LVAboutMWForm())
+			{
+				main.Show();
+				System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer();
+				ok.Interval = 300;
+				ok.Tick += delegate { if (about.Visible) ((Button)about.Controls["okButton"]).PerformClick(); };
+				ok.Start();
+				// Help > About, OK, twice, as CallaRex shows it.
+				about.ShowDialog();
+				Assert.True(main.Enabled);
+				about.ShowDialog();
+				Assert.True(main.Enabled);
+				ok.Stop();
+			}
+		}
+
 		/// <summary>
 		/// Starts CallaRex with its settings in a new folder and the box reading paramBox.
 		/// </summary>
