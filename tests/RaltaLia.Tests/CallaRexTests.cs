@@ -28,20 +28,11 @@ namespace RaltaLia.Tests
 		[Fact]
 		public void AboutGivesTheMainWindowBackAndOpensAgain()
 		{
-			using (Form main = new Form())
+			// Help > About, OK, twice.
 			using (LVAboutMWForm about = new LVAboutMWForm())
 			{
-				main.Show();
-				System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer();
-				ok.Interval = 300;
-				ok.Tick += delegate { if (about.Visible) ((Button)about.Controls["okButton"]).PerformClick(); };
-				ok.Start();
-				// Help > About, OK, twice, as CallaRex shows it.
-				about.ShowDialog();
-				Assert.True(main.Enabled);
-				about.ShowDialog();
-				Assert.True(main.Enabled);
-				ok.Stop();
+				MessageLoop.ClickOver(about, "okButton");
+				MessageLoop.ClickOver(about, "okButton");
 			}
 		}
 

@@ -82,25 +82,6 @@ namespace RaltaLia.Tests
 			return aMessages;
 		}
 
-		/// <summary>
-		/// Shows paramDialog over a window and clicks its paramButton once it is up; the window
-		/// must be usable again after (Mono left it disabled when the dialog hid itself).
-		/// </summary>
-		private static DialogResult ClickOver(Form paramDialog, string paramButton)
-		{
-			using (Form aMain = new Form())
-			using (Timer aClicker = new Timer())
-			{
-				aClicker.Interval = 200;
-				aClicker.Tick += delegate { if (paramDialog.Visible) ((Button)paramDialog.Controls[paramButton]).PerformClick(); };
-				aMain.Show();
-				aClicker.Start();
-				DialogResult aResult = paramDialog.ShowDialog(aMain);
-				Assert.True(aMain.Enabled);
-				return aResult;
-			}
-		}
-
 		[Fact]
 		public void PasswordDialogRefusesWrongPasswordsAndGivesUpAfterTheThird()
 		{
@@ -119,7 +100,7 @@ namespace RaltaLia.Tests
 		public void ModuleSelectorGivesItsChoiceAndTheWindowBack()
 		{
 			LVFunctSelector aSelector = new LVFunctSelector(new[] { LVModule.GetModuleInfo(typeof(MeterPanel)) });
-			Assert.Equal(DialogResult.OK, ClickOver(aSelector, "mOKBtn"));
+			Assert.Equal(DialogResult.OK, MessageLoop.ClickOver(aSelector, "mOKBtn"));
 			Assert.Equal("MeterPanel", aSelector.SelectedFunctionality.Name);
 		}
 
@@ -129,10 +110,10 @@ namespace RaltaLia.Tests
 			LVPrintDocSelector aSelector = new LVPrintDocSelector();
 			aSelector.Documents = new string[] { "Schematic", "Settings" };
 			((CheckBox)aSelector.Controls.Find("checkBox1", true)[0]).Checked = false;
-			Assert.Equal(DialogResult.OK, ClickOver(aSelector, "mOkButton"));
+			Assert.Equal(DialogResult.OK, MessageLoop.ClickOver(aSelector, "mOkButton"));
 			Assert.True(aSelector["Schematic"]);
 			Assert.False(aSelector["Settings"]);
-			Assert.Equal(DialogResult.Cancel, ClickOver(aSelector, "mCancelButton"));
+			Assert.Equal(DialogResult.Cancel, MessageLoop.ClickOver(aSelector, "mCancelButton"));
 		}
 
 		[Fact]

@@ -23,6 +23,25 @@ namespace RaltaLia.Tests
 			return paramDone();
 		}
 
+		/// <summary>
+		/// Shows paramDialog over a window and clicks its paramButton once it is up; the window
+		/// must be usable again after (Mono left it disabled when the dialog hid itself).
+		/// </summary>
+		public static DialogResult ClickOver(Form paramDialog, string paramButton)
+		{
+			using (Form aMain = new Form())
+			using (System.Windows.Forms.Timer aClicker = new System.Windows.Forms.Timer())
+			{
+				aClicker.Interval = 200;
+				aClicker.Tick += delegate { if (paramDialog.Visible) ((Button)paramDialog.Controls[paramButton]).PerformClick(); };
+				aMain.Show();
+				aClicker.Start();
+				DialogResult aResult = paramDialog.ShowDialog(aMain);
+				Xunit.Assert.True(aMain.Enabled);
+				return aResult;
+			}
+		}
+
 		// Runs paramPreview and closes the preview once it draws into a preview (true), or after 5 s,
 		// and the message box Mono's preview shows on a machine without a printer.
 		public static bool PreviewDraws(PrintDocument paramDocument, Action paramPreview)
