@@ -39,7 +39,7 @@ namespace RaltaLia.App
         public virtual void Translate()
         {
             // Get the current culture.
-            CultureInfo culture = new CultureInfo(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
 
             // Create a new list of instance types.
             List<Type> types = new List<Type>();
@@ -67,7 +67,8 @@ namespace RaltaLia.App
                 // Check the resource set of a given culture.
                 // GetSessourceSet method will return a non-null
                 // for if a resource for the language exists.
-                if (res.GetResourceSet(culture, true, false) != null)
+                if (res.GetResourceSet(culture, true, false) != null
+                    || (!culture.IsNeutralCulture && res.GetResourceSet(culture.Parent, true, false) != null))
                 {
                     // Changes the language recursively
                     this.ChangeLanguage(this, res, culture);
@@ -124,8 +125,8 @@ namespace RaltaLia.App
         }
 
         /// <summary>
-        /// Sub-items are translated before their parent item. Every entry other than a separator
-        /// must be a ToolStripDropDownItem, because it is cast to one.
+        /// Sub-items are translated before their parent item. Only entries that are
+        /// ToolStripDropDownItems are descended into.
         /// </summary>
         private void ChangeItemsLanguage(ToolStripDropDownItem item, ComponentResourceManager res, CultureInfo culture)
         {
@@ -135,7 +136,10 @@ namespace RaltaLia.App
 
                 if (!(subItem is ToolStripSeparator))
                 {
-                    this.ChangeItemsLanguage((ToolStripDropDownItem)subItem, res, culture);
+                    if (subItem is ToolStripDropDownItem)
+                    {
+                        this.ChangeItemsLanguage((ToolStripDropDownItem)subItem, res, culture);
+                    }
                     res.ApplyResources(subItem, subItem.Name, culture);
                 }
             }
