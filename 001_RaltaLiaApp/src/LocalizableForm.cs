@@ -50,7 +50,7 @@ namespace RaltaLia.App
         public virtual void Translate()
         {
             // Get the current culture.
-            CultureInfo culture = new CultureInfo(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
 
             // Create a new list of instance types.
             List<Type> types = new List<Type>();
@@ -78,7 +78,8 @@ namespace RaltaLia.App
                 // Check the resource set of a given culture.
                 // GetSessourceSet method will return a non-null
                 // for if a resource for the language exists.
-                if (res.GetResourceSet(culture, true, false) != null)
+                if (res.GetResourceSet(culture, true, false) != null
+                    || (!culture.IsNeutralCulture && res.GetResourceSet(culture.Parent, true, false) != null))
                 {
                     // Changes the language recursively
                     this.ChangeLanguage(this, res, culture);
@@ -135,8 +136,8 @@ namespace RaltaLia.App
         }
 
         /// <summary>
-        /// Sub-items are translated before their parent item. Every non-separator entry must be a
-        /// ToolStripDropDownItem, because of the cast.
+        /// Sub-items are translated before their parent item. Only ToolStripDropDownItem entries are
+        /// descended into.
         /// </summary>
         private void ChangeItemsLanguage(ToolStripDropDownItem item, ComponentResourceManager res, CultureInfo culture)
         {
@@ -146,7 +147,10 @@ namespace RaltaLia.App
 
                 if (!(subItem is ToolStripSeparator))
                 {
-                    this.ChangeItemsLanguage((ToolStripDropDownItem)subItem, res, culture);
+                    if (subItem is ToolStripDropDownItem)
+                    {
+                        this.ChangeItemsLanguage((ToolStripDropDownItem)subItem, res, culture);
+                    }
                     res.ApplyResources(subItem, subItem.Name, culture);
                 }
             }
