@@ -52,6 +52,8 @@ namespace RaltaLia.Windows.GuiComponents
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			tableControl.Columns = columns;
+			tableControl.Rows = rows;
 		}
         
 
