@@ -121,8 +121,11 @@ namespace RaltaLia.LV91017Editor
 
             // Cancelling the close keeps this instance alive for reuse; Close from the Cancel
             // button also ends here and only hides the form.
-            e.Cancel = true;
-            this.Hide();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
         }
 
         #endregion
