@@ -230,10 +230,12 @@ namespace RaltaLia.Windows.GuiComponents
           switch (result)
           {
             case DialogResult.Yes:
-              // Close follows SaveFile even if Save As was cancelled, so a Yes answer can still
-              // close the document unsaved.
+              // If Save As was cancelled the document stays open and the answer becomes Cancel.
               this.SaveFile(aFileMgr, fileId);
-              aFileMgr.Close(fileId);
+              if (aFileMgr[fileId].NeverBeenSaved)
+                result = DialogResult.Cancel;
+              else
+                aFileMgr.Close(fileId);
               break;
             case DialogResult.No:
               aFileMgr.Close(fileId);
