@@ -353,7 +353,7 @@ namespace RaltaLia.Windows.GuiComponents
 						yMax = x;
 					
 					x = 8;
-					hPosition = y + 6;
+					hPosition = hPosition + y + 6;
 					y = 0;
 				}
 				((ProbeCategory)mCategory[i]).GroupBox.Location = new System.Drawing.Point(x,hPosition);
