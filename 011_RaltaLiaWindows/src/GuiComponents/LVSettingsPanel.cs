@@ -371,7 +371,7 @@ namespace RaltaLia.Windows.GuiComponents
 			int mouseX = 0;
 			int mouseY = 0;
 			bool ctrlDown = false;
-			if(!this.IsDisposed && propertyGrid.SelectedGridItem.PropertyDescriptor != null &&
+			if(!this.IsDisposed && propertyGrid.SelectedGridItem != null && propertyGrid.SelectedGridItem.PropertyDescriptor != null &&
 				(propertyGrid.SelectedGridItem.PropertyDescriptor.Converter is IPropertyEventReceiver))
 			{
 				// One notch is 120 delta units, and the division truncates toward zero. For
