@@ -72,7 +72,7 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
         {
             // Without an app the bag is not built and rangeSelected is returned as it stands, null
             // unless set earlier.
-            if (LVAmVoltmeter.GetApp() != null)
+            if (LVAmVoltmeter.GetApp() != null && LVAmVoltmeter.GetApp().Module != null)
             {
                 // Both categories fill this one bag, so the grid lists them together.
                 this.amVoltmeterLin = new RaltaLia.PropertyBag();
