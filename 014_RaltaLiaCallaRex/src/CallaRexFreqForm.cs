@@ -89,8 +89,12 @@ namespace RaltaLia.CallaRex
 				freq10MHzSetting.Name, freq10MHzSetting.Category);
 			// Cancelling the close keeps the form for reuse; hiding it also stops the timer
 			// through VisibleChanged.
-			e.Cancel = true; 
-			Hide();	
+			FormClosingEventArgs closingArgs = e as FormClosingEventArgs;
+			if (closingArgs == null || closingArgs.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true; 
+				Hide();	
+			}
 			((CallaRexModuleFrm)app.MainForm).SettingsPanel.RefreshGrid();
 		} // ------ OnClosing -----------------------
 
