@@ -66,19 +66,23 @@ namespace RaltaLia.CallaRex
            
             string startup_path = Application.StartupPath;
 
-            // Any failure while filling the combo is only traced. Construction then goes on and
-            // reads the combo's selection into the Language setting, before the dialog is shown.
+            // Any failure while filling the combo is only traced. Construction then goes on and,
+            // only if filling succeeded, reads the combo's selection into the Language setting,
+            // before the dialog is shown.
+            bool languagesGenerated = false;
             try
             {
 
                 comboBoxLanguage.GenerateLanguage(startup_path,initLanguage);
+                languagesGenerated = true;
             }
             catch
             {
                 Trace.WriteLine("PROBLEME !!! : Probleme avec les cultures... Chercher le Tag \"!CULTURE_ID\" dans LVDctsOptionsDlg");
             }
 
-            ((LVApp)CallaRex.GetApp()).Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
+            if (languagesGenerated)
+                ((LVApp)CallaRex.GetApp()).Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
         }
 
         public ResourceManager GetRessMgr()
