@@ -297,7 +297,7 @@ namespace RaltaLia.CallaRex.Acq
 			// Value divided by 2560, then 2^32-1 divided by that: a value of 2560 gives
 			// uint.MaxValue. Zero divides by zero and the int cast of the result is undefined, so
 			// callers must pass a positive value.
-			int data = ( int )( uint.MaxValue / ( value / 10f / 256f ) ); 
+			int data = unchecked( ( int )( uint )( uint.MaxValue / ( double )( value / 10f / 256f ) ) ); 
 			return dataReceiver.AddCommand( LVMWDaiCommand.SetScopeTB( data ) );
 		}
 
