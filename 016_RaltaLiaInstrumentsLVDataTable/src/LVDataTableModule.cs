@@ -72,6 +72,7 @@ namespace RaltaLia.Instruments.LVDataTable
                             {
                                 // A failed remote close is only traced, so disposal still reaches
                                 // base.Dispose.
+                                waitForClose.Set();
                                 Trace.WriteLine("LVDacEmsModuleFrm : " + e.Message);
                             }
                             break;
