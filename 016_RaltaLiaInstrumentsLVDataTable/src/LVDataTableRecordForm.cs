@@ -603,6 +603,8 @@ namespace RaltaLia.Instruments.LVDataTable
 		private void OnBtnSelectAllClick(object sender, System.EventArgs e)
 		{
 			int instIndex = instrumentComboBox.SelectedIndex;
+			if (instIndex == -1)
+				return;
 
 			ArrayList settings = (ArrayList)instSettings[instIndex];
 
@@ -615,6 +617,8 @@ namespace RaltaLia.Instruments.LVDataTable
 		private void OnBtnSelectNoneClick(object sender, System.EventArgs e)
 		{
 			int instIndex = instrumentComboBox.SelectedIndex;
+			if (instIndex == -1)
+				return;
 
 			ArrayList settings = (ArrayList)instSettings[instIndex];
 
