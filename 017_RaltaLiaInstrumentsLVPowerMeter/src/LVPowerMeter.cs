@@ -188,9 +188,6 @@ namespace RaltaLia.Instruments.LVPowerMeter
 
         private void OnMainFormClosing( object sender, System.EventArgs e )
         {
-            if (Closing != null)
-                Closing( new LVInstrumentEventArgs(this));
-
             Dispose();
         }
 
