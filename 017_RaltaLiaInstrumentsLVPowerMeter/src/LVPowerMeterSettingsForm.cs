@@ -86,9 +86,9 @@ namespace RaltaLia.Instruments.LVPowerMeter
 		/// </summary>
 		protected override PropertyBag InitializePropertyGrid()
 		{
-			// Without an app both bags stay null and this returns the current rangeSelected, null
-			// on the first call.
-			if ( LVPowerMeter.GetApp() != null ) {
+			// Without an app or a loaded module both bags stay null and this returns the current
+			// rangeSelected, null on the first call.
+			if ( LVPowerMeter.GetApp() != null && LVPowerMeter.GetApp().Module != null ) {
                 // Each bag gets the shared "PowerMeter" section first, then the section for its
                 // own mode.
                 this.powerMeterLog = new PropertyBag();
