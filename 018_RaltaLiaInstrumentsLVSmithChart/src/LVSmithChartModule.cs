@@ -39,7 +39,8 @@ namespace RaltaLia.Instruments.LVSmithChart
 		/// <returns></returns>
 		public virtual int Initialize()
 		{
-			this.Controls.Add(new LVSmithChartModuleForm(mParentWindow));
+			moduleForm = new LVSmithChartModuleForm(mParentWindow);
+			this.Controls.Add(moduleForm);
 			return 0;
 		}
 
