@@ -60,6 +60,10 @@ namespace RaltaLia.Instruments.LVSmithChart
 			// Requis pour la prise en charge du Concepteur Windows Form
 			//
 			InitializeComponent();
+
+			this.printDocument = new PrintDocument();
+			this.printDocument.BeginPrint += new PrintEventHandler(this.OnBeginPrint);
+			this.printDocument.PrintPage += new PrintPageEventHandler(this.OnPrintPage);
 		}
 
 		/// <summary>
@@ -74,10 +78,6 @@ namespace RaltaLia.Instruments.LVSmithChart
 			Win32.SetWindowLong(Handle, Win32.GWW_HWNDPARENT, hParent);
 			aboutForm = new LVAboutForm();
 			smithChartGraphic = new LVSmithChartGraphic();
-
-			printDocument = new PrintDocument();
-			printDocument.PrintPage += new PrintPageEventHandler(OnPrintPage);
-			printDocument.BeginPrint += new PrintEventHandler(OnBeginPrint);
 			Closing += new CancelEventHandler(OnClosing);
 		}
 
