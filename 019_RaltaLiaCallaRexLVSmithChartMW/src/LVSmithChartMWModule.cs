@@ -55,7 +55,8 @@ namespace RaltaLia.CallaRex.LVSmithChartMW
 
 		public override int Initialize()
 		{
-      Controls.Add(new LVSmithChartMWModuleForm(mParentWindow));
+      moduleForm = new LVSmithChartMWModuleForm(mParentWindow);
+      Controls.Add(moduleForm);
 
       return 0;
     }
