@@ -385,8 +385,12 @@ namespace RaltaLia.Windows.GuiComponents
 		/// </summary>
 		protected void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			e.Cancel = true;
-			Hide();
+			FormClosingEventArgs closingArgs = e as FormClosingEventArgs;
+			if (closingArgs == null || closingArgs.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				Hide();
+			}
 		}
 
 		#region Component Designer generated code
