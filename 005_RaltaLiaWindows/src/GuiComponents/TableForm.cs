@@ -247,8 +247,12 @@ namespace RaltaLia.Windows.GuiComponents
 			// Closing is cancelled and the form only hidden, so the same instance and its data can
 			// be shown again; only the parameterless constructor hooks this, the other
 			// constructor's forms close for real.
-			e.Cancel = true;
-			Hide();
+			FormClosingEventArgs closingArgs = e as FormClosingEventArgs;
+			if (closingArgs == null || closingArgs.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				Hide();
+			}
 		}
 
 		private void OnSave(object sender, System.EventArgs e)
