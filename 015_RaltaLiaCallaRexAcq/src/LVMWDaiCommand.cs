@@ -164,7 +164,7 @@ namespace RaltaLia.CallaRex.Acq
 		public static byte[] SetScopeTB(int timeBase)
 		{
 			// 32-bit time base sent little-endian in four bytes.
-			byte[] commandArray = { 0xAA, 0x08, 0x07, (byte)(timeBase & 0xFF), (byte)((timeBase / 256) & 0xFF), (byte)((timeBase / 65536) & 0xFF), (byte)((timeBase / 16777216) & 0xFF), 0xAB };
+			byte[] commandArray = { 0xAA, 0x08, 0x07, (byte)(timeBase & 0xFF), (byte)((timeBase >> 8) & 0xFF), (byte)((timeBase >> 16) & 0xFF), (byte)((timeBase >> 24) & 0xFF), 0xAB };
 			return commandArray;
 		}
 
