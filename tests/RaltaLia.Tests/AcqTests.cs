@@ -169,6 +169,20 @@ namespace RaltaLia.Tests
 			Assert.Equal(0x80 + 2 * 8 + 1, LVMWDaiCommand.SetScopeSrc(1, 2, 2)[3]);
 		}
 
+		// 100 us of XY sampling (5000): 2^32 - 1 over 5000 / 2560 is 0x83126E97, past int's range.
+		[Fact]
+		public void ScopeTimeBasePastIntsRangeIsSentWhole()
+		{
+			LVMWDaiController ctl = Start("");
+			AcqWrapped box = AcqWrapped.CreateInstance();
+			box.SentFrames.Clear();
+			ctl.SendScopeTimeBase(5000);
+			for (int i = 0; i < 200 && box.SentFrames.Count < 1; i++)
+				Thread.Sleep(10);
+			ctl.Disconnect();
+			Assert.Equal(new byte[] { 0xAA, 0x08, 0x07, 0x97, 0x6E, 0x12, 0x83, 0xAB }, (byte[])box.SentFrames[0]);
+		}
+
 		[Fact]
 		public void QueueRefusesRepeatsAndAScanOverAPendingPoll()
 		{
