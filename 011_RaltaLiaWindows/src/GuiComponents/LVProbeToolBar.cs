@@ -353,7 +353,7 @@ namespace RaltaLia.Windows.GuiComponents
 						yMax = x;
 					
 					x = 8;
-					hPosition = y + 6;
+					hPosition = hPosition + y + 6;
 					y = 0;
 				}
 				((ProbeCategory)mCategory[i]).GroupBox.Location = new System.Drawing.Point(x,hPosition);
@@ -385,8 +385,12 @@ namespace RaltaLia.Windows.GuiComponents
 		/// </summary>
 		protected void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			e.Cancel = true;
-			Hide();
+			FormClosingEventArgs closingArgs = e as FormClosingEventArgs;
+			if (closingArgs == null || closingArgs.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				Hide();
+			}
 		}
 
 		#region Component Designer generated code
