@@ -59,7 +59,7 @@ namespace RaltaLia.App
         /// This becomes true after the first size and position capture. From then on, toolbar
         /// locations are no longer re-read.
         /// </summary>
-        private bool ApplySizeAndLoc = false;
+        private bool sizeAndLocCaptured = false;
         private bool updaterVisible = false;
 
         private Size initClientSize;
@@ -454,36 +454,35 @@ namespace RaltaLia.App
                 System.Reflection.Assembly assem = null;
                 ResourceManager resMgr = null;
                 Type t = this.GetType();
-                bool resMgrError = false;
+                bool textsAssigned = false;
                 
                 // Starts at the runtime type and walks up BaseType, building a ResourceManager
                 // from each type's assembly, until one assembly yields all the texts without
                 // throwing. If every assembly throws, the loop ends once t becomes null and the
                 // menu texts keep their previous values.
-                while (t != null && !resMgrError)
+                while (t != null && !textsAssigned)
                 {
                     assem = t.Assembly;
                     resMgr = new ResourceManager(this.resourceObject, assem);
                 
                     if (resMgr != null)
                     {
-                        // Here resMgrError means "texts assigned". Setting it to true before the
-                        // call ends the loop on success. The catch clears it again so the next
-                        // base type's assembly is tried.
-                        resMgrError = true;
+                        // Setting it to true before the call ends the loop on success. The catch
+                        // clears it again so the next base type's assembly is tried.
+                        textsAssigned = true;
                         try
                         {
                             AssignMenuTexts(resMgr);
                         }
                         catch
                         {
-                            resMgrError = false;
+                            textsAssigned = false;
                             t = t.BaseType;
                         }
                     }
                     else
                     {
-                        resMgrError = false;
+                        textsAssigned = false;
                         t = t.BaseType;
                     }
                 }
@@ -745,19 +744,19 @@ namespace RaltaLia.App
 
         /// <summary>
         /// Client size is captured on every call. The three toolbar locations are captured only on
-        /// the first call, which is OnLoad, because ApplySizeAndLoc stays true afterwards. Later
+        /// the first call, which is OnLoad, because sizeAndLocCaptured stays true afterwards. Later
         /// Translate calls therefore restore the toolbars to their load-time positions.
         /// </summary>
         private void GetLocAndSizeValues()
         {
             this.initClientSize = this.ClientSize;
-            if (!ApplySizeAndLoc)
+            if (!sizeAndLocCaptured)
             {
                 this.fileTSLoc = this.fileToolStrip.Location;
                 this.drawingTSLoc = this.drawingToolStrip.Location;
                 this.instrumentsTSLoc = this.instrumentsToolStrip.Location;
             }
-            ApplySizeAndLoc = true;
+            sizeAndLocCaptured = true;
         }
 
         /// <summary>
@@ -766,7 +765,7 @@ namespace RaltaLia.App
         /// </summary>
         private void ApplyLocAndSizeValues()
         {
-            if (ApplySizeAndLoc)
+            if (sizeAndLocCaptured)
             {
                 this.ClientSize = this.initClientSize;
                 if (this.fileToolStrip.Visible)

@@ -65,7 +65,7 @@ namespace RaltaLia.App
                 ComponentResourceManager res = new ComponentResourceManager(types[i]);
 
                 // Check the resource set of a given culture.
-                // GetSessourceSet method will return a non-null
+                // GetResourceSet method will return a non-null
                 // for if a resource for the language exists.
                 if (res.GetResourceSet(culture, true, false) != null
                     || (!culture.IsNeutralCulture && res.GetResourceSet(culture.Parent, true, false) != null))

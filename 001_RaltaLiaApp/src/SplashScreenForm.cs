@@ -21,7 +21,7 @@ namespace RaltaLia.App
         private Label mAppVersion;
         private Label mAppCopyright;
 
-        private ManualResetEvent mShouldWait;
+        private ManualResetEvent mMinimumTimeElapsed;
         private System.Timers.Timer mTimer = new System.Timers.Timer();
 
         public SplashScreenForm(Bitmap splashImage,
@@ -29,7 +29,7 @@ namespace RaltaLia.App
                                 string description)
         {
             // The event starts signalled, so closing never waits unless SetMinimumTime was called.
-            this.mShouldWait = new ManualResetEvent(true);
+            this.mMinimumTimeElapsed = new ManualResetEvent(true);
             this.InitializeComponent();
             this.splashPictureBox.Image = splashImage;
             this.softwareNameLabel.Text = softwareName;
@@ -43,7 +43,7 @@ namespace RaltaLia.App
         /// </summary>
         public void SetMinimumTime(int milliseconds)
         {
-            this.mShouldWait.Reset();
+            this.mMinimumTimeElapsed.Reset();
             this.mTimer.Interval = milliseconds ;
             this.mTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnTimer);
             this.mTimer.Start();
@@ -147,7 +147,7 @@ namespace RaltaLia.App
         private void OnTimer(object sender, System.Timers.ElapsedEventArgs e)
         {
             this.mTimer.Stop();
-            this.mShouldWait.Set();
+            this.mMinimumTimeElapsed.Set();
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace RaltaLia.App
         /// </summary>
         private void SplashScreenForm_Closing(object sender, CancelEventArgs e)
         {
-            this.mShouldWait.WaitOne();
+            this.mMinimumTimeElapsed.WaitOne();
         }
     }
 }
