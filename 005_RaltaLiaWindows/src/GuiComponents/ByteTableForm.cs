@@ -567,7 +567,7 @@ namespace RaltaLia.Windows.GuiComponents
 							this.OpenAsMat(openFileDialog.FileName);
 							break;
 						default:
-							this.OpenAsBianry(openFileDialog.FileName);
+							this.OpenAsBinary(openFileDialog.FileName);
 							break;
 					}
 				}
@@ -689,7 +689,7 @@ namespace RaltaLia.Windows.GuiComponents
 			return (byte)Convert.ToInt32(str,numberBase);
 		}
 
-		private void OpenAsBianry(string fileName)
+		private void OpenAsBinary(string fileName)
 		{
 			//read fileName
 			BinaryReader sr = null;
@@ -880,7 +880,7 @@ namespace RaltaLia.Windows.GuiComponents
         {
             StreamWriter sw = null;
             // Get the current system list separator
-            string blank = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
+            string separator = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
             sw = new StreamWriter(new FileStream(fileName, FileMode.Create));
             if (this.Table.Data.Count < 1)
             {
@@ -902,13 +902,13 @@ namespace RaltaLia.Windows.GuiComponents
                     else
                     {
                         if (i < ((ArrayList)this.Table.Data[0]).Count - 1)
-                            sw.Write(blank);
+                            sw.Write(separator);
                     }
                 }
                 else
                 {
                     if (i < ((ArrayList)this.Table.Data[0]).Count - 1)
-                        sw.Write(blank);
+                        sw.Write(separator);
                 }
 
             }

@@ -295,7 +295,7 @@ namespace RaltaLia.Windows.GuiComponents
 		protected void SaveAsTxt(string fileName)
 		{
 			StreamWriter writer = null;
-			int tabNo = 0;
+			int previousLength = 0;
 
 			// FileMode.Create truncates an existing file, so an empty table still leaves an empty
 			// file behind.
@@ -314,17 +314,17 @@ namespace RaltaLia.Windows.GuiComponents
 					val = ((ArrayList)Table.Data[i])[j].ToString();
 					writer.Write(val);	// print the result
 					writer.Write("\t");
-					// tabNo holds the length of the previous value, so a value follows a short one
+					// The previous value's length decides the spacing: a value follows a short one
 					// (under 8 characters) with two tabs and a long one with one; the first cell
-					// of each row is preceded by nothing, and the check runs before tabNo is
+					// of each row is preceded by nothing, and the check runs before previousLength is
 					// updated.
-					if( tabNo < 8 )
+					if( previousLength < 8 )
 						writer.Write("\t");
-					tabNo = val.Length;
+					previousLength = val.Length;
 				}	
 				// Resetting here makes the first cell of the next row start with the short-value
 				// spacing again.
-				tabNo = 0;
+				previousLength = 0;
 				writer.Write('\r');
 				writer.Write('\n');
 			}

@@ -23,7 +23,7 @@ namespace RaltaLia.Windows.IO
 		private RaltaLia.Windows.Forms.LVComboBox matrixComboBox;
 		private System.ComponentModel.IContainer components;
 
-		protected MatFileIO.VarInfo selectedMarix;
+		protected MatFileIO.VarInfo selectedMatrix;
 
 		public ChooseMatrixForm()
 		{
@@ -57,11 +57,11 @@ namespace RaltaLia.Windows.IO
 		{
 			get
 			{
-				return selectedMarix;
+				return selectedMatrix;
 			}
 			set
 			{
-				selectedMarix = value;
+				selectedMatrix = value;
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace RaltaLia.Windows.IO
 		private void okButton_Click(object sender, System.EventArgs e)
 		{
 			// Read only on OK. Cancel leaves SelectedMatrix holding its previous value.
-			this.selectedMarix = (MatFileIO.VarInfo) this.matrixComboBox.SelectedItem;
+			this.selectedMatrix = (MatFileIO.VarInfo) this.matrixComboBox.SelectedItem;
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
