@@ -21,33 +21,33 @@ namespace RaltaLia.Instruments.LVDataTable
 				return;
 			}
 
-			LVDataTableModuleForm mForm = (LVDataTableModuleForm) ((LVApp)LVDataTable.GetApp()).MainForm;
+			LVDataTableModuleForm moduleForm = (LVDataTableModuleForm) ((LVApp)LVDataTable.GetApp()).MainForm;
 			
 			// Table contents and settings are restored before the window geometry.
-			mForm.RecordForm.Deserialize( serializedInstrument );
+			moduleForm.RecordForm.Deserialize( serializedInstrument );
 
 			// A saved position that would leave the window partly off screen is replaced by the
 			// top-left corner; the saved size is kept either way.
 			if (IsInstrumentPartiallyHidden(serializedInstrument.WindowLocation, serializedInstrument.WindowSize))
-				mForm.Location = new System.Drawing.Point (0,0);
+				moduleForm.Location = new System.Drawing.Point (0,0);
 			else			
-				mForm.Location = serializedInstrument.WindowLocation; 
+				moduleForm.Location = serializedInstrument.WindowLocation; 
 
-			mForm.Size = serializedInstrument.WindowSize;			
+			moduleForm.Size = serializedInstrument.WindowSize;			
 		}
 
 		public IEmsSerializable Serialize ()
 		{
-			LVDataTableModuleForm mForm = (LVDataTableModuleForm) ((LVApp)LVDataTable.GetApp()).MainForm;
-			LVDataTableRecordForm dataTableRecordForm = mForm.RecordForm;
+			LVDataTableModuleForm moduleForm = (LVDataTableModuleForm) ((LVApp)LVDataTable.GetApp()).MainForm;
+			LVDataTableRecordForm dataTableRecordForm = moduleForm.RecordForm;
 			LVDataTableSerializable serializableDataTable = new LVDataTableSerializable();
 			
 			// The record form fills in table state first; window location and size are then added
 			// on top.
 			dataTableRecordForm.Serialize( ref serializableDataTable );
 
-			serializableDataTable.WindowLocation = mForm.Location;
-			serializableDataTable.WindowSize = mForm.Size;
+			serializableDataTable.WindowLocation = moduleForm.Location;
+			serializableDataTable.WindowSize = moduleForm.Size;
 			return serializableDataTable;
 		}
 	}

@@ -73,7 +73,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                 // A failed remote close is only traced, so disposal still reaches
                                 // base.Dispose.
                                 waitForClose.Set();
-                                Trace.WriteLine("LVDacEmsModuleFrm : " + e.Message);
+                                Trace.WriteLine("LVDataTableModule : " + e.Message);
                             }
                             break;
                         }
@@ -115,7 +115,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
         public void AddRecordSettingsToGraph()
         {
-            ArrayList ar = new ArrayList();
+            ArrayList labels = new ArrayList();
             ArrayList units = new ArrayList();
             ArrayList graphData = new ArrayList();
 
@@ -126,8 +126,8 @@ namespace RaltaLia.Instruments.LVDataTable
                 foreach (object objRef in mKnownInstruments["LVGraph"].RemoteObjects)
                     if (objRef is IGraphProxy)
                     {
-                        ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref ar, ref units);
-                        ((IGraphProxy)objRef).AddGraphSetting(ar, units);
+                        ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref labels, ref units);
+                        ((IGraphProxy)objRef).AddGraphSetting(labels, units);
 
                         ((LVDataTableModuleForm)base.ModuleForm).GetGraphData(ref graphData);
                         ((IGraphProxy)objRef).AddGraphData(graphData);
@@ -179,7 +179,7 @@ namespace RaltaLia.Instruments.LVDataTable
         protected override void OnInstrumentLoaded(LVInstrumentEventArgs e)
         {
             String instrumentName = e.InstrumentType.Name;
-            ArrayList ar = new ArrayList();
+            ArrayList labels = new ArrayList();
             ArrayList units = new ArrayList();
             ArrayList graphData = new ArrayList();
 
@@ -198,8 +198,8 @@ namespace RaltaLia.Instruments.LVDataTable
                     }
                     if (objRef is IGraphProxy)
                     {
-                        ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref ar, ref units);
-                        ((IGraphProxy)objRef).AddGraphSetting(ar, units);
+                        ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref labels, ref units);
+                        ((IGraphProxy)objRef).AddGraphSetting(labels, units);
 
                         ((LVDataTableModuleForm)base.ModuleForm).GetGraphData(ref graphData);
                         ((IGraphProxy)objRef).AddGraphData(graphData);
@@ -211,7 +211,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
         protected override void OnDataTableModifyingSettings( LVInstrumentEventArgs e)
         {
-            ArrayList ar = new ArrayList();
+            ArrayList labels = new ArrayList();
             ArrayList units = new ArrayList();
             Object graphObj = null;
             lock (mKnownInstruments)
@@ -236,8 +236,8 @@ namespace RaltaLia.Instruments.LVDataTable
             // When no graph is connected, settings changes are simply not forwarded.
             if (graphObj != null)
             {
-                ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref ar, ref units);
-                ((IGraphProxy)graphObj).AddGraphSetting(ar, units);
+                ((LVDataTableModuleForm)base.ModuleForm).GetGraphSetting(ref labels, ref units);
+                ((IGraphProxy)graphObj).AddGraphSetting(labels, units);
             }
         }
 

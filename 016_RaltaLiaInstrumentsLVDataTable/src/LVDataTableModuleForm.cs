@@ -357,17 +357,17 @@ namespace RaltaLia.Instruments.LVDataTable
         /// <summary>
         /// Lists a label and unit for each column that holds data. A blank label becomes "Col n",
         /// numbered from 1. Empty columns are listed only when they are tied to an instrument or
-        /// have a unit. The variable named empty is true when data was found.
+        /// have a unit.
         /// </summary>
         public void GetGraphSetting(ref ArrayList setting, ref ArrayList units)
         {
             setting.Clear();
             units.Clear();
 
-            bool empty;
+            bool hasData;
             for (int i = 0, n = columnsInfo.Count; i < n; i++)
             {
-                empty = false;
+                hasData = false;
                 for (int j = 0; j < dataGridView.RowCount; j++)
                 {
                     if (dataGridView.Rows[j].Cells[i].Value != null)
@@ -381,12 +381,12 @@ namespace RaltaLia.Instruments.LVDataTable
                             setting.Add(((LVColumnInfo)columnsInfo[i]).Label);
                         }
                         units.Add(((LVColumnInfo)columnsInfo[i]).Unit);
-                        empty = true;
+                        hasData = true;
                         break;
                     }
                 }
 
-                if (!empty)
+                if (!hasData)
                 {
                     if (((LVColumnInfo)columnsInfo[i]).Instrument != "" || ((LVColumnInfo)columnsInfo[i]).Unit != "")
                     {
@@ -655,14 +655,14 @@ namespace RaltaLia.Instruments.LVDataTable
             LVDataTableAppSettings settings = (LVDataTableAppSettings)LVDataTable.GetApp().Settings;
             aboutForm.Version = (string)settings[LVDataTableAppSettings.Setting.Version].Value;
 
-            int years_1 = (int)settings[LVDataTableAppSettings.Setting.FromYear].Value;
-            int years_2 = (int)settings[LVDataTableAppSettings.Setting.ToYear].Value;
+            int fromYear = (int)settings[LVDataTableAppSettings.Setting.FromYear].Value;
+            int toYear = (int)settings[LVDataTableAppSettings.Setting.ToYear].Value;
 
             // A negative start year shows only the end year, otherwise "from, to".
-            if (years_1 < 0)
-                aboutForm.Year = years_2.ToString();
+            if (fromYear < 0)
+                aboutForm.Year = toYear.ToString();
             else
-                aboutForm.Year = years_1.ToString() + ", " + years_2.ToString();
+                aboutForm.Year = fromYear.ToString() + ", " + toYear.ToString();
         }
 
         private void InitializeComponent()
@@ -1692,11 +1692,11 @@ namespace RaltaLia.Instruments.LVDataTable
                 return false;
             }
 
-            int firstIndex = dataGridView.SelectedCells.Count - 1;
+            int lastIndex = dataGridView.SelectedCells.Count - 1;
             int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
-            int lastCol = dataGridView.SelectedCells[firstIndex].ColumnIndex;
+            int lastCol = dataGridView.SelectedCells[lastIndex].ColumnIndex;
             int firstRow = dataGridView.SelectedCells[0].RowIndex;
-            int lastRow = dataGridView.SelectedCells[firstIndex].RowIndex;
+            int lastRow = dataGridView.SelectedCells[lastIndex].RowIndex;
 
             if (firstCol != lastCol && firstRow == lastRow)
             {
@@ -1964,7 +1964,7 @@ namespace RaltaLia.Instruments.LVDataTable
         /// </summary>
         private void ProcessCommand(string id)
         {
-            int closeIndex;
+            int openedFileId;
             LVDataTable app = LVDataTable.GetApp();
             LVModule module = LVDataTable.GetApp().Module;
 
@@ -2006,13 +2006,13 @@ namespace RaltaLia.Instruments.LVDataTable
                         // opened. Only -1 reports an error; other negative values are treated as a
                         // silent abort.
                         int currentID = fileMgr.CurrentID;
-                        closeIndex = OpenFile(fileMgr);
+                        openedFileId = OpenFile(fileMgr);
 
-                        if (closeIndex >= 0)
+                        if (openedFileId >= 0)
                         {
                             if (CloseFileWithResult(fileMgr, currentID) == DialogResult.Cancel)
                             {
-                                CloseFile(fileMgr, closeIndex);
+                                CloseFile(fileMgr, openedFileId);
                                 fileMgr.CurrentID = currentID;
                             }
                             else
@@ -2029,7 +2029,7 @@ namespace RaltaLia.Instruments.LVDataTable
                         }
                         else
                         {
-                            if (closeIndex == -1)
+                            if (openedFileId == -1)
                             {
                                 MessageBox.Show(Strings.LKEY_84, Strings.LKEY_56, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
@@ -2166,28 +2166,28 @@ namespace RaltaLia.Instruments.LVDataTable
                         // start column. LF moves one row down and adds a row once the default row
                         // count is passed. Each character typed into a cell rewrites the whole
                         // cell text gathered so far.
-                        string auxClip = (string)Clipboard.GetData(DataFormats.StringFormat);
+                        string clipboardText = (string)Clipboard.GetData(DataFormats.StringFormat);
                         int currentRow = dataGridView.SelectedCells[0].RowIndex;
                         int currentCol = dataGridView.SelectedCells[0].ColumnIndex;
                         string clipData = "";
                         bool stringDataAdded = false;
-                        if (auxClip != null)
+                        if (clipboardText != null)
                         {
-                            for (int i = 0; i < auxClip.Length; i++)
+                            for (int i = 0; i < clipboardText.Length; i++)
                             {
-                                if (auxClip[i] == '\t')
+                                if (clipboardText[i] == '\t')
                                 {
                                     currentCol++;
                                     clipData = "";
                                     stringDataAdded = false;
                                 }
-                                else if (auxClip[i] == '\r')
+                                else if (clipboardText[i] == '\r')
                                 {
                                     currentCol = dataGridView.SelectedCells[0].ColumnIndex;
                                     clipData = "";
                                     stringDataAdded = false;
                                 }
-                                else if (auxClip[i] == '\n')
+                                else if (clipboardText[i] == '\n')
                                 {
                                     currentRow++;
                                     if (currentRow >= dataGridView.Rows.Count - 1)
@@ -2201,7 +2201,7 @@ namespace RaltaLia.Instruments.LVDataTable
                                 }
                                 else
                                 {
-                                    clipData += auxClip[i];
+                                    clipData += clipboardText[i];
                                     stringDataAdded = true;
                                 }
 
@@ -2219,7 +2219,7 @@ namespace RaltaLia.Instruments.LVDataTable
                         nbrSelectedCells = dataGridView.SelectedCells.Count;
                         // A new cell as the template: Mono copies the template's value into the new
                         // column's cells.
-                        DataGridViewCell firstCell = new DataGridViewTextBoxCell();
+                        DataGridViewCell templateCell = new DataGridViewTextBoxCell();
                         int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
                         int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
                         int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -2236,7 +2236,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
                         for (int i = 0; i < nbrCol; i++)
                         {
-                            DataGridViewColumn newColumn = new DataGridViewColumn(firstCell);
+                            DataGridViewColumn newColumn = new DataGridViewColumn(templateCell);
                             newColumn.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                             newColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
@@ -2793,7 +2793,7 @@ namespace RaltaLia.Instruments.LVDataTable
             RectangleF textRect;
             Font headerFont = new Font("Arial", 12, FontStyle.Bold);
             SolidBrush brush = new SolidBrush(Color.Black);
-            PrinterBounds instructionHolder = new PrinterBounds(e);
+            PrinterBounds printerBounds = new PrinterBounds(e);
 
             // When the visible clip is larger than the page, the margin bounds are used as they
             // are. Otherwise the area is taken from the printable clip and reduced by the hard
@@ -2801,18 +2801,18 @@ namespace RaltaLia.Instruments.LVDataTable
             if (e.Graphics.VisibleClipBounds.IsEmpty || (e.Graphics.VisibleClipBounds.Width > e.PageBounds.Width) || (e.Graphics.VisibleClipBounds.Height > e.PageBounds.Height))
             {
                 textRect = new RectangleF(
-                    e.MarginBounds.Left + instructionHolder.HardMarginLeft,
-                    e.MarginBounds.Top + instructionHolder.HardMarginTop,
+                    e.MarginBounds.Left + printerBounds.HardMarginLeft,
+                    e.MarginBounds.Top + printerBounds.HardMarginTop,
                     e.MarginBounds.Width,
                     e.MarginBounds.Height);
             }
             else
             {
                 textRect = new RectangleF(
-                    e.MarginBounds.Left + instructionHolder.HardMarginLeft,
-                    e.MarginBounds.Top + instructionHolder.HardMarginTop,
-                    (float)(e.Graphics.VisibleClipBounds.Width - 2 * instructionHolder.HardMarginLeft),
-                    (float)(e.Graphics.VisibleClipBounds.Height - instructionHolder.HardMarginTop));
+                    e.MarginBounds.Left + printerBounds.HardMarginLeft,
+                    e.MarginBounds.Top + printerBounds.HardMarginTop,
+                    (float)(e.Graphics.VisibleClipBounds.Width - 2 * printerBounds.HardMarginLeft),
+                    (float)(e.Graphics.VisibleClipBounds.Height - printerBounds.HardMarginTop));
             }
 
             // Logo Zallevia
@@ -2826,13 +2826,13 @@ namespace RaltaLia.Instruments.LVDataTable
             e.Graphics.DrawImage(logo, (float)(e.MarginBounds.Right - 200), calculatedTop, logoWidth, logoHeight);
             calculatedTop += logoHeight;
 
-            SizeF fontLenght = e.Graphics.MeasureString(header, headerFont);
+            SizeF headerSize = e.Graphics.MeasureString(header, headerFont);
             if (header.Length > 0)
             {
-                e.Graphics.DrawString(header, headerFont, brush, textRect.Left + (textRect.Width - fontLenght.Width) / 2, calculatedTop);
+                e.Graphics.DrawString(header, headerFont, brush, textRect.Left + (textRect.Width - headerSize.Width) / 2, calculatedTop);
             }
 
-            calculatedTop += fontLenght.Height;
+            calculatedTop += headerSize.Height;
 
             float calculatedHeight = (textRect.Height - calculatedTop);
             float calculatedWidth = textRect.Width - textRect.Left;
@@ -2881,7 +2881,7 @@ namespace RaltaLia.Instruments.LVDataTable
             dataGridView.CurrentCell = dataGridView.Rows[0].Cells[0];
 
             int nbrSelectedCells = dataGridView.SelectedCells.Count;
-            DataGridViewCell firstCell = new DataGridViewTextBoxCell();
+            DataGridViewCell templateCell = new DataGridViewTextBoxCell();
             int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
             int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
             int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -2889,7 +2889,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
             for (int i = 0; i < nbrCol; i++)
             {
-                DataGridViewColumn newColumn = new DataGridViewColumn(firstCell);
+                DataGridViewColumn newColumn = new DataGridViewColumn(templateCell);
                 newColumn.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 newColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
@@ -2913,13 +2913,13 @@ namespace RaltaLia.Instruments.LVDataTable
             // remembered.
             for (int i = dataGridView.Columns.Count - 1; i >= 1; i--)
             {
-                bool empty = false;
+                bool hasData = false;
 
                 for (int j = 0; j < dataGridView.Rows.Count; j++)
                 {
                     if (dataGridView.Rows[j].Cells[i].Value != null)
                     {
-                        empty = true;
+                        hasData = true;
                         if (j > lastUsedRow)
                         {
                             lastUsedRow = j;
@@ -2930,7 +2930,7 @@ namespace RaltaLia.Instruments.LVDataTable
                 {
                     dataGridView.CurrentCell = dataGridView.Rows[0].Cells[0];
                 }
-                dataGridView.Columns[i].Visible = empty;
+                dataGridView.Columns[i].Visible = hasData;
             }
 
             for (int i = 0; i <= lastUsedRow; i++)
@@ -2955,7 +2955,7 @@ namespace RaltaLia.Instruments.LVDataTable
             dataGridView.CurrentCell.Selected = true;
 
             nbrSelectedCells = dataGridView.SelectedCells.Count;
-            firstCell = dataGridView.Rows[0].Cells[0];
+            templateCell = dataGridView.Rows[0].Cells[0];
             firstCol = dataGridView.SelectedCells[0].ColumnIndex;
             lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
             nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -2965,7 +2965,7 @@ namespace RaltaLia.Instruments.LVDataTable
             {
                 columnsInfo.RemoveAt(insertStartCol);
                 dataGridView.Columns.RemoveAt(insertStartCol);
-                DataGridViewColumn newColumn = new DataGridViewColumn(firstCell);
+                DataGridViewColumn newColumn = new DataGridViewColumn(templateCell);
                 newColumn.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 newColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             }
@@ -3118,7 +3118,7 @@ namespace RaltaLia.Instruments.LVDataTable
             dataGridView.CurrentCell = dataGridView.Rows[0].Cells[0];
 
             int nbrSelectedCells = dataGridView.SelectedCells.Count;
-            DataGridViewCell firstCell = new DataGridViewTextBoxCell();
+            DataGridViewCell templateCell = new DataGridViewTextBoxCell();
             int firstCol = dataGridView.SelectedCells[0].ColumnIndex;
             int lastCol = dataGridView.SelectedCells[nbrSelectedCells - 1].ColumnIndex;
             int nbrCol = Math.Abs(lastCol - firstCol) + 1;
@@ -3126,7 +3126,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
             for (int i = 0; i < nbrCol; i++)
             {
-                DataGridViewColumn newColumn = new DataGridViewColumn(firstCell);
+                DataGridViewColumn newColumn = new DataGridViewColumn(templateCell);
                 newColumn.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 newColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
