@@ -73,7 +73,7 @@ namespace RaltaLia.Instruments.LVDataTable
                 // The language is applied and also stored as the first app setting, so it persists
                 // with the other settings.
                 LVLanguage.SetLanguage(language);
-                ((LVApp)LVDataTable.GetApp()).Settings[0].Value = language;
+                LVDataTable.GetApp().Settings[(int)LVDataTableAppSettings.Setting.Language].Value = language;
             }
         }
 
@@ -173,9 +173,10 @@ namespace RaltaLia.Instruments.LVDataTable
         internal void KeepInstrumentOnTop(object sender, EventArgs e)
         {
             // Moves the window in z-order while keeping its current location and size.
-            RaltaLia.Win32.SetWindowPos((uint)(int)mInstrumentMainForm.Handle, -2,
+            RaltaLia.Win32.SetWindowPos((uint)(int)mInstrumentMainForm.Handle, (int)RaltaLia.Win32.SpecialWindowHandles.HWND_NOTOPMOST,
                 mInstrumentMainForm.Location.X, mInstrumentMainForm.Location.Y,
-                mInstrumentMainForm.Width, mInstrumentMainForm.Height, 67u);
+                mInstrumentMainForm.Width, mInstrumentMainForm.Height,
+                RaltaLia.Win32.SetWindowPosFlags.SWP_NOSIZE | RaltaLia.Win32.SetWindowPosFlags.SWP_NOMOVE | RaltaLia.Win32.SetWindowPosFlags.SWP_SHOWWINDOW);
         }
     }
 }

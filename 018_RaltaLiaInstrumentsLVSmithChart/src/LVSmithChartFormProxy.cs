@@ -152,12 +152,12 @@ namespace RaltaLia.Instruments.LVSmithChart
 		{
 			// set always on top
 			RaltaLia.Win32.SetWindowPos((uint)(int)mInstrumentMainForm.Handle, 
-				-2,
+				(int)RaltaLia.Win32.SpecialWindowHandles.HWND_NOTOPMOST,
 				mInstrumentMainForm.Location.X,
 				mInstrumentMainForm.Location.Y,
 				mInstrumentMainForm.Width,
 				mInstrumentMainForm.Height,
-				67u);
+				RaltaLia.Win32.SetWindowPosFlags.SWP_NOSIZE | RaltaLia.Win32.SetWindowPosFlags.SWP_NOMOVE | RaltaLia.Win32.SetWindowPosFlags.SWP_SHOWWINDOW);
 		}
 	}
 }

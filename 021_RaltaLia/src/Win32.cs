@@ -103,9 +103,6 @@ namespace RaltaLia
 		public static extern IntPtr SetWindowLong(IntPtr hWnd, int index, IntPtr newLong);
 
 		[DllImport("user32.dll")]
-		public static extern bool SetWindowPos(uint hWnd, int hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
-
-		[DllImport("user32.dll")]
 		public static extern bool SetWindowPos(uint hWnd, int hWndInsertAfter, int x, int y, int cx, int cy, SetWindowPosFlags flags);
 
 		[DllImport("user32.dll")]
