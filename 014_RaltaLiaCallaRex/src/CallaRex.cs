@@ -60,7 +60,7 @@ namespace RaltaLia.CallaRex
 			{
 				assemblyName = Assembly.GetExecutingAssembly().CodeBase;
 				assemblyName = assemblyName.Substring(assemblyName.LastIndexOf("/") + 1);
-				handle = Win32.CreateToolhelp32Snapshot(2, 0);
+				handle = Win32.CreateToolhelp32Snapshot((uint)Win32.SnapshotFlags.Process, 0);
 				Win32.Process32First(handle, ref pe);
 				// The list collects every running process with this executable's name, the current
 				// one included, plus the vshost name.

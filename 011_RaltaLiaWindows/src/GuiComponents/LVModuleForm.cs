@@ -181,7 +181,7 @@ namespace RaltaLia.Windows.GuiComponents
 			ArrayList idList = new ArrayList();
 			
 			// 2 is TH32CS_SNAPPROCESS: a snapshot of processes only, for all sessions.
-			handle = Win32.CreateToolhelp32Snapshot(2, 0);
+			handle = Win32.CreateToolhelp32Snapshot((uint)Win32.SnapshotFlags.Process, 0);
 			
 			Win32.Process32First(handle,ref pe);
 			if(pe.szExeFile == procName)
