@@ -41,19 +41,19 @@ namespace RaltaLia.CallaRex.LVScopeMW
             int optimalScale;
             // Channel 1 is scaled as the microwave channel when enabled; channel 2 is always
             // scaled as a plain channel.
-            int En_Mw = (int)module.Settings[LVScopeMWSettings.SETTING_ENABLE_MW_CH_1].Value;
-            object type = module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value;
-            if (En_Mw == (int)EnabledDisabledEnum.Enabled) optimalScale = SelectOptimalScale(LVScopeMWSettings.MW_CHANNEL_A, type);
-            else optimalScale = SelectOptimalScale(LVScopeMWSettings.CHANNEL_A, type);
+            int mwChannel1Enabled = (int)module.Settings[LVScopeMWSettings.SETTING_ENABLE_MW_CH_1].Value;
+            object currentScale = module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value;
+            if (mwChannel1Enabled == (int)EnabledDisabledEnum.Enabled) optimalScale = SelectOptimalScale(LVScopeMWSettings.MW_CHANNEL_A, currentScale);
+            else optimalScale = SelectOptimalScale(LVScopeMWSettings.CHANNEL_A, currentScale);
             // The setting must be written back with the same enum type it already holds, so the
             // int result is cast to the list type currently in force (0, 20 or 40 dB).
-            if (type.GetType() == typeof(LVScopeMWSettings.Scale20dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value = (LVScopeMWSettings.Scale20dB)optimalScale;
-            else if (type.GetType() == typeof(LVScopeMWSettings.Scale40dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value = (LVScopeMWSettings.Scale40dB)optimalScale;
+            if (currentScale.GetType() == typeof(LVScopeMWSettings.Scale20dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value = (LVScopeMWSettings.Scale20dB)optimalScale;
+            else if (currentScale.GetType() == typeof(LVScopeMWSettings.Scale40dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value = (LVScopeMWSettings.Scale40dB)optimalScale;
             else module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_1].Value = (LVScopeMWSettings.Scale0dB)optimalScale;
-            type = module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value;
-            optimalScale = SelectOptimalScale(LVScopeMWSettings.CHANNEL_B, type);
-            if (type.GetType() == typeof(LVScopeMWSettings.Scale20dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value = (LVScopeMWSettings.Scale20dB)optimalScale;
-            else if (type.GetType() == typeof(LVScopeMWSettings.Scale40dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value = (LVScopeMWSettings.Scale40dB)optimalScale;
+            currentScale = module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value;
+            optimalScale = SelectOptimalScale(LVScopeMWSettings.CHANNEL_B, currentScale);
+            if (currentScale.GetType() == typeof(LVScopeMWSettings.Scale20dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value = (LVScopeMWSettings.Scale20dB)optimalScale;
+            else if (currentScale.GetType() == typeof(LVScopeMWSettings.Scale40dB)) module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value = (LVScopeMWSettings.Scale40dB)optimalScale;
             else module.Settings[LVScopeMWSettings.SETTING_SCALE_CH_2].Value = (LVScopeMWSettings.Scale0dB)optimalScale;
         }
 
@@ -97,8 +97,8 @@ namespace RaltaLia.CallaRex.LVScopeMW
             // take local variable
             LVModule module = LVScope.GetApp().Module;
             // define values
-            float minValue = -32000.0F;
-            float maxValue = 32000.0F;
+            float peak = -32000.0F;
+            float trough = 32000.0F;
             float yRange = 0;
             float yPosition = 0;
             LVGraphicPointCurve curve;
@@ -134,13 +134,12 @@ namespace RaltaLia.CallaRex.LVScopeMW
             }
             else return (int)values.GetValue(0);
 
-            // Despite their names, minValue ends up holding the highest sample and maxValue the
-            // lowest; both start at the opposite extreme of plus or minus 32000 so the first
-            // sample replaces them.
+            // Both start at the opposite extreme of plus or minus 32000 so the first sample
+            // replaces them.
             for (int i = 0; i < curve.Data.Count; i++)
             {
-                if (curve.GetYAtXPosition(i) > minValue) minValue = curve.GetYAtXPosition(i);
-                if (curve.GetYAtXPosition(i) < maxValue) maxValue = curve.GetYAtXPosition(i);
+                if (curve.GetYAtXPosition(i) > peak) peak = curve.GetYAtXPosition(i);
+                if (curve.GetYAtXPosition(i) < trough) trough = curve.GetYAtXPosition(i);
             }
 
             // selet optimal scale
@@ -150,8 +149,8 @@ namespace RaltaLia.CallaRex.LVScopeMW
                 // trace position) exceeds the curve's peak, and whose span below the position
                 // covers the curve's trough, wins; the list order therefore matters, smallest
                 // scale first. Example: value 500 with yRange 4 gives 2.0, so a peak of 1.5 fits.
-                if (minValue < (int)values.GetValue(i) / 1000.0F * yRange &&
-                    -maxValue < (int)values.GetValue(i) / 1000.0F * yPosition) return (int)values.GetValue(i);
+                if (peak < (int)values.GetValue(i) / 1000.0F * yRange &&
+                    -trough < (int)values.GetValue(i) / 1000.0F * yPosition) return (int)values.GetValue(i);
             }
 
             // return maximum scale
@@ -231,9 +230,9 @@ namespace RaltaLia.CallaRex.LVScopeMW
 			}
 
 			// Set number of points to display
-			((LVScopeModuleForm) moduleToRun.ModuleForm).SetNbrPointsToDisplayed(256);
+			((LVScopeModuleForm) moduleToRun.ModuleForm).SetNbrPointsToDisplayed(ScopeData.NBR_POINTS_TO_DISPLAYED);
 			// Set number of acquired points
-			((LVScopeModuleForm) moduleToRun.ModuleForm).SetNbrAcqPoints(512);
+			((LVScopeModuleForm) moduleToRun.ModuleForm).SetNbrAcqPoints(ScopeData.NBR_ACQ_POINTS);
 			// Threads start only after the point counts are set so the first data fills a
 			// correctly sized display.
 			moduleToRun.StartThreads();
@@ -320,17 +319,17 @@ namespace RaltaLia.CallaRex.LVScopeMW
 		/// </summary>
 		protected IAcqDataProvider InitializeData()
 		{
-			LVBasicAcqDataProvider aDco;
+			LVBasicAcqDataProvider dataProvider;
 
 			// The data provider is created through the acquisition factory of the running
 			// application, which comes from the remote server.
-			aDco = (LVBasicAcqDataProvider) ((RaltaLia.Instruments.LVScope.LVScope) LVApp.GetApp(typeof(RaltaLia.Instruments.LVScope.LVScope))).AcqFactory.
+			dataProvider = (LVBasicAcqDataProvider) ((RaltaLia.Instruments.LVScope.LVScope) LVApp.GetApp(typeof(RaltaLia.Instruments.LVScope.LVScope))).AcqFactory.
 				CreateInstance(typeof(LVBasicAcqDataProvider), null);
 			// The provider is set to receive ScopeData objects; UpdateData casts the first array
 			// element to that type.
-			aDco.InitDataReception(typeof(ScopeData), 1);
+			dataProvider.InitDataReception(typeof(ScopeData), 1);
 			
-			return aDco;
+			return dataProvider;
 		}
         /// <summary>
         /// Callback function executed when new data are sent back from the ScopeAcq object

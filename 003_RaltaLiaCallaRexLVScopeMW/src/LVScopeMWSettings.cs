@@ -270,7 +270,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(0);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_A);
                   mSettings[(int)LVScopeSettings.Setting.Port1_Gain].Value = LVScopeMWSettings.Scale0dB._1_V;
                   break;
                case 2:
@@ -281,7 +281,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(0);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_A);
                   mSettings[(int)LVScopeSettings.Setting.Port1_Gain].Value = LVScopeMWSettings.Scale20dB._100_mV;
                   break;
                case 4:
@@ -292,7 +292,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(0);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_A);
                   mSettings[(int)LVScopeSettings.Setting.Port1_Gain].Value = LVScopeMWSettings.Scale40dB._10_mV;
                   break;
             }
@@ -310,7 +310,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(1);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_B);
                   mSettings[(int)LVScopeSettings.Setting.Port2_Gain].Value = LVScopeMWSettings.Scale0dB._1_V;
                   break;
                case 2:
@@ -321,7 +321,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(1);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_B);
                   mSettings[(int)LVScopeSettings.Setting.Port2_Gain].Value = LVScopeMWSettings.Scale20dB._100_mV;
                   break;
                case 4:
@@ -332,7 +332,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      new LVSettingCategory[] { new LVSettingCategory("Scope"),
                                                new LVSettingCategory("ScopeXY") }));
                   if (settingsPanel != null)
-                     settingsPanel.InitializeScaleSettings(1);
+                     settingsPanel.InitializeScaleSettings(CHANNEL_B);
                   mSettings[(int)LVScopeSettings.Setting.Port2_Gain].Value = LVScopeMWSettings.Scale40dB._10_mV;
                   break;
             }
@@ -368,7 +368,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
 
          // With XY_Input at 0 the time base is in use; any other value switches to the XY sampling
          // period, so both Run and TimeBase send whichever list is active.
-         if (XYInput == 0)
+         if (XYInput == (int)XYMode.YT)
             NewTimeBase = TimeBase;
          else
             NewTimeBase = XYSampling;

@@ -105,7 +105,7 @@ namespace RaltaLia.Instruments.LVScope
 		/// </summary>
 		public Color[] GetColors()
 		{
-			return new Color[] { CurveCh(0)[0].Color, CurveCh(1)[0].Color, graphicPanel.MainPanelcolor, graphicVAxis.Color };
+			return new Color[] { CurveCh(LVScopeSettings.CHANNEL_A)[0].Color, CurveCh(LVScopeSettings.CHANNEL_B)[0].Color, graphicPanel.MainPanelcolor, graphicVAxis.Color };
 		}
 
 		public void SetColors(Color[] colors)
