@@ -330,7 +330,7 @@ namespace RaltaLia.CallaRex.Acq
 			// Use to convert 2Bytes in float.
 			float[] floatTempbuffer = new float[2];
 			byte[]  tempbuffer    = new byte[1024];
-			byte[]  tempbuffer1    = new byte[6];
+			byte[]  firmwareReply    = new byte[6];
 			byte[] readback = new byte[4];
 			int     readBufferLength  = 0;
 			int     previousCommand   = -1;
@@ -371,12 +371,12 @@ namespace RaltaLia.CallaRex.Acq
 							}
 							else
 							{
-								AddCommand (LVMWDaiCommand.RequestRAM(), 4 * 256);
+								AddCommand (LVMWDaiCommand.RequestRAM(), (int)LVMWDaiCommand.CommandReturnLength.RequestRAM);
 							}
 						}
 						else
 						{
-							AddCommand (LVMWDaiCommand.PollScopeAcq(), 4);
+							AddCommand (LVMWDaiCommand.PollScopeAcq(), (int)LVMWDaiCommand.CommandReturnLength.PollScopeAcq);
 						}
 					}
 					else if (previousCommand == (int)LVMWDaiCommand.Commands.RequestRAM)
@@ -385,7 +385,7 @@ namespace RaltaLia.CallaRex.Acq
 					}
 					else if (previousCommand == (int)LVMWDaiCommand.Commands.RequestFirmware)
 					{
-						returnCode = (ErrorCode)aw.ReadBufferAcq (readBufferLength, tempbuffer1);
+						returnCode = (ErrorCode)aw.ReadBufferAcq (readBufferLength, firmwareReply);
 					}
 					else
 					{
@@ -400,8 +400,7 @@ namespace RaltaLia.CallaRex.Acq
 					{
 						// 12-bit reading: full scale 4096 maps to 3 V, e.g. 2048 gives 1.5 V
 						// before the gain factor.
-						float value2 = ADC_MAX_V * floatTempbuffer[0] / 4096 * adcGain;
-						TransferData (value2, LVAcqDataType.POWERMETER);
+						TransferData (ADC_MAX_V * floatTempbuffer[0] / 4096 * adcGain, LVAcqDataType.POWERMETER);
 					}
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.SWRFilterOut()))
 					{
@@ -412,13 +411,11 @@ namespace RaltaLia.CallaRex.Acq
 					}
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.Ammeter()))
 					{
-						float value4 = ADC_MAX_V * floatTempbuffer[0] / 4096;
-						TransferAmmeter (value4);
+						TransferAmmeter (ADC_MAX_V * floatTempbuffer[0] / 4096);
 					}
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.VoltMeter()))
 					{
-						float value3 = ADC_MAX_V * floatTempbuffer[0] / 4096;
-						TransferVoltmeter (value3);
+						TransferVoltmeter (ADC_MAX_V * floatTempbuffer[0] / 4096);
 					}
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.RequestRAM()))
 					{
@@ -486,15 +483,14 @@ namespace RaltaLia.CallaRex.Acq
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.AskFreq()))
 					{
 						// Raw count times 0.000512, e.g. 10000 gives 5.12.
-						float value5 = floatTempbuffer[0] * 0.000512f;
-						TransferData (value5, LVAcqDataType.ASK_FREQ);
+						TransferData (floatTempbuffer[0] * 0.000512f, LVAcqDataType.ASK_FREQ);
 					}
 					else if (IsEqual (previousCommandBytes, LVMWDaiCommand.Firmware()))
 					{
 						// Model is little-endian in bytes 3-4, e.g. 0xA4,0x01 gives 420; the
 						// revision is byte 2.
-						model = (int)tempbuffer1[3] + (int)tempbuffer1[4] * 256;
-						revNumber = (int)tempbuffer1[2];
+						model = (int)firmwareReply[3] + (int)firmwareReply[4] * 256;
+						revNumber = (int)firmwareReply[2];
 					}
 				}
 				else

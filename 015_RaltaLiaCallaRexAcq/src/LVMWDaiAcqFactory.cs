@@ -152,14 +152,14 @@ namespace RaltaLia.CallaRex.Acq
             
 			if (className.Equals("RaltaLia.CallaRex.Acq.LVMWDaiController"))
 			{
-				ObjectHandle dwf;
-				dwf = null;
-				dwf = (ObjectHandle)remoteObjects[interfaceType];	
-				if (dwf == null) 
+				ObjectHandle controllerHandle;
+				controllerHandle = null;
+				controllerHandle = (ObjectHandle)remoteObjects[interfaceType];	
+				if (controllerHandle == null) 
 				{
 					try
 					{
-						dwf = AppDomain.CurrentDomain.CreateInstance(GetType().Assembly.GetName().Name, className);
+						controllerHandle = AppDomain.CurrentDomain.CreateInstance(GetType().Assembly.GetName().Name, className);
 					}
 					catch (Exception a)
 					{
@@ -168,17 +168,17 @@ namespace RaltaLia.CallaRex.Acq
 					}
 
 					// On ajoute éagalement les types...
-					remoteObjects.Add(typeof(IBufferController), dwf);
-					remoteObjects.Add(typeof(IIo), dwf);
-					remoteObjects.Add(typeof(IMWDaiController), dwf);
-					remoteObjects.Add(typeof(IController), dwf);
+					remoteObjects.Add(typeof(IBufferController), controllerHandle);
+					remoteObjects.Add(typeof(IIo), controllerHandle);
+					remoteObjects.Add(typeof(IMWDaiController), controllerHandle);
+					remoteObjects.Add(typeof(IController), controllerHandle);
 				} 
 				else if (typeof(IController).IsAssignableFrom(interfaceType)) 
 				{
 				  throw new Exception("Impossible d'obtenir une deuxième référence sur IMWDaiController.");
 				} 
 				
-				return dwf.Unwrap();
+				return controllerHandle.Unwrap();
 			}
 
 			// Création d'une instance de la classe correspondant dans le bon assembly...

@@ -372,25 +372,25 @@ namespace RaltaLia.CallaRex.Acq
 		/// The second argument is the expected reply length in bytes for each request.
 		/// </summary>
 		public bool AskPowerMeterData()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.PowerMeter(),5 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.PowerMeter(), (int)LVMWDaiCommand.CommandReturnLength.PowerMeter ); }
 
 		public bool AskAmmeterData()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.Ammeter(),5 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.Ammeter(), (int)LVMWDaiCommand.CommandReturnLength.Ammeter ); }
 		
 		public bool AskSWRMeterData()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.SWRMeter(),5 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.SWRMeter(), (int)LVMWDaiCommand.CommandReturnLength.SWRMeter ); }
 		
 		public bool AskVoltmeterData()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.VoltMeter(),5 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.VoltMeter(), (int)LVMWDaiCommand.CommandReturnLength.VoltMeter ); }
 
 		public bool AskScopeData()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.RequestRAM(), 1024); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.RequestRAM(), (int)LVMWDaiCommand.CommandReturnLength.RequestRAM); }
 
 		public bool AskFirmwareRevision()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.Firmware(),6 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.Firmware(), (int)LVMWDaiCommand.CommandReturnLength.Firmware ); }
 
 		public bool AskSWRFilterOut()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.SWRFilterOut(),7 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.SWRFilterOut(), (int)LVMWDaiCommand.CommandReturnLength.RequestSWRFilterOut ); }
 
 		public bool SendVCOFreq(float data)
 		{
@@ -400,7 +400,7 @@ namespace RaltaLia.CallaRex.Acq
 		//To read the A2D voltmeter freq ( VCO freq )
 		public bool AskFreq()
 		{
-			return dataReceiver.AddCommand(LVMWDaiCommand.AskFreq(), 5);
+			return dataReceiver.AddCommand(LVMWDaiCommand.AskFreq(), (int)LVMWDaiCommand.CommandReturnLength.RequestVCOFreq);
 		}
 
 		public bool SendSWRCF(float data)
@@ -412,7 +412,7 @@ namespace RaltaLia.CallaRex.Acq
 		{ dataReceiver.GetFirmwareRevision(ref model, ref revNumber); }
 
 		public bool PollScopeAcq()
-		{ return dataReceiver.AddCommand( LVMWDaiCommand.PollScopeAcq(),4 ); }
+		{ return dataReceiver.AddCommand( LVMWDaiCommand.PollScopeAcq(), (int)LVMWDaiCommand.CommandReturnLength.PollScopeAcq ); }
 		
 		// DAS dependant
 		public void SetAmpli60dB(bool value)
