@@ -35,10 +35,10 @@ namespace RaltaLia.CallaRex
 			unsafe
 			{
 				float l;
-				((byte*)&l)[3] = (byte) this.mData[3];
-				((byte*)&l)[2] = (byte) this.mData[2];
-				((byte*)&l)[1] = (byte) this.mData[1];
-				((byte*)&l)[0] = (byte) this.mData[0];
+				((byte*)&l)[3] = this.mData[3];
+				((byte*)&l)[2] = this.mData[2];
+				((byte*)&l)[1] = this.mData[1];
+				((byte*)&l)[0] = this.mData[0];
 				return l; 
 			}
 		}

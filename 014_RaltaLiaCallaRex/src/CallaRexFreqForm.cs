@@ -76,7 +76,7 @@ namespace RaltaLia.CallaRex
 		// ------ OnClosing -----------------------
 		private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			CallaRex app = (CallaRex)CallaRex.GetApp();
+			CallaRex app = CallaRex.GetApp();
 			LVCommonSettings settings = ((CallaRexModule)CallaRex.GetApp().CurrentModule).Settings;
 			// Settings 3 and 4 are both made read-only again on close, so the panel leaves
 			// frequency entry locked while the meter is hidden.

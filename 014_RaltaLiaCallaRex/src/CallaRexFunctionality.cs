@@ -46,7 +46,7 @@ namespace RaltaLia.CallaRex
                 i++;
             } while (!((LVMWDaiController)mController).Connected && i < 3);
             
-            ((CallaRex)CallaRex.GetApp()).Settings[0].Value = ((LVMWDaiController)mController).Connected;
+            CallaRex.GetApp().Settings[(int)CallaRexSettings.Setting.Connected].Value = ((LVMWDaiController)mController).Connected;
             if (!((LVMWDaiController)mController).Connected)
             {
                 MessageBox.Show(LVLanguage.GetText("LKEY_128", Assembly.GetExecutingAssembly()).Replace("\\n", "\n").Replace("\\t", "\t"), LVLanguage.GetText("LKEY_129", Assembly.GetExecutingAssembly()),

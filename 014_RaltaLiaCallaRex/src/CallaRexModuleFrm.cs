@@ -147,8 +147,8 @@ namespace RaltaLia.CallaRex
             settings[CallaRexModuleSettings.Setting.Modulation].Value = OnOffEnum.Off;
             settings[CallaRexModuleSettings.Setting.AmplitudeModulation].Value = OnOffEnum.Off;
             settings[CallaRexModuleSettings.Setting.FrequencyControl].Value = CallaRexModuleSettings.FreqControlEnum.Automatic;
-            settings[CallaRexModuleSettings.Setting.Frequency].Value = 10F;
-            settings[CallaRexModuleSettings.Setting.ControlVoltage].Value = 1.5F;
+            settings[CallaRexModuleSettings.Setting.Frequency].Value = CallaRexModuleSettings.DEFAULT_FREQUENCY;
+            settings[CallaRexModuleSettings.Setting.ControlVoltage].Value = CallaRexModuleSettings.DEFAULT_CONTROL_VOLTAGE;
 
             // Frontal panel inputs settings
             settings[CallaRexModuleSettings.Setting.MultiFuncInput1].Value = CallaRexModuleSettings.MultifuncInput1Enum.VDiode;
@@ -273,7 +273,7 @@ namespace RaltaLia.CallaRex
 			aboutForm.Title = LVLanguage.GetText("LKEY_155", Assembly.GetExecutingAssembly());
 			aboutForm.SoftName = LVLanguage.GetText("LKEY_156", Assembly.GetExecutingAssembly());
 
-			CallaRexSettings appSettings = (CallaRexSettings)((LVApp)CallaRex.GetApp()).Settings;
+			CallaRexSettings appSettings = (CallaRexSettings)CallaRex.GetApp().Settings;
 			// Version, FromYear and ToYear are cast directly, so the application settings must
 			// hold a string and two ints for these keys.
 			aboutForm.Version = (string)appSettings[CallaRexSettings.Setting.Version].Value;
@@ -449,12 +449,12 @@ namespace RaltaLia.CallaRex
 						}
 					case "Help.HomePage":
 						{
-							((LVApp)CallaRex.GetApp()).OpenBrowser("http://www.vendor.example");
+							CallaRex.GetApp().OpenBrowser("http://www.vendor.example");
 							break;
 						}
 					case "Help.TechSupport":
 						{
-							((LVApp)CallaRex.GetApp()).OpenEmailClient("support@vendor.example", null, null, null, "");
+							CallaRex.GetApp().OpenEmailClient("support@vendor.example", null, null, null, "");
 							break;
 						}
 					case "Help.CheckForUpdates":
@@ -531,11 +531,11 @@ namespace RaltaLia.CallaRex
 
 		private void OnClose(object sender, EventArgs e)
 		{
-			((LVApp)CallaRex.GetApp()).MainForm = null;
+			CallaRex.GetApp().MainForm = null;
 		    // MainForm is cleared before the form and the application are disposed, so nothing
 		    // reaches this form through the application while it is being torn down.
 		    Dispose();
-            ((LVApp)LVApp.GetApp(typeof(CallaRex))).Dispose();
+            LVApp.GetApp(typeof(CallaRex)).Dispose();
 		}
 
 		private void OnLoad(object sender, EventArgs e)

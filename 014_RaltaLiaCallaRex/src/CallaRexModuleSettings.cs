@@ -236,7 +236,7 @@ namespace RaltaLia.CallaRex
         /// </summary>
         protected override void OnSettingsChanged(object sender, EventArgs args)
         {
-            LVModule lModule = (LVModule)CallaRex.GetApp().CurrentModule;
+            LVModule lModule = CallaRex.GetApp().CurrentModule;
             IMWDaiController dai = (IMWDaiController) lModule.AcqFactory.GetInstanceOf(typeof (IMWDaiController));
             // FrequencyControl has no case, so switching the mode alone sends nothing. The mode is
             // only read when Frequency or ControlVoltage changes.

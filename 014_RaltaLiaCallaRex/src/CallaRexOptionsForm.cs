@@ -82,7 +82,7 @@ namespace RaltaLia.CallaRex
             }
 
             if (languagesGenerated)
-                ((LVApp)CallaRex.GetApp()).Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
+                CallaRex.GetApp().Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
         }
 
         public ResourceManager GetRessMgr()
@@ -144,7 +144,7 @@ namespace RaltaLia.CallaRex
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void OnBtnApplyClick(object sender, EventArgs e)
         {
-            ((LVApp)CallaRex.GetApp()).Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
+            CallaRex.GetApp().Settings[(int)CallaRexSettings.Setting.Language].Value = comboBoxLanguage.SelectedCultureInfo.CultureInfo.Name;
         }
 
         /// <summary>
