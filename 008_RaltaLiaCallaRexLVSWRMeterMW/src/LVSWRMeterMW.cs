@@ -19,7 +19,7 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 		private SWRMeterData currentData;
 		private IMWDaiController moduleMW;
 		private float maxScale;
-		private float swrFilter,swrValue,swrDisplayValue,refLevel,emin;
+		private float swrFilter,swrValue,swrDisplayValue,refLevel,levelAverage;
 		
 		[STAThread]
 		static void Main(String[] args)
@@ -91,9 +91,9 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 					break;
 
 				case 2:
-					float sensor = (float) Settings[2].Value;
-					if (sensor != 1001.7f && ((int)(sensor*100) != 100063))
-						moduleMW.SendSWRCF(sensor);
+					float centerFrequency = (float) Settings[2].Value;
+					if (centerFrequency != 1001.7f && ((int)(centerFrequency*100) != 100063))
+						moduleMW.SendSWRCF(centerFrequency);
 					break;
 			}
 		}
@@ -169,12 +169,12 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 			try{
 				// Fast average giving each new sample 0.3 weight; it drives only the level bar.
 				// Starting from 0 with a steady input of 1.0 it reads 0.3, 0.51, 0.657.
-				emin = swrFilter * 0.3f + emin * 0.7f;
-				if (emin > 0)
+				levelAverage = swrFilter * 0.3f + levelAverage * 0.7f;
+				if (levelAverage > 0)
 					{
-					// Level as a percentage of full scale, capped at 100. For example, emin 0.15
+					// Level as a percentage of full scale, capped at 100. For example, levelAverage 0.15
 					// with maxScale 0.3 gives 50.
-					coef = emin / maxScale * 100.0f;
+					coef = levelAverage / maxScale * 100.0f;
 					if (coef > 100.0f)
 						coef = 100.0f;
 					}
@@ -193,7 +193,7 @@ namespace RaltaLia.CallaRex.LVSWRMeterMW
 						swrDisplayValue	= (float)Math.Sqrt(refLevel / swrValue);
 					else
 					{
-						if (emin > 0)
+						if (levelAverage > 0)
 							swrDisplayValue = (float)(10*Math.Log(swrValue / refLevel)/Math.Log(10));
 						else
 							swrDisplayValue = 0.0f;

@@ -87,7 +87,7 @@ namespace RaltaLia.CallaRex.LVAmVoltmeterMW
                 LVLanguage.SetLanguage( LVApp.getLanguageFromFile( "CALLAREX" ) );
 
             
-            LVAmVoltmeterMWModule am;
+            LVAmVoltmeterMWModule module;
             LVAmVoltmeter voltmeter;     
 
 			if(args.Length >= 2)
@@ -95,21 +95,21 @@ namespace RaltaLia.CallaRex.LVAmVoltmeterMW
               
                 // The second argument must be a decimal Int32 window handle, otherwise
                 // Convert.ToInt32 throws. It is also passed on to LVAmVoltmeter.
-                am = new LVAmVoltmeterMWModule(new IntPtr(Convert.ToInt32(args[1])));
-                am.Initialize();
-                voltmeter = new LVAmVoltmeter(am, args[0], args[1]);   
+                module = new LVAmVoltmeterMWModule(new IntPtr(Convert.ToInt32(args[1])));
+                module.Initialize();
+                voltmeter = new LVAmVoltmeter(module, args[0], args[1]);   
 			}
 			else
 			{
                
-                am = new LVAmVoltmeterMWModule(new IntPtr(0));
-                am.Initialize(); // used to be called in the constructor, but I moved it out of there so that I can get a client connection first
-				voltmeter = new LVAmVoltmeter(am, "tcp://localhost:" + 9145.ToString() + "/CallaRexAcq.rem", "");  
+                module = new LVAmVoltmeterMWModule(new IntPtr(0));
+                module.Initialize(); // used to be called in the constructor, but I moved it out of there so that I can get a client connection first
+				voltmeter = new LVAmVoltmeter(module, "tcp://localhost:" + 9145.ToString() + "/CallaRexAcq.rem", "");  
 			}            
 
             // InitializeData looks up the LVAmVoltmeter app instance, so the client thread starts
             // only after that instance has been constructed.
-            am.StartThreads();
+            module.StartThreads();
             voltmeter.run();
 		}
 
@@ -179,7 +179,7 @@ namespace RaltaLia.CallaRex.LVAmVoltmeterMW
 
         protected override void UpdateData(LVAcqData[] aData)
         {
-            int currentCommandState = (int)this.Settings[(int)LVAmVoltmeterSettings.Setting.WTVzeroAdjustState].Value;
+            int zeroAdjustState = (int)this.Settings[(int)LVAmVoltmeterSettings.Setting.WTVzeroAdjustState].Value;
             // Only the first element is used, so aData must hold at least one frame.
             currentData = (AmVoltmeterData)aData[0];
 
@@ -192,7 +192,7 @@ namespace RaltaLia.CallaRex.LVAmVoltmeterMW
             float ampDisplay = ammeterDisplayValue * 2.5f;
             // While zeroing is in progress the display is never updated. Each received frame
             // advances the zero sequence by exactly one step.
-            if (currentCommandState != (int)LVAmVoltmeterSettings.WTVzeroAdjustState.WTV_ZERO_NONE)
+            if (zeroAdjustState != (int)LVAmVoltmeterSettings.WTVzeroAdjustState.WTV_ZERO_NONE)
             {
                 ZeroAdjust(voltmeterDisplayValue, ammeterDisplayValue);
             }

@@ -127,7 +127,7 @@ namespace RaltaLia.Windows.Forms
 		
 		public void InitializeControl()
 		{
-			LVTransEnumContent[] arraylist = null;;
+			LVTransEnumContent[] enumContents = null;
 
 			//Destruct
 			DestructControl();
@@ -138,10 +138,10 @@ namespace RaltaLia.Windows.Forms
 				//Get Enum Array
 				mEnumArray = Enum.GetValues(mEnumType);
 				//Create array of translate enum contents
-				arraylist = new LVTransEnumContent[mEnumArray.Length];
-				for(int i = 0; i < arraylist.Length; i++)
+				enumContents = new LVTransEnumContent[mEnumArray.Length];
+				for(int i = 0; i < enumContents.Length; i++)
 				{
-					arraylist[i] = new LVTransEnumContent(mEnumArray.GetValue(i));
+					enumContents[i] = new LVTransEnumContent(mEnumArray.GetValue(i));
 				}
 			}
 			// Boxes are stacked 24 pixels apart, so the third box (i = 2) sits at y = 49.
@@ -149,10 +149,10 @@ namespace RaltaLia.Windows.Forms
 			{
 				LVComboBox lLVComboBox;
 				// With no enum type set, the boxes are still created but stay empty.
-				if(arraylist == null)
+				if(enumContents == null)
 					lLVComboBox = new LVComboBox();
 				else
-					lLVComboBox = new LVComboBox(arraylist);
+					lLVComboBox = new LVComboBox(enumContents);
 				lLVComboBox.Text = "";
 				lLVComboBox.Name = "ComboBox";
 				lLVComboBox.Location = new System.Drawing.Point(1, 24*i+1);

@@ -35,7 +35,7 @@ namespace RaltaLia.Windows.GuiComponents
     private int mSelection = -1; // no selection
     private System.Windows.Forms.PictureBox mPictureBox;
     private System.Windows.Forms.Label mLabel;
-    private bool mOkButton = false;
+    private bool mOkClicked = false;
 
     public LVFunctSelector(LVModule.ModuleInfo[] moduleInfos)
     {
@@ -390,7 +390,7 @@ namespace RaltaLia.Windows.GuiComponents
     {
       // The flag stops OnClosing from clearing the selection. Hide, not Close, keeps the dialog
       // alive for reading the result.
-      mOkButton = true;
+      mOkClicked = true;
       if (functMode == FunctionnalyMode.Single)
         mSelection = 0;
       else
@@ -407,7 +407,7 @@ namespace RaltaLia.Windows.GuiComponents
 
     private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      if (!mOkButton)
+      if (!mOkClicked)
         mSelection = -1;
     }
 
@@ -434,7 +434,7 @@ namespace RaltaLia.Windows.GuiComponents
 
     private void OnDoubleClick(object sender, System.EventArgs e)
     {
-      mOkButton = true;
+      mOkClicked = true;
       if (functMode == FunctionnalyMode.Single)
         mSelection = 0;
       else

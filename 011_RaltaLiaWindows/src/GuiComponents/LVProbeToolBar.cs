@@ -307,11 +307,11 @@ namespace RaltaLia.Windows.GuiComponents
 				}
 			}
 
-			ProbeCategory newProbe = new ProbeCategory();
-			newProbe.CategoryName = catergory;
-			newProbe.AddProbe(probe);
-			mCategory.Add(newProbe);
-			base.Controls.Add(newProbe.GroupBox);
+			ProbeCategory newCategory = new ProbeCategory();
+			newCategory.CategoryName = catergory;
+			newCategory.AddProbe(probe);
+			mCategory.Add(newCategory);
+			base.Controls.Add(newCategory.GroupBox);
 			UpdateControlSize();
 		}
 
@@ -340,31 +340,30 @@ namespace RaltaLia.Windows.GuiComponents
 		protected void UpdateControlSize()
 		{
 			int	x = 8;
-			int	y = 0;
-			int yMax = 0;
-			int	hPosition = 2;
+			int	rowHeight = 0;
+			int maxRowRight = 0;
+			int	rowTop = 2;
 			
 			for(int i = 0;i < mCategory.Count;i++)
 			{
 				if(x + ((ProbeCategory)mCategory[i]).GroupBox.Size.Width > 400)
 				{
-					// yMax holds the largest row end in x, not a height.
-					if(x > yMax)
-						yMax = x;
+					if(x > maxRowRight)
+						maxRowRight = x;
 					
 					x = 8;
-					hPosition = hPosition + y + 6;
-					y = 0;
+					rowTop = rowTop + rowHeight + 6;
+					rowHeight = 0;
 				}
-				((ProbeCategory)mCategory[i]).GroupBox.Location = new System.Drawing.Point(x,hPosition);
-				if(((ProbeCategory)mCategory[i]).GroupBox.Height > y)
-					y = ((ProbeCategory)mCategory[i]).GroupBox.Height;
+				((ProbeCategory)mCategory[i]).GroupBox.Location = new System.Drawing.Point(x,rowTop);
+				if(((ProbeCategory)mCategory[i]).GroupBox.Height > rowHeight)
+					rowHeight = ((ProbeCategory)mCategory[i]).GroupBox.Height;
 				x += ((ProbeCategory)mCategory[i]).GroupBox.Size.Width + 8;
 			}
 
-			if(x > yMax)
-				yMax = x;
-			base.ClientSize = new System.Drawing.Size(yMax + 6,hPosition + y + 6);
+			if(x > maxRowRight)
+				maxRowRight = x;
+			base.ClientSize = new System.Drawing.Size(maxRowRight + 6,rowTop + rowHeight + 6);
 		}
 
 		public override void OnTranslate(object sender,EventArgs e)
