@@ -117,7 +117,7 @@ namespace MatFileIO
 			NextTag(element, ref pos, out type, out size, out dataPos);
 			int mxClass = element[dataPos];
 			// Numeric classes run from mxDOUBLE_CLASS (6) to mxUINT64_CLASS (15).
-			if (mxClass < 6 || mxClass > 15)
+			if (mxClass < MatElement.mxDOUBLE_CLASS || mxClass > 15)
 				return null;
 			NextTag(element, ref pos, out type, out size, out dataPos);
 			if (size != 8)

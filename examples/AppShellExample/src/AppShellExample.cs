@@ -87,7 +87,7 @@ namespace RaltaLia.Examples
 			mComm.InstrumentLoaded(mId);
 		}
 
-		private void Show(string paramText)
+		private void AppendLine(string paramText)
 		{
 			BeginInvoke((MethodInvoker)delegate { mLabel.Text += "\n" + paramText; });
 		}
@@ -104,22 +104,22 @@ namespace RaltaLia.Examples
 
 		public void TranslateInstrument(string language)
 		{
-			Show("Language: " + language);
+			AppendLine("Language: " + language);
 		}
 
 		public void RestoreInstrumentSettings()
 		{
-			Show("Settings restored");
+			AppendLine("Settings restored");
 		}
 
 		public void ReceiveCommand(string commandID)
 		{
-			Show("Command: " + commandID);
+			AppendLine("Command: " + commandID);
 		}
 
 		public void ReceiveCommandWithParams(string commandID, object[] parameters)
 		{
-			Show("Command: " + commandID + " (" + parameters.Length + " parameters)");
+			AppendLine("Command: " + commandID + " (" + parameters.Length + " parameters)");
 		}
 	}
 }
