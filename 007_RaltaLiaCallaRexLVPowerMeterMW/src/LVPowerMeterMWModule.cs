@@ -157,8 +157,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 			mAcqFactory = (IFactory)Activator.GetObject(typeof (IFactory), "tcp://localhost:" + 9145 + "/CallaRexAcq.rem");
 
 			// Setting 1 (gain) drives the loop parameters and setting 4 drives the RF output.
-			Settings [1].SettingChanged += new EventHandler (this.OnSettingsChanged);
-			Settings [4].SettingChanged += new EventHandler (this.OnSettingsChanged);
+			Settings [(int)LVPowerMeterSettings.Setting.Gain].SettingChanged += new EventHandler (this.OnSettingsChanged);
+			Settings [(int)LVPowerMeterSettings.Setting.RFPower].SettingChanged += new EventHandler (this.OnSettingsChanged);
 
 			this.ProgramMode = 0;
 		}
@@ -194,8 +194,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 		{
 			switch (((LVSetting)sender).Id)
 			{
-				case 1:
-					int gain = (int)Settings [1].Value;
+				case (int)LVPowerMeterSettings.Setting.Gain:
+					int gain = (int)Settings [(int)LVPowerMeterSettings.Setting.Gain].Value;
 					if (gain == 1)
 					{
 						loopGain = 0.01f;
@@ -221,8 +221,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 						maxStabilityRange = MAX_STABILITY_40DB;
 					}
 					break;
-				case 4:
-					LVPowerMeter.GetApp ().SendRFPower ((bool) Settings [4].Value);
+				case (int)LVPowerMeterSettings.Setting.RFPower:
+					LVPowerMeter.GetApp ().SendRFPower ((bool) Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value);
 					break;
 			}
 		}
@@ -242,9 +242,9 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 		/// </summary>
 		public override void SetRFPower(Boolean rfPower)
 		{
-			if ((bool) Settings [4].Value != rfPower)
+			if ((bool) Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value != rfPower)
 			{
-				Settings [4].Value = rfPower;	
+				Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value = rfPower;	
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 		/// </summary>
 		protected override void InitializeAcq()
 		{
-			int gain = (int) Settings [1].Value;
+			int gain = (int) Settings [(int)LVPowerMeterSettings.Setting.Gain].Value;
 			moduleMW = (IMWDaiController) mAcqFactory.GetInstanceOf (typeof (IMWDaiController));
 
 			moduleMW.SetVCOSource (true);	// To 3V Fix
@@ -329,7 +329,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 		{
 		    float v = 0;
 
-			LVPowerMeterSettings.Mode mode = (LVPowerMeterSettings.Mode)Settings [0].Value;
+			LVPowerMeterSettings.Mode mode = (LVPowerMeterSettings.Mode)Settings [(int)LVPowerMeterSettings.Setting.Mode].Value;
 
 			currentData = (PowerMeterData)aData [0];
 			v = ProcessPowerData (currentData.PowerMeterValue (), mode);
@@ -349,16 +349,16 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 			float lNewGain;
 			float lPercentage;
 
-			float Rload = (float) Settings [5].Value;
+			float powerFactor = (float) Settings [(int)LVPowerMeterSettings.Setting.PowerFactor].Value;
 			double tempFractionDAC4 = 0.0;
 			long lDAC;
 
-			int zeroAdjustStatus = (int) Settings [3].Value;
-			int gain = (int) Settings [1].Value;
+			int zeroAdjustStatus = (int) Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value;
+			int gain = (int) Settings [(int)LVPowerMeterSettings.Setting.Gain].Value;
 
 			readData = true;
 
-			// Zero-adjust is a state machine in Settings[3], advanced one stage per sample: 1, 2,
+			// Zero-adjust is a state machine in Settings[(int)LVPowerMeterSettings.Setting.ZeroAdjustMode], advanced one stage per sample: 1, 2,
 			// 3, 5, 6, then 7 once stable, then 0. Regulation is suspended while it runs.
 			if (zeroAdjustStatus != 0)
 			{
@@ -369,8 +369,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 					// state and AC gain are saved so stages 3 and 7 can restore them.
 					case 0x1:
 						// Turn off RF Output
-						tempRFPower = (bool) Settings [4].Value;
-						Settings [4].Value = false;
+						tempRFPower = (bool) Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value;
+						Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value = false;
 
 						//Short-circut the input (GND)
 						moduleMW.SetGNDin4 (false);
@@ -388,7 +388,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 						// as the offset.
 						System.Threading.Thread.Sleep (500);
 
-						Settings [3].Value = 2;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 2;
 						break;
 					case 0x2:
 						// Offset Reading
@@ -411,7 +411,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 							currentOffset = offset40dB;
 						}
 
-						Settings [3].Value = 3;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 3;
 						break;
 					case 0x3:
 						//Open the input loop (normal function)
@@ -424,7 +424,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 
 						System.Threading.Thread.Sleep (500);
 
-						Settings [3].Value = 5;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 5;
 						break;
 					// In 40 dB mode the slower loop gain is used while adjusting; stage 7 restores
 					// 0.01.
@@ -436,7 +436,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 						}
 						moduleMW.SendACSource();
 
-						Settings [3].Value = 6;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 6;
 						break;
 					case 0x6:
 						// Drives the DAC against the error and repeats until the stability check
@@ -474,8 +474,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 						((LVPowerMeterModuleForm) ModuleForm).TsBtnZeroAdjust = false;
 						((LVPowerMeterModuleForm) ModuleForm).ZeroAdjusted = true;
 
-						Settings [4].Value = tempRFPower;
-						Settings [3].Value = 0;
+						Settings [(int)LVPowerMeterSettings.Setting.RFPower].Value = tempRFPower;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 0;
 						break;
 				}
 
@@ -509,7 +509,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 						&& Math.Abs (stabilityMeanValue - meanValue) < errorDiff)
 					{
 						((LVPowerMeterModuleForm) ModuleForm).GainZeroAdust ();
-						Settings [3].Value = 7;
+						Settings [(int)LVPowerMeterSettings.Setting.ZeroAdjustMode].Value = 7;
 					}
 					else
 					{
@@ -518,8 +518,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 				}
 			}
 
-			bool lForXYFinding = ((LVPowerMeterMWModuleForm)ModuleForm).TsBtnACCheck || ((LVPowerMeterMWModuleForm)ModuleForm).TsBtnDCCheck;
-			if (readData && !lForXYFinding)
+			bool testButtonChecked = ((LVPowerMeterMWModuleForm)ModuleForm).TsBtnACCheck || ((LVPowerMeterMWModuleForm)ModuleForm).TsBtnDCCheck;
+			if (readData && !testButtonChecked)
 			{
 				tempFractionDAC4 = (data - currentOffset);
 
@@ -562,9 +562,9 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 					moduleMW.SendToDAC (dacByte, 3, 0);
 				}
 				
-				// Times 1000 over the load in Settings[5]: 0.0001 with a load of 50 gives 0.002.
+				// Times 1000 over the power factor: 0.0001 with a factor of 0.5 gives 0.2.
 				// Negative results become 0.
-				value = (float) (lPercentage * 1000 / Rload);
+				value = (float) (lPercentage * 1000 / powerFactor);
 				if (value < 0.0f)
 				{
 					value = 0.0f;

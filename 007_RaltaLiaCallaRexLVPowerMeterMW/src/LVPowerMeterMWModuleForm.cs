@@ -56,7 +56,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 #region Methods
         /// <summary>
         /// Only port 4 with gain 1, 2 or 4 is accepted; anything else is ignored. Writing
-        /// Settings[1] raises the module's gain handler.
+        /// Settings[(int)LVPowerMeterSettings.Setting.Gain] raises the module's gain handler.
         /// </summary>
         public override void SetMWGain(int port, int gain)
         {
@@ -65,7 +65,7 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 			{
 				if (gain == 1 || gain == 2 || gain == 4)
 				{
-					module.Settings[1].Value = gain;
+					module.Settings[(int)LVPowerMeterSettings.Setting.Gain].Value = gain;
 				}
 			}
 		}
@@ -80,8 +80,8 @@ namespace RaltaLia.CallaRex.LVPowerMeterMW
 			// switched on.
 			moduleMW = (IMWDaiController)moduleFactory.GetInstanceOf(typeof(IMWDaiController));
 
-			((LVModule)this.powerMeter.Module).Settings[1].Value = (int)moduleMW.GetADC4Gain();
-			((LVModule)this.powerMeter.Module).Settings[4].Value = true;
+			((LVModule)this.powerMeter.Module).Settings[(int)LVPowerMeterSettings.Setting.Gain].Value = (int)moduleMW.GetADC4Gain();
+			((LVModule)this.powerMeter.Module).Settings[(int)LVPowerMeterSettings.Setting.RFPower].Value = true;
 
 			// The program mode is read from the app's module, not from this form.
 			if( ((LVPowerMeterMWModule)LVPowerMeter.GetApp().Module).ProgramMode == 1 )
