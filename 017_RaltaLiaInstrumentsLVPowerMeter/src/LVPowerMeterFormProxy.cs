@@ -50,7 +50,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
             if ( !mInstrumentIsClosing )
             {
                 Localization.LVLanguage.SetLanguage( language );
-                LVPowerMeter.GetApp().Settings[ 0].Value = language;
+                LVPowerMeter.GetApp().Settings[(int)LVPowerMeterAppSettings.Setting.Language].Value = language;
             }
         }
 

@@ -505,12 +505,12 @@ namespace RaltaLia.Instruments.LVPowerMeter
 			LVPowerMeterAppSettings appSettings = (LVPowerMeterAppSettings)powerMeter.Settings;
 			aboutForm.Version = (string) appSettings[LVPowerMeterAppSettings.Setting.Version].Value;
 			int fromYear = (int) appSettings[LVPowerMeterAppSettings.Setting.FromYear].Value;
-			int toYea = (int) appSettings[LVPowerMeterAppSettings.Setting.ToYear].Value;
+			int toYear = (int) appSettings[LVPowerMeterAppSettings.Setting.ToYear].Value;
 			// A negative starting year shows only the ending year.
 			if( fromYear < 0 )
-				aboutForm.Year = toYea.ToString();
+				aboutForm.Year = toYear.ToString();
 			else
-				aboutForm.Year = fromYear.ToString() + ", " + toYea.ToString();
+				aboutForm.Year = fromYear.ToString() + ", " + toYear.ToString();
 		}
 
 		protected virtual void OnToolstripBtnClick(object sender, EventArgs e)

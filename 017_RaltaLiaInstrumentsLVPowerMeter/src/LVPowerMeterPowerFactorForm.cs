@@ -34,7 +34,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
             // Required for Windows Form Designer support
             //
             InitializeComponent();
-            textBoxFactor.Text = ((float)settings[5].Value).ToString("0.00##");
+            textBoxFactor.Text = ((float)settings[(int)LVPowerMeterSettings.Setting.PowerFactor].Value).ToString("0.00##");
 
         }
 
@@ -57,7 +57,7 @@ namespace RaltaLia.Instruments.LVPowerMeter
 
             try
             {
-                settings[5].Value = factor;
+                settings[(int)LVPowerMeterSettings.Setting.PowerFactor].Value = factor;
             }
             catch (Exception ex)
             {

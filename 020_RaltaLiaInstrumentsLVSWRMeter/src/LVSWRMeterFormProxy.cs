@@ -47,7 +47,7 @@ namespace RaltaLia.Instruments.LVSWRMeter
             if ( !mInstrumentIsClosing )
             {
                 Localization.LVLanguage.SetLanguage( language );
-                LVSWRMeter.GetApp().Settings[ 0].Value = language;
+                LVSWRMeter.GetApp().Settings[(int)LVSWRMeterAppSettings.Setting.Language].Value = language;
             }
         }
 
