@@ -580,8 +580,7 @@ namespace RaltaLia.Instruments.LVAmVoltmeter
 		/// <param name="e"></param>
 		private void OnTick(object sender, EventArgs e)
 		{
-			int refresh = (int)LVAmVoltmeterSettings.Setting.Refresh;
-			((LVAmVoltmeterSettings)LVAmVoltmeter.GetApp().Module.Settings)[refresh].Value = LVAmVoltmeterSettings.RefreshMode.ContinuousRefresh;
+			LVAmVoltmeter.GetApp().Module.Settings[(int)LVAmVoltmeterSettings.Setting.Refresh].Value = LVAmVoltmeterSettings.RefreshMode.ContinuousRefresh;
 		}
 		#endregion
 		

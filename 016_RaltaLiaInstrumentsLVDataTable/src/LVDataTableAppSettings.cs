@@ -22,9 +22,9 @@ namespace RaltaLia.Instruments.LVDataTable
 			// string version
 			mSettings.Add(new LVSetting("1.2", (int)Setting.Version, typeof(string)));
 			// int fromYear
-			mSettings.Add(new LVSetting((Int32)2008, (int)Setting.FromYear, typeof(int)));
+			mSettings.Add(new LVSetting(2008, (int)Setting.FromYear, typeof(int)));
 			// int toYear
-			mSettings.Add(new LVSetting((Int32)2010, (int)Setting.ToYear, typeof(int)));
+			mSettings.Add(new LVSetting(2010, (int)Setting.ToYear, typeof(int)));
 		}
 
 		public new LVSetting this[LVDataTableAppSettings.Setting s]

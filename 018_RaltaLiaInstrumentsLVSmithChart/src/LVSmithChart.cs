@@ -97,19 +97,19 @@ namespace RaltaLia.Instruments.LVSmithChart
 		}
 		private static void InitRemoteService (Type instrumentType, Type instrumentFactoryType)
 		{
-			string strInstrumentName = instrumentType.FullName + ".Channel";
+			string channelName = instrumentType.FullName + ".Channel";
 			int nPort = 9155;
 			Hashtable serverProps = new Hashtable ();
-			serverProps ["name"] = strInstrumentName;
+			serverProps ["name"] = channelName;
 			serverProps ["port"] = nPort;
 			serverProps ["rejectRemoteRequests"] = true;
 			BinaryServerFormatterSinkProvider serverProvider = 
 				new BinaryServerFormatterSinkProvider ();
 			serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
-			TcpChannel secchan = new TcpChannel (serverProps,
+			TcpChannel channel = new TcpChannel (serverProps,
 				new BinaryClientFormatterSinkProvider (), 
 				serverProvider);
-			ChannelServices.RegisterChannel (secchan, false);
+			ChannelServices.RegisterChannel (channel, false);
 			
 			RemotingConfiguration.RegisterWellKnownServiceType
 				(instrumentFactoryType, 			// The type of the instrument factory class

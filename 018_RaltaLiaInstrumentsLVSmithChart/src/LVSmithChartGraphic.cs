@@ -185,7 +185,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 
 			int nAngle = (int)LVSmithChartSettingsPanel.Setting.Angle;
 
-			float Rz =0 , Zz=0;
+			float resistance =0 , reactance=0;
 
 			if (!this.doSettingChanged) 
 				return;
@@ -226,9 +226,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 					module.Settings[nTrans].Value = this.CalculateTransmissionCoefficient();
 					module.Settings[nSWR].Value = this.CalculateSWR();
 					module.Settings[nDB].Value = this.CalculatedB();
-					this.CalculateImpedance(ref Rz, ref Zz);
-					module.Settings[nRealZ].Value = Rz;
-					module.Settings[nImagZ].Value = Zz;
+					this.CalculateImpedance(ref resistance, ref reactance);
+					module.Settings[nRealZ].Value = resistance;
+					module.Settings[nImagZ].Value = reactance;
 					module.Settings[nRealY].Value = this.CalculateConductance();
 					module.Settings[nImagY].Value = this.CalculateSusceptance();
 					module.Settings[nAngle].Value = this.CalculateAngle();
@@ -236,9 +236,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 
 				case (int)LVSmithChartSettingsPanel.Setting.Angle:
 					
-					this.CalculateImpedance(ref Rz, ref Zz);
-					module.Settings[nRealZ].Value = Rz;
-					module.Settings[nImagZ].Value = Zz;
+					this.CalculateImpedance(ref resistance, ref reactance);
+					module.Settings[nRealZ].Value = resistance;
+					module.Settings[nImagZ].Value = reactance;
 					module.Settings[nRealY].Value = this.CalculateConductance();
 					module.Settings[nImagY].Value = this.CalculateSusceptance();
 					break;
@@ -246,9 +246,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 				case (int) LVSmithChartSettingsPanel.Setting.SWR:
 
 					module.Settings[nDB].Value = this.CalculatedB();
-					this.CalculateImpedance(ref Rz, ref Zz);
-					module.Settings[nRealZ].Value = Rz;
-					module.Settings[nImagZ].Value = Zz;
+					this.CalculateImpedance(ref resistance, ref reactance);
+					module.Settings[nRealZ].Value = resistance;
+					module.Settings[nImagZ].Value = reactance;
 					module.Settings[nRealY].Value = this.CalculateConductance();
 					module.Settings[nImagY].Value = this.CalculateSusceptance();
 					module.Settings[nGamma].Value = this.CalculateReflectionCoefficientMag();
@@ -260,9 +260,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 					module.Settings[nGamma].Value = (float)((LVSetting)sender).Value - 1;
 					module.Settings[nSWR].Value = this.CalculateSWR();
 					module.Settings[nDB].Value = this.CalculatedB();
-					this.CalculateImpedance(ref Rz, ref Zz);
-					module.Settings[nRealZ].Value = Rz;
-					module.Settings[nImagZ].Value = Zz;
+					this.CalculateImpedance(ref resistance, ref reactance);
+					module.Settings[nRealZ].Value = resistance;
+					module.Settings[nImagZ].Value = reactance;
 					module.Settings[nRealY].Value = this.CalculateConductance();
 					module.Settings[nImagY].Value = this.CalculateSusceptance();
 					module.Settings[nAngle].Value = this.CalculateAngle();
@@ -271,9 +271,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 				case (int)LVSmithChartSettingsPanel.Setting.dB:
 
 					module.Settings[nSWR].Value = (float)Math.Pow(10, (float)((LVSetting)sender).Value/20) ;
-					this.CalculateImpedance(ref Rz, ref Zz);
-					module.Settings[nRealZ].Value = Rz;
-					module.Settings[nImagZ].Value = Zz;
+					this.CalculateImpedance(ref resistance, ref reactance);
+					module.Settings[nRealZ].Value = resistance;
+					module.Settings[nImagZ].Value = reactance;
 					module.Settings[nRealY].Value = this.CalculateConductance();
 					module.Settings[nImagY].Value = this.CalculateSusceptance();
 					module.Settings[nGamma].Value = this.CalculateReflectionCoefficientMag();
@@ -301,11 +301,11 @@ namespace RaltaLia.Instruments.LVSmithChart
 		/// </summary>
 		private float CalculateResistance()
 		{
-			float nR = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealY].Value,
-				nZ = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagY].Value;
+			float conductance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealY].Value,
+				susceptance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagY].Value;
 
-			if (nR != 0 || nZ != 0)
-				return (nR/(nR*nR + nZ*nZ));
+			if (conductance != 0 || susceptance != 0)
+				return (conductance/(conductance*conductance + susceptance*susceptance));
 			else
 				return 0;
 		}
@@ -315,11 +315,11 @@ namespace RaltaLia.Instruments.LVSmithChart
 		/// </summary>
 		private float CalculateReactance()
 		{
-			float nR = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealY].Value,
-				nZ = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagY].Value;
+			float conductance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealY].Value,
+				susceptance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagY].Value;
 
-			if (nR != 0 || nZ !=0)
-				return (-nZ/(nR*nR + nZ*nZ));	
+			if (conductance != 0 || susceptance !=0)
+				return (-susceptance/(conductance*conductance + susceptance*susceptance));	
 			else
 				return 0;	
 		}
@@ -363,11 +363,11 @@ namespace RaltaLia.Instruments.LVSmithChart
 			float nRealGammZ = ((nR * nR) + (nZ * nZ) - 1) / (((nR + 1) * (nR + 1)) + nZ * nZ);
 			float nImagGammZ = (2 * nZ) / (((nR + 1) * (nR + 1)) + (nZ * nZ));
 
-			float XrealGammaZ = (float)Math.Sqrt(nRealGammZ*nRealGammZ + nImagGammZ*nImagGammZ);
+			float gammaMagnitude = (float)Math.Sqrt(nRealGammZ*nRealGammZ + nImagGammZ*nImagGammZ);
 			
 			this.reflectionAngle = (float)	Math.Atan2(nImagGammZ, nRealGammZ);
 
-			return XrealGammaZ;
+			return gammaMagnitude;
 		}
 
 		/// <summary>
@@ -428,9 +428,9 @@ namespace RaltaLia.Instruments.LVSmithChart
 		/// </summary>
 		private float CalculateAngle()
 		{
-			float X = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagZ].Value,
-				Z = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealZ].Value;
-			return smithChartAxis.CalculateAngle(X,Z);
+			float reactance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.ImagZ].Value,
+				resistance = (float)module.Settings[(int)LVSmithChartSettingsPanel.Setting.RealZ].Value;
+			return smithChartAxis.CalculateAngle(reactance,resistance);
 		}
 
 		/// <summary>
@@ -439,7 +439,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 		private void OnCenterPanelObjMouseDown(object sender, int x, int y, RaltaLia.Windows.Forms.LVGraphicDrawable[] obj)
 		{
 			smithChartCursor.Angle = smithChartAxis.CalculateAngle(new Point(x,y));
-			module.Settings[3].Value = (float)smithChartCursor.Angle;
+			module.Settings[(int)LVSmithChartSettingsPanel.Setting.Angle].Value = smithChartCursor.Angle;
 			this.Refresh();
 		}
 		
@@ -456,7 +456,7 @@ namespace RaltaLia.Instruments.LVSmithChart
 		private void OnCenterPanelObjMove(object sender, int x, int y)
 		{
 			smithChartCursor.Angle = smithChartAxis.CalculateAngle(new Point(x,y));
-			module.Settings[3].Value = (float)smithChartCursor.Angle;
+			module.Settings[(int)LVSmithChartSettingsPanel.Setting.Angle].Value = smithChartCursor.Angle;
 			this.Refresh();
 		}
 	}

@@ -655,12 +655,12 @@ namespace RaltaLia.Instruments.LVSmithChart
 			Image logo = RaltaLia.Windows.GuiComponents.Properties.Resources.zalleviaLogo;
 			// Integer division: logo.Width / logo.Height is computed in int before widening, so a
 			// 300x100 logo gives 3 but a 250x100 logo also gives 2, and a logo taller than wide
-			// gives 0, making 150 / LogoWidth infinite.
-			float LogoWidth = logo.Width / logo.Height;
+			// gives 0, making 150 / logoAspectRatio infinite.
+			float logoAspectRatio = logo.Width / logo.Height;
 			// Logo is drawn 150 units wide; this height keeps its aspect ratio, e.g. ratio 3 gives
 			// 50. The same value sizes the clip region below the header.
-			float LogoHeight = 150 / LogoWidth;
-			e.Graphics.DrawImage(logo, bounds.Width - logo.Width, 25, 150, 150 / LogoWidth);
+			float LogoHeight = 150 / logoAspectRatio;
+			e.Graphics.DrawImage(logo, bounds.Width - logo.Width, 25, 150, 150 / logoAspectRatio);
 			// Draw title centered horizontaly
 			if(title.Length > 0)
 				e.Graphics.DrawString(title, titleFont, titleBrush,
