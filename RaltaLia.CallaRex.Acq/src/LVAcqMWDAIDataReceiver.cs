@@ -234,11 +234,11 @@ namespace RaltaLia.CallaRex.Acq
 			// input, channel 1 keeps its old offset.
 			if (scopeInput[0]==input)
 			{
-				scopeInputOffset[0] = (polarity?(byte)ADC_OFFSET:(byte)0);
+				scopeInputOffset[0] = (polarity?ADC_OFFSET:(byte)0);
 			}
 			else if (scopeInput[1]==input)
 			{
-				scopeInputOffset[1] = (polarity?(byte)ADC_OFFSET:(byte)0);
+				scopeInputOffset[1] = (polarity?ADC_OFFSET:(byte)0);
 			}
 		}
 
@@ -278,7 +278,7 @@ namespace RaltaLia.CallaRex.Acq
 				scopeInput[canal]=input;
 				// With polarity set, 0x80 is subtracted from each raw byte, so a sample of 0x80
 				// maps to 0 V and the trace becomes bipolar.
-				scopeInputOffset[canal] = (inputPolarity[input]?(byte)ADC_OFFSET:(byte)0);
+				scopeInputOffset[canal] = (inputPolarity[input]?ADC_OFFSET:(byte)0);
 			}
 		}
 

@@ -469,7 +469,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
             // Get the index of the settings object and react accordingly
             switch (((LVSetting)sender).Id)
             {
-                case (int)LVScopeMWSettings.SETTING_PORT_ID:
+                case LVScopeMWSettings.SETTING_PORT_ID:
                     // Port 0 means no port is selected and leaves the scale list unchanged; ports
                     // above 4 would index past the gain array.
                     if (portCh1 > 0)
@@ -478,7 +478,7 @@ namespace RaltaLia.CallaRex.LVScopeMW
                         this.BeginInvoke(delegateRecreateSettingsModulePanel);
                     }
                     break;
-                case (int)LVScopeMWSettings.SETTING_PORT_ID_CH_2:
+                case LVScopeMWSettings.SETTING_PORT_ID_CH_2:
                     if (portCh2 > 0)
                     {
                         aLVScopeMWSettings.ChangeScaleList(portCh2, gain[portCh2 - 1]);

@@ -49,7 +49,7 @@ namespace RaltaLia.Instruments.LVDataTable
 		{
 			get
 			{
-				return (LVSetting)(((LVSetting)base[(int)s]));
+				return base[(int)s];
 			}
 		}
 	}
