@@ -28,11 +28,10 @@ namespace RaltaLia.CallaRex
 		{
 			CallaRex app = CallaRex.GetApp();
 
-			// LANGUAGE MANAGEMENT.
-			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
-
-
 			InitializeComponent();
+
+			// LANGUAGE MANAGEMENT: registered once InitializeComponent has created the provider.
+			LVLanguage.LanguagePropertyProviderHashtable.Add(this, languageProvider);
 
 			// Without a running app, as in the designer, no setting handlers are attached.
 			if (CallaRex.GetApp() != null)
