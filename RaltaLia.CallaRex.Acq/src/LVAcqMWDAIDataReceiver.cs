@@ -107,6 +107,13 @@ namespace RaltaLia.CallaRex.Acq
 		public void Start ()
 		{
 			acqOn = true;
+			// A thread that has ended (Stop, or a lost connection) cannot start again: a new one
+			// takes its place.
+			if ((threadProcess.ThreadState & ThreadState.Stopped) != 0)
+			{
+				threadProcess = new Thread (new ThreadStart (Process));
+				threadProcess.Name = "LVAcqMWDAIDataReceiver";
+			}
 			if (threadProcess.ThreadState == ThreadState.Unstarted)
 			{
 				threadProcess.IsBackground = true;

@@ -143,6 +143,21 @@ namespace RaltaLia.Tests
 		}
 
 		[Fact]
+		public void AcquisitionStartedAgainAfterAStopSendsTheCommands()
+		{
+			LVMWDaiController ctl = Start("");
+			ctl.Disconnect();
+			AcqWrapped box = AcqWrapped.CreateInstance();
+			box.SentFrames.Clear();
+			ctl.StartAcquisition();
+			ctl.SendCtrlReg();
+			for (int i = 0; i < 200 && box.SentFrames.Count < 1; i++)
+				Thread.Sleep(10);
+			ctl.Disconnect();
+			Assert.Equal(1, box.SentFrames.Count);
+		}
+
+		[Fact]
 		public void ConnectFailsWithoutTheBox()
 		{
 			File.Delete(mBox);
