@@ -355,13 +355,14 @@ namespace RaltaLia.CallaRex.Acq
 			while (acqOn)
 			{
 				// More than 5 consecutive busy polls (about 50 ms with the sleep) are treated as a
-				// lost connection; busyCpt is never reset.
+				// lost connection; a pass that finds the box free starts the count again.
 				if (aw.IsDaiBusy ())
 				{
 					busyCpt++;
 				}
 				else if (readBufferLength>0)
 				{
+					busyCpt = 0;
 					// A poll reply with readback[2] non-zero means a capture is ready, so the RAM
 					// read is queued; otherwise the poll is requeued, which keeps polling until
 					// data arrives.
@@ -502,6 +503,7 @@ namespace RaltaLia.CallaRex.Acq
 				}
 				else
 				{
+					busyCpt = 0;
 					lock (thisLock)
 					{
 						if (commands.Count>0)
