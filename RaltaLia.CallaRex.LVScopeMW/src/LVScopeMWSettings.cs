@@ -386,13 +386,12 @@ namespace RaltaLia.CallaRex.LVScopeMW
                      cmd.SetStartScopeAcq(true);
                      // The start bit is only cleared once the register write succeeds; then the
                      // method spins until the cleared register is sent and the acquisition poll
-                     // returns true, with no timeout, so a module that never answers blocks this
-                     // thread.
+                     // returns true, or until a module that stopped answering is declared lost.
                      if (cmd.SendCtrlReg())
                      {
                         cmd.SetStartScopeAcq(false);
-                        do { } while (!cmd.SendCtrlReg());
-                        do { } while (!cmd.PollScopeAcq());
+                        do { } while (!cmd.SendCtrlReg() && cmd.IsConnected());
+                        do { } while (!cmd.PollScopeAcq() && cmd.IsConnected());
                      }
                   }
                   else
