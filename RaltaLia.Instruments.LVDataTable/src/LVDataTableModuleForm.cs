@@ -2494,7 +2494,7 @@ namespace RaltaLia.Instruments.LVDataTable
 
                                 for (int i = 0, n = dataGridView.Rows.Count; i < n; i++)
                                 {
-                                    if (dataGridView.Rows[i].Cells[currentColNumber].Value != null)
+                                    if (dataGridView.Rows[i].Cells[currentColNumber].Value != null && dataGridView.Rows[i].Cells[currentColNumber].Value.ToString() != "")
                                     {
                                         // Cell values are parsed with en-US rules, so the decimal
                                         // separator is always a dot whatever the user's culture.

@@ -201,6 +201,9 @@ namespace RaltaLia.Tests
 			NewTable();
 			Grid.Rows[0].Cells[0].Value = "1500";
 			Grid.Rows[1].Cells[0].Value = "-20";
+			// As Cut leaves a cell.
+			Grid.Rows[2].Cells[0].Value = "";
+			Grid.Rows[3].Cells[0].Value = "250";
 			Select(0, 0);
 			LVPropertiesForm aProperties = Field<LVPropertiesForm>(sForm, "propertiesForm");
 			foreach (string aUnit in new string[] { "mV", "V" })
@@ -210,6 +213,8 @@ namespace RaltaLia.Tests
 			}
 			Assert.Equal(1.5f, Convert.ToSingle(Grid.Rows[0].Cells[0].Value), 4);
 			Assert.Equal(-0.02f, Convert.ToSingle(Grid.Rows[1].Cells[0].Value), 4);
+			Assert.Equal("", Cell(2, 0));
+			Assert.Equal(0.25f, Convert.ToSingle(Grid.Rows[3].Cells[0].Value), 4);
 
 			Answer(aProperties, delegate { aProperties.Init("U", "uV", ""); });
 			Call("ProcessCommand", "Edit.Properties");
