@@ -3012,10 +3012,11 @@ namespace RaltaLia.Instruments.LVDataTable
                 waitRequests.Set();
             }
 
-            recordNumber--;
-            if (recordNumber == 0)
+            // The timer calls this on a pool thread: the count is taken down atomically and the
+            // stop, which changes the controls, runs on the window's thread.
+            if (Interlocked.Decrement(ref recordNumber) == 0)
             {
-                ProcessCommand("Options.TimerStop");
+                BeginInvoke(new MethodInvoker(delegate { ProcessCommand("Options.TimerStop"); }));
             }
         }
 
@@ -3163,9 +3164,11 @@ namespace RaltaLia.Instruments.LVDataTable
                     // Only the oldest request is read. A true entry writes the elapsed time into
                     // the time column of the current row before the instrument data for that row
                     // is asked for.
+                    // The grid is written on its own thread, before the readings that the request
+                    // below brings in (they are marshalled after it).
                     if ((bool)requests[0] && timeColumn != -1)
                     {
-                        dataGridView.Rows[dataGridView.CurrentCell.RowIndex].Cells[timeColumn].Value = GetTotalTimeSinceFirstRecording().ToString();
+                        dataGridView.BeginInvoke(new MethodInvoker(delegate { dataGridView.Rows[dataGridView.CurrentCell.RowIndex].Cells[timeColumn].Value = GetTotalTimeSinceFirstRecording().ToString(); }));
                     }
 
                     lock (commonSettings)

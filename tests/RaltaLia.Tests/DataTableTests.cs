@@ -152,11 +152,21 @@ namespace RaltaLia.Tests
 			Call("ProcessCommand", "Options.TimerSettings");
 			Answer(sForm.RecordForm, delegate { Field<CheckBox>(sForm.RecordForm, "timeDataCheckBox").Checked = true; });
 			sReading = 3f;
-			Call("ProcessCommand", "Options.TimerStart");
+			// The grid and the timer's buttons change on the window's thread only.
+			bool aOffThread = false;
+			DataGridViewCellEventHandler aCellChanged = delegate { aOffThread |= Grid.InvokeRequired; };
+			EventHandler aButtonChanged = delegate { aOffThread |= sForm.InvokeRequired; };
 			ToolStripButton aStart = Field<ToolStripButton>(sForm, "tsBtnTimerStart");
+			Grid.CellValueChanged += aCellChanged;
+			aStart.EnabledChanged += aButtonChanged;
+			Call("ProcessCommand", "Options.TimerStart");
 			Assert.False(aStart.Enabled);
 			Assert.True(Wait(() => aStart.Enabled && Cell(3, 1) != "", 10000));
 			Wait(() => false, 1500);
+			Grid.CellValueChanged -= aCellChanged;
+			aStart.EnabledChanged -= aButtonChanged;
+
+			Assert.False(aOffThread);
 
 			Assert.Equal("Time\n (s)", Grid.Columns[0].HeaderText);
 			Assert.Equal("", Cell(4, 1));
