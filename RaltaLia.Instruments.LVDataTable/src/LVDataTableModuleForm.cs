@@ -3163,9 +3163,8 @@ namespace RaltaLia.Instruments.LVDataTable
                 {
                     // Only the oldest request is read. A true entry writes the elapsed time into
                     // the time column of the current row before the instrument data for that row
-                    // is asked for.
-                    // The grid is written on its own thread, before the readings that the request
-                    // below brings in (they are marshalled after it).
+                    // is asked for; it is written on the grid's thread, ahead of the readings that
+                    // the request brings in (they are marshalled there after it).
                     if ((bool)requests[0] && timeColumn != -1)
                     {
                         dataGridView.BeginInvoke(new MethodInvoker(delegate { dataGridView.Rows[dataGridView.CurrentCell.RowIndex].Cells[timeColumn].Value = GetTotalTimeSinceFirstRecording().ToString(); }));
